@@ -1,0 +1,89 @@
+using System;
+using System.Runtime.Serialization;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Graphics2D;
+using Brivelin.CyCore.Hatchures;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyGUI.Drawing;
+using Brivelin.CyUtil;
+using Brivelin.CyUtil.Attributes;
+
+namespace Brivelin.PlugIns.FRWPlan.Base
+{
+	/// <summary>
+	/// Fill properties for arrows with a width of 0.5 by default.
+	/// </summary>
+	[Serializable]
+	public class FEPArrowFilled2DProperties : BaseFEPFilled2DProperties
+	{
+		private double width = 0.5;
+
+		[AssignableProperty(typeof(ResourceHelper), "strWidth", AssignablePropertyType.Optional)]
+		public double Width
+		{
+			get
+			{
+				return this.width;
+			}
+			set
+			{
+				this.width = value;
+			}
+		}
+
+		public FEPArrowFilled2DProperties(Type baseObjectType, int subType) : base(baseObjectType, subType)
+		{
+		}
+
+		public FEPArrowFilled2DProperties(Type baseObjectType, int subType, Filled2DType filled2DType) : base(baseObjectType, subType, filled2DType)
+		{
+		}
+
+		public FEPArrowFilled2DProperties(Type baseObjectType, int subType, Filled2DType filled2DType, LineProperties defaultLineProps, HatchFillProperties defaultFillProps) : base(baseObjectType, subType, filled2DType, defaultLineProps, defaultFillProps)
+		{
+		}
+
+		public FEPArrowFilled2DProperties(FEPArrowFilled2DProperties source) : base(source)
+		{
+			// Copying with CopyOwnValuesTo runs the base copy again after base(source), so the
+			// base values are assigned twice.
+			source.CopyOwnValuesTo(this);
+		}
+
+		public FEPArrowFilled2DProperties(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+		}
+
+		public override void CopyValuesTo(CyDialogData destination)
+		{
+			bool flag = destination == null;
+			if (flag)
+			{
+				// A null destination throws instead of being ignored.
+				throw new BaseArgumentNullException("destination");
+			}
+			bool flag2 = destination == this;
+			// Copying onto itself does nothing.
+			if (!flag2)
+			{
+				FEPArrowFilled2DProperties feparrowFilled2DProperties = destination as FEPArrowFilled2DProperties;
+				bool flag3 = feparrowFilled2DProperties == null;
+				if (flag3)
+				{
+					// Any other property type is rejected, because its width would otherwise be
+					// left unset.
+					throw new BaseArgumentException("Parameter 'destination' is not of type 'FEPArrowFilled2DProperties'.");
+				}
+				this.CopyOwnValuesTo(feparrowFilled2DProperties);
+			}
+		}
+
+		private void CopyOwnValuesTo(FEPArrowFilled2DProperties destination)
+		{
+			// Base values are copied first, then the width, so no base copy can overwrite the
+			// width.
+			base.CopyValuesTo(destination);
+			destination.width = this.width;
+		}
+	}
+}

@@ -1,0 +1,89 @@
+using System;
+using System.Runtime.Serialization;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Graphics2D;
+using Brivelin.CyCore.Hatchures;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyGUI.Drawing;
+using Brivelin.CyUtil;
+using Brivelin.CyUtil.Attributes;
+
+namespace Brivelin.PlugIns.FRWPlan.Base
+{
+	/// <summary>
+	/// Fill properties for location markers, whose width stands for the diameter and defaults to
+	/// 1.5.
+	/// </summary>
+	[Serializable]
+	public class FEPLocationFilled2DProperties : BaseFEPFilled2DProperties
+	{
+		private double width = 1.5;
+
+		[AssignableProperty(typeof(ResourceHelper), "strDiameter", AssignablePropertyType.Optional)]
+		public double Width
+		{
+			get
+			{
+				return this.width;
+			}
+			set
+			{
+				this.width = value;
+			}
+		}
+
+		public FEPLocationFilled2DProperties(Type baseObjectType, int subType) : base(baseObjectType, subType)
+		{
+		}
+
+		public FEPLocationFilled2DProperties(Type baseObjectType, int subType, Filled2DType filled2DType) : base(baseObjectType, subType, filled2DType)
+		{
+		}
+
+		public FEPLocationFilled2DProperties(Type baseObjectType, int subType, Filled2DType filled2DType, LineProperties defaultLineProps, HatchFillProperties defaultFillProps) : base(baseObjectType, subType, filled2DType, defaultLineProps, defaultFillProps)
+		{
+		}
+
+		public FEPLocationFilled2DProperties(FEPLocationFilled2DProperties source) : base(source)
+		{
+			// The base copy runs twice here as well: once in base(source) and again inside
+			// CopyOwnValuesTo.
+			source.CopyOwnValuesTo(this);
+		}
+
+		public FEPLocationFilled2DProperties(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+		}
+
+		public override void CopyValuesTo(CyDialogData destination)
+		{
+			bool flag = destination == null;
+			if (flag)
+			{
+				// A null destination throws.
+				throw new BaseArgumentNullException("destination");
+			}
+			bool flag2 = destination == this;
+			// Copying onto itself is a no-op.
+			if (!flag2)
+			{
+				FEPLocationFilled2DProperties fepLocationFilled2DProperties = destination as FEPLocationFilled2DProperties;
+				bool flag3 = fepLocationFilled2DProperties == null;
+				if (flag3)
+				{
+					// The destination must be a location property set so that the diameter has
+					// somewhere to go.
+					throw new BaseArgumentException("Parameter 'destination' is not of type 'FEPLocationFilled2DProperties'.");
+				}
+				this.CopyOwnValuesTo(fepLocationFilled2DProperties);
+			}
+		}
+
+		private void CopyOwnValuesTo(FEPLocationFilled2DProperties destination)
+		{
+			// The order is base values first, then the width.
+			base.CopyValuesTo(destination);
+			destination.width = this.width;
+		}
+	}
+}
