@@ -7,47 +7,17 @@ using System.Windows.Forms;
 
 using Cad.CyCore.Tools;
 using Cad.CyCore;
-using Cad.CyCore.Base;
-using Cad.CyCore.Text;
-using Cad.CyCore.Collections;
-using Cad.CyCore.Actions;
-using Cad.CyCore.Layers;
 using Cad.CyCore.Graphics2D;
-using Cad.CyCore.Properties;
-using Cad.CyCore.Save;
-using Cad.CyCore.PlugIn;
-using Cad.CyCore.BOParts;
-using Cad.CyCore.View3D;
-using Cad.CyCore.BO3D;
-using Cad.CyCore.CodeReporting;
-using Cad.CyCore.Materials;
-using Cad.CyCore.Science;
-using Cad.CyCore.Dialogs;
-using Cad.CyCore.BJT;
-using Cad.CyCore.ZDT;
-using Cad.CyCore.Commands;
-using Cad.CyCore.Devices;
-using Cad.CyCore.Views;
-using Cad.CyCore.Licensing;
 using Cad.CyCore.V2D;
 
-using Cad.CyPlugIn;
 
 using Cad.CyGUI.Base;
 
 using Cad.CyMath;
-using Cad.CyUtil.Draw2D;
-using Cad.CyUtil.Collections.Geo;
-using Cad.CyUtil.V2D;
-using Cad.CyUtil.Geo;
-using Cad.CyUtil.Draw3D;
-using Cad.CyUtil.Licensing;
 
 using Cad.CyAEC;
-using Cad.CyAEC.Elements;
 
 using Cad.PlugIns.FRWPlan.Base;
-using Cad.PlugIns.FRWPlan.View.Render2D;
 using Cad.PlugIns.FRWPlan.View;
 using Cad.PlugIns.FRWPlan.Tools;
 using Cad.PlugIns.FRWPlan.Dialogs;

@@ -6,13 +6,10 @@ using Brivelin.CyCore;
 using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyCore.Hatchures;
 using Brivelin.CyCore.Printing;
-using Brivelin.CyCore.Text;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyGUI.Drawing;
-using Brivelin.CyUtil.Attributes;
 using Brivelin.PlugIns.FRWPlan.Base;
-using Brivelin.PlugIns.FRWPlan.Structures;
 using Brivelin.PlugIns.FRWPlan.View;
 
 namespace Brivelin.PlugIns.FRWPlan.Assistant

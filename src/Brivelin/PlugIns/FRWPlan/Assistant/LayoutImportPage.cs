@@ -8,10 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Brivelin.CyAEC;
-using Brivelin.CyAEC.Elements;
 using Brivelin.CyCore;
-using Brivelin.CyCore.Collections;
-using Brivelin.CyCore.Document;
 using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyCore.Hatchures;
 using Brivelin.CyCore.Measurement;
@@ -20,8 +17,6 @@ using Brivelin.CyCore.V2D;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyMath;
-using Brivelin.CyMath.Geo2D;
-using Brivelin.CyUtil.IO;
 using Brivelin.PlugIns.FRWPlan.Base;
 using Brivelin.PlugIns.FRWPlan.Resources;
 
@@ -256,7 +251,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     // The frame template is picked by language folder and by paper name, for
                     // example "DIN_A3-1_100.cys" for A3. The file is therefore a 1:100 frame.
                     string fileName = System.IO.Path.Combine(IOManager.IORegistry[CyFileType.CommonResource].DefaultPaths.GetDefaultPath(), "1_FR", "Zeichnungsrahmen", planData.CurrentLanguage, "DIN_" + planData.PrintDocument.DefaultPageSettings.PaperSize.PaperName + "-1_100.cys");
-                    FRWPlan.Base.BaseFEPFrame frame = new FRWPlan.Base.BaseFEPFrame(Application.ActiveDocument, null, fileName);
+                    Base.BaseFEPFrame frame = new Base.BaseFEPFrame(Application.ActiveDocument, null, fileName);
                     // Insertion is not undoable. Frames are instead removed explicitly by
                     // DeleteFrames when the dialog is not confirmed or the frame is rebuilt.
                     Application.ActiveDocument.Insert(frame, Application.ActiveFoil, Brivelin.CyCore.Document.UndoMode.No);
@@ -403,7 +398,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                         Vector2 center = planData.SelectedV2DObjects.GetBoundingBox().GetCenter();
 
                         string fileName = System.IO.Path.Combine(IOManager.IORegistry[CyFileType.CommonResource].DefaultPaths.GetDefaultPath(), "1_FR", "Zeichnungsrahmen", planData.CurrentLanguage, "DIN_" + planData.PrintDocument.DefaultPageSettings.PaperSize.PaperName + "-1_100.cys");
-                        FRWPlan.Base.BaseFEPFrame frame = new FRWPlan.Base.BaseFEPFrame(Application.ActiveDocument, null, fileName);
+                        Base.BaseFEPFrame frame = new Base.BaseFEPFrame(Application.ActiveDocument, null, fileName);
                         Application.ActiveDocument.Insert(frame, Application.ActiveFoil, Brivelin.CyCore.Document.UndoMode.No);
 
                         bool val = frame.InitializeUpdate();

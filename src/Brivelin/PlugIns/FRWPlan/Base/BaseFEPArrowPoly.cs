@@ -1,14 +1,10 @@
 using Brivelin.CyCore;
-using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyGUI;
 using Brivelin.CyMath;
-using Brivelin.CyMath.Collections;
-using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyUtil;
-using Brivelin.CyUtil.Attributes;
 using System;
 using System.Collections;
 using System.Drawing;

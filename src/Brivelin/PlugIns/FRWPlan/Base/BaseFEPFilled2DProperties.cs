@@ -4,8 +4,6 @@ using Brivelin.CyCore.Hatchures;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyUtil;
-using Brivelin.CyUtil.Attributes;
-using Brivelin.CyUtil.Configuration;
 using System;
 using System.Runtime.Serialization;
 namespace Brivelin.PlugIns.FRWPlan.Base

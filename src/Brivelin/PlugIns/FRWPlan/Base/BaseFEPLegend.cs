@@ -2,12 +2,9 @@ using System;
 using System.Runtime.Serialization;
 
 using Brivelin.CyCore;
-using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyUtil;
-using Brivelin.CyUtil.Attributes;
-using Brivelin.CyUtil.Logging;
 
 namespace Brivelin.PlugIns.FRWPlan.Base
 {

@@ -6,18 +6,13 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using System.Text;
 using Brivelin.CyCore;
-using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyMath;
-using Brivelin.CyMath.Collections;
-using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Util;
 using Brivelin.CyUtil;
-using Brivelin.CyUtil.Attributes;
 
 namespace Brivelin.PlugIns.FRWPlan.Base
 {

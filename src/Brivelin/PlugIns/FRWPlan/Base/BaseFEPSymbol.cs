@@ -2,14 +2,11 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using Brivelin.CyCore;
-using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyMath;
-using Brivelin.CyMath.Geo2D;
-using Brivelin.CyUtil.Attributes;
 
 namespace Brivelin.PlugIns.FRWPlan.Base
 {

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using Brivelin.CyCore;
-using Brivelin.CyCore.Text;
 using Brivelin.CyMath;
 
 namespace Brivelin.PlugIns.FRWPlan.Base

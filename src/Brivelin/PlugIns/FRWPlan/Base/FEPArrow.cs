@@ -1,16 +1,12 @@
 using System;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Graphics2D;
-using Brivelin.CyCore.Serialization;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyMath;
-using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyUtil;
-using Brivelin.CyUtil.Serialization;
 using System.Runtime.Serialization;
-using Brivelin.CyUtil.Attributes;
 
 using Brivelin.PlugIns.FRWPlan.Resources;
 

@@ -8,15 +8,10 @@ using Brivelin.CyCore;
 using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyGUI;
 using Brivelin.CyGUI.Base;
-using Brivelin.CyGUI.CyModifyTool;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyMath;
-using Brivelin.CyMath.CyGeometry;
 using Brivelin.CyUtil;
-using Brivelin.CyUtil.Logging;
-using Brivelin.CyUtil.SpecializedTypes;
 
-using Brivelin.PlugIns.FRWPlan.Functionality;
 
 namespace Brivelin.PlugIns.FRWPlan.Base
 {

@@ -2,17 +2,12 @@ using System;
 using System.Runtime.Serialization;
 
 using Brivelin.CyCore;
-using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Graphics2D;
-using Brivelin.CyCore.Graphics2D.Topology;
-using Brivelin.CyCore.Symbols;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyUtil;
-using Brivelin.CyUtil.Attributes;
-using Brivelin.CyUtil.Logging;
 
 using Brivelin.PlugIns.FRWPlan.Resources;
 

@@ -6,7 +6,6 @@ using Brivelin.CyCore.Hatchures;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyUtil;
-using Brivelin.CyUtil.Attributes;
 
 namespace Brivelin.PlugIns.FRWPlan.Base
 {

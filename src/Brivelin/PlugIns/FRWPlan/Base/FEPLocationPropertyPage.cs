@@ -187,11 +187,11 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 			componentResourceManager.ApplyResources(this.previewPanel, "previewPanel");
 			this.previewPanel.Name = "previewPanel";
 			this.previewPanel.Paint += this.previewPanel_Paint;
-			this.prvFillProperties.Cursor = Cursors.Hand;
+			this.prvFillProperties.Cursor = System.Windows.Forms.Cursors.Hand;
 			this.prvFillProperties.FillProperties = null;
 			componentResourceManager.ApplyResources(this.prvFillProperties, "prvFillProperties");
 			this.prvFillProperties.Name = "prvFillProperties";
-			this.prvLineProperties.Cursor = Cursors.Hand;
+			this.prvLineProperties.Cursor = System.Windows.Forms.Cursors.Hand;
 			componentResourceManager.ApplyResources(this.prvLineProperties, "prvLineProperties");
 			this.prvLineProperties.Name = "prvLineProperties";
 			componentResourceManager.ApplyResources(this.lblFilling, "lblFilling");

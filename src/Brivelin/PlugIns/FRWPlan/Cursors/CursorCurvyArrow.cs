@@ -1,6 +1,5 @@
 using System.Drawing;
 using Brivelin.CyMath;
-using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Cursors;

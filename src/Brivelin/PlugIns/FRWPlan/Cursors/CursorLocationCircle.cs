@@ -1,14 +1,10 @@
 using System.Drawing;
 using Brivelin.CyAEC;
 using Brivelin.CyCore;
-using Brivelin.CyCore.Base;
 using Brivelin.CyCore.Cursors;
 using Brivelin.CyCore.Tools;
-using Brivelin.CyGUI.HelperDialogs;
-using Brivelin.CyGUI.PropBox;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Util;
 using Brivelin.CyUtil;
 using Brivelin.PlugIns.FRWPlan.Base;
 using Brivelin.PlugIns.FRWPlan.Tools;

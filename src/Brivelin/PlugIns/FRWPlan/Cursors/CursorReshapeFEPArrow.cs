@@ -1,14 +1,11 @@
 using System;
 using System.Drawing;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Geo2D;
-using Brivelin.CyMath.Collections;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Cursors;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyUtil;
 using Brivelin.CyMath;
-using Brivelin.CyMath.Util;
 
 namespace Brivelin.PlugIns.FRWPlan.Cursors
 {

@@ -9,16 +9,13 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Brivelin.CyCore;
-using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyGUI.Controls;
 using Brivelin.CyMath;
-using Brivelin.CyMath.Geo2D;
 using Brivelin.CyUtil;
-using Brivelin.CyUtil.IO;
 
 using Brivelin.PlugIns.FRWPlan.Base;
 using Brivelin.PlugIns.FRWPlan.Assistant;
@@ -131,37 +128,37 @@ public class LegendOptionsControl : ToolOptionsControl
         cboLanguageSelection.Items.Add(Strings.strEnglish);
 
         // Select first item as active item
-        cboLanguageSelection.SelectedIndex = FRWPlanSettingsData.CurrentLanguage == "de-DE" ? 0 : 1;
+        cboLanguageSelection.SelectedIndex = FRWPlan.FRWPlanSettingsData.CurrentLanguage == "de-DE" ? 0 : 1;
 
         // Lege temporäre Referenz auf Legendenobjektliste fest
         legendObjects = ((BGroup)parentTool.Foil).BaseObjectList;
 
         // The shared legend list is emptied so that it matches the grid, which CreateLegend fills
         // from scratch.
-        FRWPlanSettingsData.LegendSymbols.Clear();
+        FRWPlan.FRWPlanSettingsData.LegendSymbols.Clear();
 
-        FRWPlanSettingsData.LegendName = Strings.strLegend;
+        FRWPlan.FRWPlanSettingsData.LegendName = Strings.strLegend;
 
         // Keeps a print document already chosen earlier; the application default is taken only the
         // first time.
-        if (FRWPlanSettingsData.PrintDocument == null)
+        if (FRWPlan.FRWPlanSettingsData.PrintDocument == null)
         {
-            FRWPlanSettingsData.PrintDocument = Application.PrintDocument;
+            FRWPlan.FRWPlanSettingsData.PrintDocument = Application.PrintDocument;
         }
 
         // Texteigenschaften einrichten
 
         tdsTitleTextProperties.TextPositionControlsEnabled = false;
-        tdsTitleTextProperties.TextData = FRWPlanSettingsData.LegendTitleTextProperties.TextData;
+        tdsTitleTextProperties.TextData = FRWPlan.FRWPlanSettingsData.LegendTitleTextProperties.TextData;
 
         tdsSymbolTextProperties.TextPositionControlsEnabled = false;
-        tdsSymbolTextProperties.TextData = FRWPlanSettingsData.LegendLineTextProperties.TextData;
+        tdsSymbolTextProperties.TextData = FRWPlan.FRWPlanSettingsData.LegendLineTextProperties.TextData;
 
         // Texteigenschaften an Routinen anhängen 
         tdsTitleTextProperties.TextDataChanged += this.tdsTitleTextProperties_TextDataChanged;
         tdsSymbolTextProperties.TextDataChanged += this.tdsSymbolTextProperties_TextDataChanged;
 
-        numSymbolWidth.Value = FRWPlanSettingsData.NewSymbolWidth;
+        numSymbolWidth.Value = FRWPlan.FRWPlanSettingsData.NewSymbolWidth;
         numSymbolWidth.ValueChanged += this.numSymbolWidth_ValueChanged;
         // ValueChanging and ValueChanged both store the width and rebuild the outline, so the
         // outline follows the value while it is being edited, not only after it is committed.
@@ -169,7 +166,7 @@ public class LegendOptionsControl : ToolOptionsControl
 
         // Rahmenlinien in Vorschau festlegen und anzeigen
 
-        lppFrame.LineProperties = FRWPlanSettingsData.FrameLineProperties;
+        lppFrame.LineProperties = FRWPlan.FRWPlanSettingsData.FrameLineProperties;
 
         // Legende aus der Ansicht erstellen
         CreateLegend(false, true);
@@ -179,7 +176,7 @@ public class LegendOptionsControl : ToolOptionsControl
 
     private void numSymbolWidth_ValueChanging(object sender, EventArgs e)
     {
-        FRWPlanSettingsData.NewSymbolWidth = numSymbolWidth.Value;
+        FRWPlan.FRWPlanSettingsData.NewSymbolWidth = numSymbolWidth.Value;
 
         // ReSharper disable once MergeCastWithTypeCheck
         (this.ParentTool as ToolSymbolLegend)?.GetPoly();
@@ -187,7 +184,7 @@ public class LegendOptionsControl : ToolOptionsControl
 
     private void numSymbolWidth_ValueChanged(object sender, EventArgs e)
     {
-        FRWPlanSettingsData.NewSymbolWidth = numSymbolWidth.Value;
+        FRWPlan.FRWPlanSettingsData.NewSymbolWidth = numSymbolWidth.Value;
 
         // ReSharper disable once MergeCastWithTypeCheck
         (this.ParentTool as ToolSymbolLegend)?.GetPoly();
@@ -262,7 +259,7 @@ public class LegendOptionsControl : ToolOptionsControl
 
     private void tbTitle_TextChanged(object sender, EventArgs e)
     {
-        FRWPlanSettingsData.LegendName = tbTitle.Text;
+        FRWPlan.FRWPlanSettingsData.LegendName = tbTitle.Text;
     }
 
     private void cboLegendType_SelectedIndexChanged(object sender, EventArgs e)
@@ -289,10 +286,10 @@ public class LegendOptionsControl : ToolOptionsControl
             // Index 0 is the fire legend ("BR"), anything else the accident legend ("NF"),
             // matching the order the items are added in the constructor.
             string legendType = cboPredefinedLegend.SelectedIndex == 0 ? "BR" : "NF";
-            string currentLanguage = FRWPlanSettingsData.CurrentLanguage;
+            string currentLanguage = FRWPlan.FRWPlanSettingsData.CurrentLanguage;
             // The file is chosen by language and paper name, for example
             // "1_FR/Legenden/de-DE/DIN-A4/BR_A4-1_100.cys" for the fire legend on A4.
-            string paperFormat = FRWPlanSettingsData.PrintDocument.DefaultPageSettings.PaperSize.PaperName;
+            string paperFormat = FRWPlan.FRWPlanSettingsData.PrintDocument.DefaultPageSettings.PaperSize.PaperName;
             // ReSharper disable once LocalizableElement
             string filename = System.IO.Path.Combine(
                 IOManager.IORegistry[CyFileType.Document].DefaultPaths[0].Path,
@@ -354,14 +351,14 @@ public class LegendOptionsControl : ToolOptionsControl
             if(dataGridViewRow.Cells[0].EditedFormattedValue is true)
             {
                 // Ressourcensprache anpassen.
-                SymbolDescription descr = symbolDescriptions.FirstOrDefault(x => symbolFiles.Contains(x.Name) && x.Country == FRWPlanSettingsData.CurrentLanguage);
+                SymbolDescription descr = symbolDescriptions.FirstOrDefault(x => symbolFiles.Contains(x.Name) && x.Country == FRWPlan.FRWPlanSettingsData.CurrentLanguage);
 
-                FRWPlanSettingsData.LegendSymbols[row].SymbolChecked = true;
-                FRWPlanSettingsData.LegendSymbols[row].SymbolDescription = descr != null ? descr.Description : dataGridViewRow.Cells[2].Value?.ToString() ?? string.Empty;
+                FRWPlan.FRWPlanSettingsData.LegendSymbols[row].SymbolChecked = true;
+                FRWPlan.FRWPlanSettingsData.LegendSymbols[row].SymbolDescription = descr != null ? descr.Description : dataGridViewRow.Cells[2].Value?.ToString() ?? string.Empty;
             }
             else
             {
-                FRWPlanSettingsData.LegendSymbols[row].SymbolChecked = false;
+                FRWPlan.FRWPlanSettingsData.LegendSymbols[row].SymbolChecked = false;
             }
         }
 
@@ -383,7 +380,7 @@ public class LegendOptionsControl : ToolOptionsControl
         for (int row = 0; row < dgvSymbols.Rows.Count; row++)
         {
             DataGridViewRow dataGridViewRow = dgvSymbols.Rows[row];
-            FRWPlanSettingsData.LegendSymbols[row].SymbolDescription = dataGridViewRow.Cells[2].Value?.ToString() ?? string.Empty;
+            FRWPlan.FRWPlanSettingsData.LegendSymbols[row].SymbolDescription = dataGridViewRow.Cells[2].Value?.ToString() ?? string.Empty;
         }
 
         // ReSharper disable once MergeCastWithTypeCheck
@@ -394,7 +391,7 @@ public class LegendOptionsControl : ToolOptionsControl
     {
         // Index 0 is German, every other index English, matching the order the items are added in
         // the constructor.
-        FRWPlanSettingsData.CurrentLanguage = cboLanguageSelection.SelectedIndex == 0 ? "de-DE" : "en-GB";
+        FRWPlan.FRWPlanSettingsData.CurrentLanguage = cboLanguageSelection.SelectedIndex == 0 ? "de-DE" : "en-GB";
 
         // Only a predefined legend is reloaded in the new language. The symbol grid keeps its
         // existing descriptions until the list is rebuilt.
@@ -543,7 +540,7 @@ public class LegendOptionsControl : ToolOptionsControl
     {
         dgvSymbols.Rows.Clear();
 
-        FRWPlanSettingsData.LegendSymbols.Clear();
+        FRWPlan.FRWPlanSettingsData.LegendSymbols.Clear();
             
         ILoader loaderX = null;
 
@@ -614,7 +611,7 @@ public class LegendOptionsControl : ToolOptionsControl
                     // The description is the first one whose Name occurs anywhere in the file path
                     // and whose Country equals the current language. If none matches, the name
                     // from the preview info is used.
-                    SymbolDescription symbolDescription = symbolDescriptions.FirstOrDefault(x=> enumerateFile.Contains(x.Name) && x.Country == FRWPlanSettingsData.CurrentLanguage);
+                    SymbolDescription symbolDescription = symbolDescriptions.FirstOrDefault(x=> enumerateFile.Contains(x.Name) && x.Country == FRWPlan.FRWPlanSettingsData.CurrentLanguage);
 
                     string strName = symbolDescription == null ?  infoX.Name : symbolDescription.Description;
 
@@ -623,7 +620,7 @@ public class LegendOptionsControl : ToolOptionsControl
                     dgvSymbols.Rows.Add(clear, infoX.Image, strName, enumerateFile);
 
                     // Entsprechende Liste muss definiert sein
-                    FRWPlanSettingsData.LegendSymbols.Add(SetLegendSymbol(clear, enumerateFile,strName ,symbol.V2DObjects));
+                    FRWPlan.FRWPlanSettingsData.LegendSymbols.Add(SetLegendSymbol(clear, enumerateFile,strName ,symbol.V2DObjects));
 
                     symbol.Dispose();
                 }
@@ -654,7 +651,7 @@ public class LegendOptionsControl : ToolOptionsControl
                     LegendSymbol legend = SetLegendSymbol(clear, fileToLoad, Strings.strArrowSingular,
                         symbol.V2DObjects);
 
-                    FRWPlanSettingsData.LegendSymbols.Add(legend);
+                    FRWPlan.FRWPlanSettingsData.LegendSymbols.Add(legend);
 
                     // The symbol is inserted into the view foil only long enough to render its
                     // preview, then removed again. Neither step is registered for undo, so the
@@ -702,7 +699,7 @@ public class LegendOptionsControl : ToolOptionsControl
                         Strings.strLocationSingular,
                         symbol.V2DObjects);
 
-                    FRWPlanSettingsData.LegendSymbols.Add(legend);
+                    FRWPlan.FRWPlanSettingsData.LegendSymbols.Add(legend);
                     symbol.Transformation.MoveTo(1000, 1000);
 
                     V2DPolygon polyObject = symbol.V2DObjects.OfType<V2DPolygon>().First();
@@ -728,7 +725,7 @@ public class LegendOptionsControl : ToolOptionsControl
         {
             // A new cursor and a new outline polygon are made because the legend contents changed;
             // the view is then redrawn.
-            theParentTool.Cursor = new ToolSymbolLegendCursor(theParentTool);
+            theParentTool.Cursor = new Cursors.SymbolLegendCursor(theParentTool);
 
             // Create poly from bbox
             theParentTool.GetPoly();

@@ -2,15 +2,9 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 
-using Brivelin.CyAEC.Elements;
 using Brivelin.CyCore;
-using Brivelin.CyCore.Collections;
-using Brivelin.CyCore.Geometry;
 using Brivelin.CyCore.Hatchures;
-using Brivelin.CyCore.Representation.Hatchure;
-using Brivelin.CyCore.Serialization.Native;
 using Brivelin.CyCore.Tools;
-using Brivelin.CyCore.UndoRedo;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyMath;
 using Brivelin.CyUtil;
@@ -55,7 +49,7 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
 			}
 			catch
 			{
-				this._colorCursor = Cursors.Cross;
+				this._colorCursor = System.Windows.Forms.Cursors.Cross;
 			}
 
 			try
@@ -64,20 +58,10 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
 			}
 			catch
 			{
-				this._uncolorCursor = Cursors.Cross;
+				this._uncolorCursor = System.Windows.Forms.Cursors.Cross;
 			}
 
-			// Both branches return the default cursor; the tag and untag cursors are applied in
-			// the mouse-enter handler.
-			cursor = delegate()
-			{
-				if (!(currentObject is BaseFloor obj))
-				{
-					return Cursors.Default;
-				}
-
-				return Cursors.Default;
-			};
+			cursor = new ChooseRoomCursors.ChooseRoomCursor(this);
 		}
 		#region Properties
 
@@ -159,7 +143,7 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
 			{
 				Brivelin.CyCore.Application.StatusbarText = string.Empty;
 
-				((viewMap as IViewMap)?.ViewForm).Cursor = Cursors.No;
+				((viewMap as IViewMap)?.ViewForm).Cursor = System.Windows.Forms.Cursors.No;
 				this.UpdateAllViews(ViewUpdateReason.NoOp);
 			}
 			else
@@ -173,7 +157,7 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
 		public override void OnDeactivate(Result result)
 		{
 			// Resets the cursor before the base deactivation so the tag cursor does not linger.
-			Cursor.Current = Cursors.Default;
+			Cursor.Current = System.Windows.Forms.Cursors.Default;
 			base.OnDeactivate(result);
 		}
 		/// <summary>

@@ -1,11 +1,8 @@
 using System;
 using System.Windows.Forms;
 using Brivelin.CyCore;
-using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Tools;
-using Brivelin.CyCore.UndoRedo;
 using Brivelin.CyMath;
-using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.Windows.Forms;

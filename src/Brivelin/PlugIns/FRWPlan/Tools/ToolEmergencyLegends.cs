@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Tools;
-using Brivelin.CyCore.UndoRedo;
 using Brivelin.CyMath;
 using Brivelin.PlugIns.FRWPlan.View;
 

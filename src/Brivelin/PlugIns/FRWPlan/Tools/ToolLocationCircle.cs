@@ -1,6 +1,5 @@
 using System;
 using Brivelin.CyCore;
-using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Cursors;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyMath;

@@ -4,7 +4,6 @@ using Brivelin.CyCore;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Geo2D;
 using Brivelin.CyUtil;
 
 using Brivelin.PlugIns.FRWPlan.Base;

@@ -3,18 +3,14 @@ using System.Linq;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Cursors;
 using Brivelin.CyCore.Hatchures;
-using Brivelin.CyCore.Text;
 using Brivelin.CyCore.Tools;
-using Brivelin.CyCore.UndoRedo;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyMath;
-using Brivelin.CyMath.Geo2D;
 using Brivelin.PlugIns.FRWPlan.Base;
 using Brivelin.PlugIns.FRWPlan.View;
 using Brivelin.PlugIns.FRWPlan.Assistant;
 using Brivelin.PlugIns.FRWPlan.Cursors;
 using Brivelin.CyGUI.Drawing;
-using Brivelin.CyCore.Collections;
 using System.Collections.Generic;
 
 namespace Brivelin.PlugIns.FRWPlan.Tools
@@ -56,15 +52,15 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
       // Only create if there's a layout viewmap, and if some symbols should be shown
       if ((this.currentViewMap is CyCore.ViewMap2D) &&
           (this.currentViewMap.ViewMan is FEPViewManTopView) &&
-          (FRWPlanSettingsData.LegendSymbols.Count > 0))
+          (FRWPlan.FRWPlanSettingsData.LegendSymbols.Count > 0))
       {
         // Create a legend
         V2DObjectList legend = new V2DObjectList();
 
-        TextProperties titleTextProps = FRWPlanSettingsData.LegendTitleTextProperties;
+        TextProperties titleTextProps = FRWPlan.FRWPlanSettingsData.LegendTitleTextProperties;
         // The settings text properties object is modified in place, so its Text is overwritten on
         // every layout.
-        titleTextProps.Text = FRWPlanSettingsData.LegendName;
+        titleTextProps.Text = FRWPlan.FRWPlanSettingsData.LegendName;
         titleTextProps.CreateFontObject();
         Double titleWidth = 0.0;
         Double titleHeight = 0.0;
@@ -84,7 +80,7 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
                                     10);
         legend.Add(title);
 
-        TextProperties lineTextProps = FRWPlanSettingsData.LegendLineTextProperties;
+        TextProperties lineTextProps = FRWPlan.FRWPlanSettingsData.LegendLineTextProperties;
         // The longest checked description sets the width column, so every row uses the same box
         // width.
         lineTextProps.Text = GetLongest();
@@ -93,10 +89,10 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
         Double lineHeight = 0.0;
         lineTextProps.UpdateWorldDimensions(this.startViewMap.ViewMan.View, ref lineWidth, ref lineHeight);
 
-        Double symbolWidth = GetMaxSymbolWidth(FRWPlanSettingsData.LegendSymbols);
+        Double symbolWidth = GetMaxSymbolWidth(FRWPlan.FRWPlanSettingsData.LegendSymbols);
         // The widest symbol is measured but then replaced by the configured symbol width; all
         // symbols are scaled to NewSymbolWidth below.
-        symbolWidth = FRWPlanSettingsData.NewSymbolWidth;
+        symbolWidth = FRWPlan.FRWPlanSettingsData.NewSymbolWidth;
 
         // Rows start below the title; top then decreases by one symbol height per checked row.
         Double top = -titleWidth;
@@ -104,11 +100,11 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
         // offsetYindex adds a gap between the symbols
         Int32 offsetYindex = 1;
 
-        for (Int32 i = 0; i < FRWPlanSettingsData.LegendSymbols.Count; ++i)
+        for (Int32 i = 0; i < FRWPlan.FRWPlanSettingsData.LegendSymbols.Count; ++i)
         {
-          if (FRWPlanSettingsData.LegendSymbols[i].SymbolChecked)
+          if (FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolChecked)
           {
-            lineTextProps.Text = FRWPlanSettingsData.LegendSymbols[i].SymbolDescription;
+            lineTextProps.Text = FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolDescription;
             Double localwidth = 0;
             Double localheight = 0;
             lineTextProps.UpdateWorldDimensions(this.startViewMap.ViewMan.View, ref localwidth, ref localheight);
@@ -116,8 +112,8 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
             Double localBBoxWidth = lineWidth + symbolWidth + 0.5;
 
             // the symbol's height is the symbol width set in the settings
-            Double localSymbolheight = FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.GetBoundingBox().Height;
-            localSymbolheight = FRWPlanSettingsData.NewSymbolWidth;
+            Double localSymbolheight = FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.GetBoundingBox().Height;
+            localSymbolheight = FRWPlan.FRWPlanSettingsData.NewSymbolWidth;
 
             // Each row drops an extra 0.04 per index, so the third checked row sits 0.12 lower
             // than its height stacking alone.
@@ -136,9 +132,9 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
                                        10);
             legend.Add(line);
 
-            V2DObjectList localSymbolObjectList = (FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.Clone() as V2DObjectList);
+            V2DObjectList localSymbolObjectList = (FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.Clone() as V2DObjectList);
             // A symbol with zero bounding-box width makes zoom infinite.
-            Double zoom = FRWPlanSettingsData.NewSymbolWidth / localSymbolObjectList.GetBoundingBox().Width;
+            Double zoom = FRWPlan.FRWPlanSettingsData.NewSymbolWidth / localSymbolObjectList.GetBoundingBox().Width;
             Matrix4 matrix = Matrix4.Scaling(zoom, zoom, 1.0);
             localSymbolObjectList.Transform(matrix);
             localSymbolObjectList.Translate(-(localBBoxWidth / 2) + (symbolWidth / 2), -0.5 + top - (localSymbolheight / 2) - (offsetYindex * 0.04));
@@ -176,7 +172,7 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
 
       this.GetPoly();
 
-      this.cursor = new CursorLegend(this);
+      this.cursor = new SymbolLegendCursor(this);
     }
 
     protected override Result TransferPoint(Vector3 point)
@@ -194,13 +190,13 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
       // add a new legend object if check it's necessary (in the top view)
       if ((this.currentViewMap is CyCore.ViewMap2D) &&
           (this.currentViewMap.ViewMan is FEPViewManTopView) &&
-          (FRWPlanSettingsData.LegendSymbols.Count > 0))
+          (FRWPlan.FRWPlanSettingsData.LegendSymbols.Count > 0))
       {
         // Create a legend
         V2DObjectList legend = new V2DObjectList();
 
-        TextProperties titleTextProps = FRWPlanSettingsData.LegendTitleTextProperties;
-        titleTextProps.Text = FRWPlanSettingsData.LegendName;
+        TextProperties titleTextProps = FRWPlan.FRWPlanSettingsData.LegendTitleTextProperties;
+        titleTextProps.Text = FRWPlan.FRWPlanSettingsData.LegendName;
         titleTextProps.CreateFontObject();
         Double titleWidth = 0.0;
         Double titleHeight = 0.0;
@@ -220,34 +216,34 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
                                     10);
         legend.Add(title);
 
-        TextProperties lineTextProps = FRWPlanSettingsData.LegendLineTextProperties;
+        TextProperties lineTextProps = FRWPlan.FRWPlanSettingsData.LegendLineTextProperties;
         lineTextProps.Text = GetLongest();
         lineTextProps.CreateFontObject();
         Double lineWidth = 0.0;
         Double lineHeight = 0.0;
         lineTextProps.UpdateWorldDimensions(this.startViewMap.ViewMan.View, ref lineWidth, ref lineHeight);
 
-        Double symbolWidth = GetMaxSymbolWidth(FRWPlanSettingsData.LegendSymbols);
-        symbolWidth = FRWPlanSettingsData.NewSymbolWidth;
+        Double symbolWidth = GetMaxSymbolWidth(FRWPlan.FRWPlanSettingsData.LegendSymbols);
+        symbolWidth = FRWPlan.FRWPlanSettingsData.NewSymbolWidth;
 
         Double top = -titleWidth;
 
         // offsetYindex adds a gap between the symbols
         Int32 offsetYindex = 1;
 
-        for (Int32 i = 0; i < FRWPlanSettingsData.LegendSymbols.Count; ++i)
+        for (Int32 i = 0; i < FRWPlan.FRWPlanSettingsData.LegendSymbols.Count; ++i)
         {
-          if (FRWPlanSettingsData.LegendSymbols[i].SymbolChecked)
+          if (FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolChecked)
           {
-            lineTextProps.Text = FRWPlanSettingsData.LegendSymbols[i].SymbolDescription;
+            lineTextProps.Text = FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolDescription;
             Double localwidth = 0;
             Double localheight = 0;
             lineTextProps.UpdateWorldDimensions(this.startViewMap.ViewMan.View, ref localwidth, ref localheight);
             Double localBBoxWidth = lineWidth + symbolWidth + 0.5;
 
             // the symbol's height is the symbol width set in the settings
-            Double localSymbolheight = FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.GetBoundingBox().Height;
-            localSymbolheight = FRWPlanSettingsData.NewSymbolWidth;
+            Double localSymbolheight = FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.GetBoundingBox().Height;
+            localSymbolheight = FRWPlan.FRWPlanSettingsData.NewSymbolWidth;
 
             V2DText line = new V2DText(new Vector2((-localBBoxWidth / 2) + symbolWidth + 0.5, -0.5 + top - (localSymbolheight / 2) - (offsetYindex * 0.04) + (localwidth / 2)),
                                        lineTextProps.Text,
@@ -264,8 +260,8 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
                                        10);
             legend.Add(line);
 
-            V2DObjectList localSymbolObjectList = (FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.Clone() as V2DObjectList);
-            Double zoom = FRWPlanSettingsData.NewSymbolWidth / localSymbolObjectList.GetBoundingBox().Width;
+            V2DObjectList localSymbolObjectList = (FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.Clone() as V2DObjectList);
+            Double zoom = FRWPlan.FRWPlanSettingsData.NewSymbolWidth / localSymbolObjectList.GetBoundingBox().Width;
             Matrix4 matrix = Matrix4.Scaling(zoom, zoom, 1.0);
             localSymbolObjectList.Transform(matrix);
             localSymbolObjectList.Translate(-(localBBoxWidth / 2) + (symbolWidth / 2), -0.5 + top - (localSymbolheight / 2) - (offsetYindex * 0.04));
@@ -281,7 +277,7 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
         // Only the inserted legend gets a drawn frame; the preview keeps just the polygon.
         legend.Add(new V2DPolygon(poly,
                                   HatchFillProperties.Empty,
-                                  new LineProperties(FRWPlanSettingsData.FrameLineProperties),
+                                  new LineProperties(FRWPlan.FRWPlanSettingsData.FrameLineProperties),
                                   V2DObjectBehaviorFlags.Selectable |
                                   V2DObjectBehaviorFlags.ExposeVertices |
                                   V2DObjectBehaviorFlags.Visible));
@@ -320,7 +316,7 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
     private static String GetLongest()
     {
       String result = String.Empty;
-      foreach (LegendSymbol symbol in FRWPlanSettingsData.LegendSymbols.Where(e => e.SymbolChecked))
+      foreach (LegendSymbol symbol in FRWPlan.FRWPlanSettingsData.LegendSymbols.Where(e => e.SymbolChecked))
       {
         if (symbol.SymbolDescription.Length > result.Length)
         {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Runtime.Serialization;
 
 using Brivelin.CyCore.Hatchures;
-using Brivelin.CyCore.Views;
 using Brivelin.CyGUI.Drawing;
 
 namespace Brivelin.PlugIns.FRWPlan.View

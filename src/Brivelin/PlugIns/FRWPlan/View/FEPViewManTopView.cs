@@ -3,13 +3,8 @@ using System.Runtime.Serialization;
 using System.Linq;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Hatchures;
-using Brivelin.CyCore.ImportExport.XData;
-using Brivelin.CyCore.IO.Exporters.MotionIn;
-using Brivelin.CyCore.Serialization.Native;
-using Brivelin.CyCore.Serialization.XData;
 using Brivelin.CyMath;
 using Brivelin.CyUtil;
-using Brivelin.CyAEC.Elements;
 
 
 namespace Brivelin.PlugIns.FRWPlan.View

@@ -12,10 +12,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.Misc;
 
 using Cad.CyAEC;
-using Cad.CyAEC.Elements;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
-using Cad.CyCore.Document;
 using Cad.CyCore.Graphics2D;
 using Cad.CyCore.Hatchures;
 using Cad.CyCore.Measurement;
@@ -23,14 +20,10 @@ using Cad.CyCore.Printing;
 using Cad.CyCore.V2D;
 using Cad.CyGUI.Base;
 using Cad.CyGUI.Controls;
-using Cad.CyGUI.Dialog;
 using Cad.CyGUI.Drawing;
 using Cad.CyMath;
-using Cad.CyMath.Geo2D;
 using Cad.PlugIns.FRWPlan.Base;
-using Cad.PlugIns.FRWPlan.General;
 using Cad.PlugIns.FRWPlan.Resources;
-using Cad.CyUtil.IO;
 
 namespace Cad.PlugIns.FRWPlan.Assistant
 {
@@ -205,7 +198,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                         
                         // Insertion happens without undo because the frame is only a preview until
                         // the dialog is confirmed.
-                        Cad.CyCore.Application.ActiveDocument.Insert(fep, Cad.CyCore.Application.ActiveFoil, UndoMode.WithoutUndo);
+                        Cad.CyCore.Application.ActiveDocument.Insert(fep, Cad.CyCore.Application.ActiveFoil, Document.UndoMode.WithoutUndo);
                         bool initalized = fep.InitializeUpdate();
                         // The template is drawn at 1:100, so a factor of Scale/100 brings it to
                         // the chosen scale. For example, 1:50 gives 0.5 and 1:200 gives 2.
@@ -330,7 +323,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                         string path = Path.Combine(IOManager.IORegistry[CyFileType.PlotData].DefaultPaths.GetDefaultPath(), "1_FR", "Zeichnungsrahmen", settings.CurrentLanguage, 
                             "DIN_" + settings.PrintDocument.DefaultPageSettings.PaperSize.PaperName + "-1_100.cys");
                         BaseFEPFrame fep = new BaseFEPFrame(Cad.CyCore.Application.ActiveDocument, null, path);
-                        Cad.CyCore.Application.ActiveDocument.Insert(fep, Cad.CyCore.Application.ActiveFoil, UndoMode.WithoutUndo);
+                        Cad.CyCore.Application.ActiveDocument.Insert(fep, Cad.CyCore.Application.ActiveFoil, Document.UndoMode.WithoutUndo);
                         var initalized = fep.InitializeUpdate();
                         fep.Transformation.Scale(settings.FEPView2DProperties.Scale / 100, settings.FEPView2DProperties.Scale / 100);
                         fep.Transformation.MoveTo(center);
@@ -800,7 +793,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                 remove.Add(dFrame);
             }
 
-            Cad.CyCore.Application.ActiveDocument.Remove(remove, UndoMode.WithoutUndo);
+            Cad.CyCore.Application.ActiveDocument.Remove(remove, Document.UndoMode.WithoutUndo);
         }
 
         protected override void Dispose(bool disposing)
@@ -1015,7 +1008,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             // 
             // _wallRepresentationProperties
             // 
-            this._wallRepresentationProperties.Cursor = Cursors.Hand;
+            this._wallRepresentationProperties.Cursor = System.Windows.Forms.Cursors.Hand;
             this._wallRepresentationProperties.FillProperties = null;
             resources.ApplyResources(this._wallRepresentationProperties, "prvWallRepresentationProperties");
             this._wallRepresentationProperties.Name = "prvWallRepresentationProperties";

@@ -3,18 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
 using Cad.CyCore.V2D;
 using Cad.CyGUI.Base;
 using Cad.CyGUI.Drawing;
 using Cad.CyMath;
-using Cad.CyMath.Collections;
-using Cad.CyMath.Geo2D;
 using Cad.CyMath.Geo3D;
-using Cad.CyMath.Util;
 using Cad.CyUtil;
-using Cad.CyUtil.Attributes;
-using Cad.CyUtil.IO;
 
 namespace Cad.PlugIns.FRWPlan.Base
 {

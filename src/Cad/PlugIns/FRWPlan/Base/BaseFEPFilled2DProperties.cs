@@ -7,8 +7,6 @@ using Cad.CyCore.Hatchures;
 using Cad.CyGUI.Base;
 using Cad.CyGUI.Drawing;
 using Cad.CyUtil;
-using Cad.CyUtil.Attributes;
-using Cad.CyUtil.Configuration;
 
 namespace Cad.PlugIns.FRWPlan.Base
 {

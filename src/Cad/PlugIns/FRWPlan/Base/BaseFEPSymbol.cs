@@ -1,14 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
-using Cad.CyCore.Colors;
 using Cad.CyCore.Graphics2D;
-using Cad.CyCore.Geo3D;
-using Cad.CyCore.Info;
-using Cad.CyCore.Snapping;
-using Cad.CyCore.Serialization;
-using Cad.CyCore.Text;
 using Cad.CyCore.Hatchures;
 using Cad.CyCore.V2D;
 using Cad.CyGUI.Base;
@@ -16,8 +9,6 @@ using Cad.CyGUI.Drawing;
 using Cad.CyMath;
 using Cad.CyMath.Geo3D;
 using Cad.CyUtil;
-using Cad.CyUtil.Attributes;
-using Cad.PlugIns.FRWPlan.Properties;
 using Cad.PlugIns.FRWPlan.Resources;
 
 namespace Cad.PlugIns.FRWPlan.Base

@@ -1,21 +1,12 @@
 using System;
 using System.Runtime.Serialization;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
-using Cad.CyCore.Colors;
-using Cad.CyCore.Info;
-using Cad.CyCore.Snapping;
-using Cad.CyCore.Serialization;
-using Cad.CyCore.Text;
 using Cad.CyCore.V2D;
 using Cad.CyGUI.Base;
 using Cad.CyGUI.Controls;
-using Cad.CyGUI.Dialogs;
 using Cad.CyGUI.Drawing;
 using Cad.CyMath;
 using Cad.CyUtil;
-using Cad.CyUtil.Attributes;
-using Cad.PlugIns.FRWPlan.Properties;
 using Cad.PlugIns.FRWPlan.Resources;
 
 namespace Cad.PlugIns.FRWPlan.Base

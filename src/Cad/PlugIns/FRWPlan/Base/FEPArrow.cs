@@ -4,9 +4,7 @@ using Cad.CyCore;
 using Cad.CyCore.V2D;
 using Cad.CyCore.Graphics2D;
 using Cad.CyMath;
-using Cad.CyMath.Geo2D;
 using Cad.CyMath.Geo3D;
-using Cad.CyUtil.Attributes;
 using Cad.CyUtil;
 using Cad.PlugIns.FRWPlan.Resources;
 using Cad.CyGUI.Base;
@@ -50,14 +48,14 @@ namespace Cad.PlugIns.FRWPlan.Base
             // Seven points mark a straight arrow: two shaft ends and five head points. Any other
             // count is read as the nine-point bent arrow, so a polygon with fewer than nine points
             // would index past its end in the else branch.
-            if (hg.PointCount == 7) {
+            if (polygon.PointCount == 7) {
                 // A straight arrow has no knee, so any stored angle point is dropped to keep the
                 // properties in step with the outline.
                 properties.AnglePoint = null;
                 // The shaft centre line is taken from the midpoints of opposite outline points, so
                 // the width can change while start and end stay fixed.
-                Vector3 v3Start = new Vector3(hg.Points[0].MidPoint(hg.Points[6]));
-                Vector3 v3End = new Vector3(hg.Points[1].MidPoint(hg.Points[5]));
+                Vector3 v3Start = new Vector3(polygon.Points[0].MidPoint(polygon.Points[6]));
+                Vector3 v3End = new Vector3(polygon.Points[1].MidPoint(polygon.Points[5]));
                 Vector2 start = new Vector2(v3Start);
                 Vector2 end = new Vector2(v3End);
                 // The direction is normalised, so each offset below is in drawing units. If start
@@ -77,21 +75,21 @@ namespace Cad.PlugIns.FRWPlan.Base
                 Vector2 end4 = end.AddedToPoint(halfWidth * 2, disp);
                 Vector2 end5 = end.AddedToPoint(halfWidth * 2, perpDispLeft);
                 // (start2) -- (end2) -- (end3) -- (end4) -- (end5) -- (end1) -- (start1) -- (start2)
-                hg.Points.Clear();
-                hg.Points.Add(new Vector3(start2.x, start2.y, c_z));
-                hg.Points.Add(new Vector3(end2.x, end2.y, c_z));
-                hg.Points.Add(new Vector3(end3.x, end3.y, c_z));
-                hg.Points.Add(new Vector3(end4.x, end4.y, c_z));
-                hg.Points.Add(new Vector3(end5.x, end5.y, c_z));
-                hg.Points.Add(new Vector3(end1.x, end1.y, c_z));
-                hg.Points.Add(new Vector3(start1.x, start1.y, c_z));
-                hg.Closed = true;
+                polygon.Points.Clear();
+                polygon.Points.Add(new Vector3(start2.x, start2.y, c_z));
+                polygon.Points.Add(new Vector3(end2.x, end2.y, c_z));
+                polygon.Points.Add(new Vector3(end3.x, end3.y, c_z));
+                polygon.Points.Add(new Vector3(end4.x, end4.y, c_z));
+                polygon.Points.Add(new Vector3(end5.x, end5.y, c_z));
+                polygon.Points.Add(new Vector3(end1.x, end1.y, c_z));
+                polygon.Points.Add(new Vector3(start1.x, start1.y, c_z));
+                polygon.Closed = true;
             } else {
                 // Nine points: start, knee and end midpoints come from the pairs 0/8, 1/7 and 2/6,
                 // matching the order written below.
-                Vector3 v3Start = new Vector3(hg.Points[0].MidPoint(hg.Points[8]));
-                Vector3 v3Knee = new Vector3(hg.Points[1].MidPoint(hg.Points[7]));
-                Vector3 v3End = new Vector3(hg.Points[2].MidPoint(hg.Points[6]));
+                Vector3 v3Start = new Vector3(polygon.Points[0].MidPoint(polygon.Points[8]));
+                Vector3 v3Knee = new Vector3(polygon.Points[1].MidPoint(polygon.Points[7]));
+                Vector3 v3End = new Vector3(polygon.Points[2].MidPoint(polygon.Points[6]));
                 Vector2 start = new Vector2(v3Start);
                 Vector2 knee = new Vector2(v3Knee);
                 Vector2 end = new Vector2(v3End);
@@ -126,22 +124,22 @@ namespace Cad.PlugIns.FRWPlan.Base
                 Vector2 turn1 = sideLine11.Intersection(sideLine21).Intersection2;
                 Vector2 turn2 = sideLine12.Intersection(sideLine22).Intersection2;
                 // clockwise: (start2) -- (turn1) -- (end2) -- (end3) -- (end4) -- (end5) -- (end1) -- (turn2) -- (start1) -- (start2)
-                hg.Points.Clear();
-                hg.Points.Add(new Vector3(start2.x, start2.y, c_z));
-                hg.Points.Add(new Vector3(turn1.x, turn1.y, c_z));
-                hg.Points.Add(new Vector3(end2.x, end2.y, c_z));
+                polygon.Points.Clear();
+                polygon.Points.Add(new Vector3(start2.x, start2.y, c_z));
+                polygon.Points.Add(new Vector3(turn1.x, turn1.y, c_z));
+                polygon.Points.Add(new Vector3(end2.x, end2.y, c_z));
                 // The head is aligned with the second segment only, because it sits at the end of
                 // the bent arrow.
                 Vector2 end3 = end.AddedToPoint(halfWidth * 2, perpDispRight2);
                 Vector2 end4 = end.AddedToPoint(halfWidth * 2, disp2);
                 Vector2 end5 = end.AddedToPoint(halfWidth * 2, perpDispLeft2);
-                hg.Points.Add(new Vector3(end3.x, end3.y, c_z));
-                hg.Points.Add(new Vector3(end4.x, end4.y, c_z));
-                hg.Points.Add(new Vector3(end5.x, end5.y, c_z));
-                hg.Points.Add(new Vector3(end1.x, end1.y, c_z));
-                hg.Points.Add(new Vector3(turn2.x, turn2.y, c_z));
-                hg.Points.Add(new Vector3(start1.x, start1.y, c_z));
-                hg.Closed = true;
+                polygon.Points.Add(new Vector3(end3.x, end3.y, c_z));
+                polygon.Points.Add(new Vector3(end4.x, end4.y, c_z));
+                polygon.Points.Add(new Vector3(end5.x, end5.y, c_z));
+                polygon.Points.Add(new Vector3(end1.x, end1.y, c_z));
+                polygon.Points.Add(new Vector3(turn2.x, turn2.y, c_z));
+                polygon.Points.Add(new Vector3(start1.x, start1.y, c_z));
+                polygon.Closed = true;
             }
         }
 
@@ -174,8 +172,8 @@ namespace Cad.PlugIns.FRWPlan.Base
             ViewManSection viewManSection = viewMan as ViewManSection;
             // Section views get the polygon through InsertPoly3NoClip. Other views use InsertPoly3
             // with the same properties and flags.
-            if (viewManSection != null) viewManSection.InsertPoly3NoClip(this, this.hg, properties.LineProps, properties.FillProps, V2DObjectBehaviorFlags.WorkPlaneClipping | V2DObjectBehaviorFlags.AutoCreated | V2DObjectBehaviorFlags.FullSizeMarker);
-            else viewMan.InsertPoly3(this, this.hg, properties.LineProps, properties.FillProps, V2DObjectBehaviorFlags.WorkPlaneClipping | V2DObjectBehaviorFlags.AutoCreated | V2DObjectBehaviorFlags.FullSizeMarker);
+            if (viewManSection != null) viewManSection.InsertPoly3NoClip(this, this.polygon, properties.LineProps, properties.FillProps, V2DObjectBehaviorFlags.WorkPlaneClipping | V2DObjectBehaviorFlags.AutoCreated | V2DObjectBehaviorFlags.FullSizeMarker);
+            else viewMan.InsertPoly3(this, this.polygon, properties.LineProps, properties.FillProps, V2DObjectBehaviorFlags.WorkPlaneClipping | V2DObjectBehaviorFlags.AutoCreated | V2DObjectBehaviorFlags.FullSizeMarker);
         }
 
         /// <summary>Überschreibt Move.</summary>
@@ -236,8 +234,8 @@ namespace Cad.PlugIns.FRWPlan.Base
         public override Plane ReshapePlane { get {
                 // A plane needs at least three points. With fewer points, null is returned instead
                 // of a plane.
-                if (hg.PointCount < 3) return null;
-                return hg.GetPolygonPlane();
+                if (polygon.PointCount < 3) return null;
+                return polygon.GetPolygonPlane();
             } }
 
         /// <summary>Gibt an, ob das Grundrissdokument reshaped werden kann,
@@ -268,14 +266,14 @@ namespace Cad.PlugIns.FRWPlan.Base
             if (props != null) {
                 // The point count decides the type here just as in OnAppliedData. Seven means
                 // straight, so the angle point is cleared.
-                if (hg.PointCount == 7) {
-                    props.StartPoint = new Vector2(hg.Points[0].MidPoint(hg.Points[6]));
+                if (polygon.PointCount == 7) {
+                    props.StartPoint = new Vector2(polygon.Points[0].MidPoint(polygon.Points[6]));
                     props.AnglePoint = null;
-                    props.EndPoint = new Vector2(hg.Points[1].MidPoint(hg.Points[5]));
+                    props.EndPoint = new Vector2(polygon.Points[1].MidPoint(polygon.Points[5]));
                 } else {
-                    props.StartPoint = new Vector2(hg.Points[0].MidPoint(hg.Points[8]));
-                    props.AnglePoint = new Vector2(hg.Points[1].MidPoint(hg.Points[7]));
-                    props.EndPoint = new Vector2(hg.Points[2].MidPoint(hg.Points[6]));
+                    props.StartPoint = new Vector2(polygon.Points[0].MidPoint(polygon.Points[8]));
+                    props.AnglePoint = new Vector2(polygon.Points[1].MidPoint(polygon.Points[7]));
+                    props.EndPoint = new Vector2(polygon.Points[2].MidPoint(polygon.Points[6]));
                 }
             }
         }

@@ -3,13 +3,11 @@
 using System;
 using System.Runtime.Serialization;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
 using Cad.CyCore.Graphics2D;
 using Cad.CyCore.Hatchures;
 using Cad.CyGUI.Base;
 using Cad.CyGUI.Drawing;
 using Cad.CyUtil;
-using Cad.CyUtil.Attributes;
 
 #endregion // Using directives
 

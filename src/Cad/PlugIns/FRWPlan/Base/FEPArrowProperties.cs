@@ -4,18 +4,12 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Runtime.Serialization;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
 using Cad.CyCore.Graphics2D;
-using Cad.CyCore.Geo3D;
-using Cad.CyCore.Info;
-using Cad.CyCore.Snapping;
-using Cad.CyCore.Serialization;
 using Cad.CyGUI.Base;
 using Cad.CyGUI.Controls;
 using Cad.CyGUI.Drawing;
 using Cad.CyMath;
 using Cad.CyUtil;
-using Cad.PlugIns.FRWPlan.Properties;
 using Cad.PlugIns.FRWPlan.Resources;
 
 namespace Cad.PlugIns.FRWPlan.Base

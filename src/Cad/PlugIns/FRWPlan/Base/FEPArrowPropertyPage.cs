@@ -3,20 +3,15 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Cad.CyAEC.Base;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
-using Cad.CyCore.Geo3D;
 using Cad.CyCore.Graphics2D;
 using Cad.CyCore.Hatchures;
-using Cad.CyCore.Info;
 using Cad.CyCore.V2D;
 using Cad.CyGUI.Base;
 using Cad.CyGUI.Controls;
 using Cad.CyGUI.Drawing;
 using Cad.CyMath;
 using Cad.CyUtil;
-using Cad.PlugIns.FRWPlan.Properties;
 using Cad.PlugIns.FRWPlan.Resources;
 
 namespace Cad.PlugIns.FRWPlan.Base

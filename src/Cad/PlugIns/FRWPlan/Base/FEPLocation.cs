@@ -2,19 +2,12 @@ using System;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
-using Cad.CyCore.Geo3D;
 using Cad.CyCore.Graphics2D;
-using Cad.CyCore.Info;
-using Cad.CyCore.Serialization;
-using Cad.CyCore.Snapping;
 using Cad.CyCore.V2D;
 using Cad.CyGUI.Base;
 using Cad.CyMath;
 using Cad.CyMath.Geo3D;
 using Cad.CyUtil;
-using Cad.CyUtil.Attributes;
-using Cad.PlugIns.FRWPlan.Properties;
 using Cad.PlugIns.FRWPlan.Resources;
 
 namespace Cad.PlugIns.FRWPlan.Base

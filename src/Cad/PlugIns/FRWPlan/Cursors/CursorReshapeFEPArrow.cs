@@ -3,7 +3,6 @@ using Cad.CyCore;
 using Cad.CyCore.Cursors;
 using Cad.CyCore.Tools;
 using Cad.CyMath;
-using Cad.CyMath.Geo2D;
 using Cad.CyMath.Geo3D;
 using Cad.CyUtil;
 using Cad.PlugIns.FRWPlan.Base;

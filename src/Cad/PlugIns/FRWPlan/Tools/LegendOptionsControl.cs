@@ -1,15 +1,12 @@
 using Cad.CyAEC;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
 using Cad.CyCore.Cursors;
 using Cad.CyCore.Graphics2D;
 using Cad.CyCore.Tools;
 using Cad.CyCore.V2D;
 using Cad.CyGUI.Controls;
 using Cad.CyMath;
-using Cad.CyMath.Geo2D;
 using Cad.CyUtil;
-using Cad.CyUtil.IO;
 using Cad.CyGUI.Drawing;
 using Cad.PlugIns.FRWPlan.View;
 using System;
@@ -32,7 +29,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
 {
     /// <summary>
     /// Options panel for the symbol legend tool. Each grid row matches the entry at the same index
-    /// in FRWPlanSettingsData.LegendSymbols, and the cell handlers rely on that. Both lists are
+    /// in FRWPlan.FRWPlanSettingsData.LegendSymbols, and the cell handlers rely on that. Both lists are
     /// cleared and refilled together in CreateSymbolPreview.
     /// </summary>
     public class LegendOptionsControl : ToolOptionsControl
@@ -106,34 +103,34 @@ namespace Cad.PlugIns.FRWPlan.Tools
             cboLanguageSelection.Items.Add(Strings.strGerman);
             cboLanguageSelection.Items.Add(Strings.strEnglish);
             // Any stored language other than "de-DE" selects English.
-            cboLanguageSelection.SelectedIndex = FRWPlanSettingsData.CurrentLanguage == "de-DE" ? 0 : 1;
+            cboLanguageSelection.SelectedIndex = FRWPlan.FRWPlanSettingsData.CurrentLanguage == "de-DE" ? 0 : 1;
 
             _listObjects = parentTool.Foil.BaseObjectList;
             // The legend list is shared settings data, so old entries are dropped before this
             // panel fills it.
-            FRWPlanSettingsData.LegendSymbols.Clear();
-            FRWPlanSettingsData.LegendName = Strings.strLegend;
+            FRWPlan.FRWPlanSettingsData.LegendSymbols.Clear();
+            FRWPlan.FRWPlanSettingsData.LegendName = Strings.strLegend;
             // Falls back to the application's print document. Its paper name later picks the
             // predefined legend folder.
-            if (FRWPlanSettingsData.PrintDocument is null)
+            if (FRWPlan.FRWPlanSettingsData.PrintDocument is null)
             {
-                FRWPlanSettingsData.PrintDocument = Application.PrintDocument;
+                FRWPlan.FRWPlanSettingsData.PrintDocument = Application.PrintDocument;
             }
 
             tdsTitleTextProperties.TextPositionControlsEnabled = false;
-            tdsTitleTextProperties.TextData = FRWPlanSettingsData.LegendTitleTextProperties.TextData;
+            tdsTitleTextProperties.TextData = FRWPlan.FRWPlanSettingsData.LegendTitleTextProperties.TextData;
 
             tdsSymbolTextProperties.TextPositionControlsEnabled = false;
-            tdsSymbolTextProperties.TextData = FRWPlanSettingsData.LegendLineTextProperties.TextData;
+            tdsSymbolTextProperties.TextData = FRWPlan.FRWPlanSettingsData.LegendLineTextProperties.TextData;
 
             tdsTitleTextProperties.TextDataChanged += LegendData_Changed;
             tdsSymbolTextProperties.TextDataChanged += LegendData_Changed;
-            numSymbolWidth.Value = FRWPlanSettingsData.NewSymbolWidth;
+            numSymbolWidth.Value = FRWPlan.FRWPlanSettingsData.NewSymbolWidth;
             numSymbolWidth.ValueChanged += LegendData_Changed;
             // Listening to ValueChanging too lets the preview follow while the value is still
             // being edited, not only after it is committed.
             numSymbolWidth.ValueChanging += LegendData_Changed;
-            lppFrame.LineProperties = FRWPlanSettingsData.FrameLineProperties;
+            lppFrame.LineProperties = FRWPlan.FRWPlanSettingsData.FrameLineProperties;
 
             RenderSymbols(false, true);
             _isLoading = false;
@@ -141,7 +138,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
 
         private void LegendData_Changed(object sender, EventArgs e)
         {
-            FRWPlanSettingsData.NewSymbolWidth = numSymbolWidth.Value;
+            FRWPlan.FRWPlanSettingsData.NewSymbolWidth = numSymbolWidth.Value;
             (ParentTool as ToolSymbolLegend)?.GetPoly();
         }
 
@@ -195,7 +192,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
 
         private void tbTitle_TextChanged(object sender, EventArgs e)
         {
-            FRWPlanSettingsData.LegendName = tbTitle.Text;
+            FRWPlan.FRWPlanSettingsData.LegendName = tbTitle.Text;
         }
 
         private void cboPredefindedLegend_SelectedIndexChanged(object sender, EventArgs e)
@@ -219,8 +216,8 @@ namespace Cad.PlugIns.FRWPlan.Tools
                 // "BR" is the fire legend (index 0) and "NF" the accident legend, matching the
                 // order the items are added in the constructor.
                 string crossText = cboPredefindedLegend.SelectedIndex == 0 ? "BR" : "NF";
-                string legendPath1 = FRWPlanSettingsData.CurrentLanguage;
-                string legendPath2 = FRWPlanSettingsData.PrintDocument.DefaultPageSettings.PaperSize.PaperName;
+                string legendPath1 = FRWPlan.FRWPlanSettingsData.CurrentLanguage;
+                string legendPath2 = FRWPlan.FRWPlanSettingsData.PrintDocument.DefaultPageSettings.PaperSize.PaperName;
                 // Example: language "de-DE" and paper "A3" give
                 // "<symbols>\1_FR\Legenden\de-DE\DIN-A3\BR_A3-1_100.cys".
                 string path = Path.Combine(IOManager.IORegistry[CyFileType.Symbol].DefaultPaths[0].Path, @"1_FR\Legenden", legendPath1, @"DIN-" + legendPath2, crossText + "_" + legendPath2 + "-1_100.cys");
@@ -260,13 +257,13 @@ namespace Cad.PlugIns.FRWPlan.Tools
                 DataGridViewRow row = dgvSymbols.Rows[i];
                 if ((bool)row.Cells[0].EditedFormattedValue)
                 {
-                    SymbolDescription description = _symbolDescriptions.FirstOrDefault(x => _listSymbols.Contains(x.Name) && x.Country == FRWPlanSettingsData.CurrentLanguage);
-                    FRWPlanSettingsData.LegendSymbols[i].SymbolChecked = true;
-                    FRWPlanSettingsData.LegendSymbols[i].SymbolDescription = description != null ? description.Description : row.Cells[2].Value.ToString();
+                    SymbolDescription description = _symbolDescriptions.FirstOrDefault(x => _listSymbols.Contains(x.Name) && x.Country == FRWPlan.FRWPlanSettingsData.CurrentLanguage);
+                    FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolChecked = true;
+                    FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolDescription = description != null ? description.Description : row.Cells[2].Value.ToString();
                 }
                 else
                 {
-                    FRWPlanSettingsData.LegendSymbols[i].SymbolChecked = false;
+                    FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolChecked = false;
                 }
             }
 
@@ -286,7 +283,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
                 DataGridViewRow row = dgvSymbols.Rows[i];
                 // All rows are copied, not only the edited one. This relies on row i matching
                 // LegendSymbols[i].
-                FRWPlanSettingsData.LegendSymbols[i].SymbolDescription = row.Cells[2].Value.ToString();
+                FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolDescription = row.Cells[2].Value.ToString();
             }
 
             (ParentTool as ToolSymbolLegend)?.GetPoly();
@@ -294,7 +291,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
 
         private void cboLanguageSelection_SelectedIndexChanged(object sender, EventArgs e)
         {
-            FRWPlanSettingsData.CurrentLanguage = cboLanguageSelection.SelectedIndex == 0 ? "de-DE" : "en-GB";
+            FRWPlan.FRWPlanSettingsData.CurrentLanguage = cboLanguageSelection.SelectedIndex == 0 ? "de-DE" : "en-GB";
             // A predefined legend is reloaded so its file matches the newly chosen language
             // folder.
             if (rbPredefinedLegend.Checked)
@@ -416,7 +413,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
         private void CreateSymbolPreview(List<string> symbolFileList, bool renderArrow)
         {
             dgvSymbols.Rows.Clear();
-            FRWPlanSettingsData.LegendSymbols.Clear();
+            FRWPlan.FRWPlanSettingsData.LegendSymbols.Clear();
 
             ILoader loader = null;
             int locationCounter = 0;
@@ -474,7 +471,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
                             }
                         }
 
-                        SymbolDescription description = _symbolDescriptions.FirstOrDefault(x => enumerateFile.Contains(x.Name) && x.Country == FRWPlanSettingsData.CurrentLanguage);
+                        SymbolDescription description = _symbolDescriptions.FirstOrDefault(x => enumerateFile.Contains(x.Name) && x.Country == FRWPlan.FRWPlanSettingsData.CurrentLanguage);
 
                         string desc;
                         if (description != null)
@@ -492,7 +489,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
                         // two lists' indices in step.
                         dgvSymbols.Rows.Add(new object[] { renderArrow, info.Image, desc, enumerateFile });
                         LegendSymbol fepLegSym = CreateFEPLegendSymbol(renderArrow, enumerateFile, desc, symbol.V2DObjects);
-                        FRWPlanSettingsData.LegendSymbols.Add(fepLegSym);
+                        FRWPlan.FRWPlanSettingsData.LegendSymbols.Add(fepLegSym);
                         symbol.Dispose();
                     }
                 }
@@ -514,7 +511,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
                         string symbolFile = enumerateFile.Substring(0, enumerateFile.Length - 1);
                         var symbol = new BaseFEPSymbol(Application.ActiveDocument, null, symbolFile);
                         LegendSymbol legendIcon = CreateFEPLegendSymbol(renderArrow, symbolFile, Strings.strArrowSingular, symbol.V2DObjects);
-                        FRWPlanSettingsData.LegendSymbols.Add(legendIcon);
+                        FRWPlan.FRWPlanSettingsData.LegendSymbols.Add(legendIcon);
                         // The symbol is placed and coloured like the foil's arrow, then inserted
                         // only long enough to render its preview image. It is removed again right
                         // after. NoUndo keeps both steps out of the undo history.
@@ -542,7 +539,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
                         string symbolFile = enumerateFile.Substring(0, enumerateFile.Length - 1);
                         var symbol = new BaseFEPSymbol(Application.ActiveDocument, null, symbolFile);
                         LegendSymbol legendIcon = CreateFEPLegendSymbol(renderArrow, symbolFile, Strings.strLocationSingular, symbol.V2DObjects);
-                        FRWPlanSettingsData.LegendSymbols.Add(legendIcon);
+                        FRWPlan.FRWPlanSettingsData.LegendSymbols.Add(legendIcon);
                         symbol.Transformation.MoveTo(1000, 1000);
                         ((V2DPolygon)symbol.V2DObjects.OfType<V2DPolygon>().First()).FillProps.FillColor = feObjs2[locationCounter].Props2D.FillProps.FillColor;
                         Application.ActiveDocument.Insert(symbol, ParentTool.StartViewMap.ViewFoil, Document.UndoMode.NoUndo);
@@ -558,7 +555,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
 
             if (ParentTool is ToolSymbolLegend legendTool)
             {
-                legendTool.Cursor = new FEPToolCursor(legendTool);
+                legendTool.Cursor = new Cursors.SymbolLegendCursor(legendTool);
                 legendTool.GetPoly();
                 legendTool.StartViewMap.UpdateView(ViewUpdateReason.NoReason, legendTool.StartViewMap);
             }

@@ -3,15 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using Cad.CyAEC.Elements;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
-using Cad.CyCore.Editing.UndoRedo;
-using Cad.CyCore.Editing;
 using Cad.CyCore.Hatchures;
 using Cad.CyCore.Tools;
-using Cad.CyCore.UndoRedo;
-using Cad.CyCore.XYZ;
 using Cad.CyMath;
 using Cad.CyMath.Geo3D;
 using Cad.CyUtil;
@@ -61,7 +55,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
         this.uncolorCursor = System.Windows.Forms.Cursors.Cross;
       }
 
-      this.cursor = new MyCursor( this );
+      this.cursor = new Cursors.ChooseRoomCursor( this );
     }
 
     public bool IsToBeColored

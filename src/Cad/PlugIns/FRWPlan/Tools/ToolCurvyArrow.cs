@@ -1,15 +1,10 @@
 using System;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
 using Cad.CyCore.Cursors;
 using Cad.CyCore.Tools;
-using Cad.CyCore.ViewMans;
-using Cad.CyCore.ViewMaps;
 using Cad.CyMath;
-using Cad.CyMath.Geo2D;
 using Cad.CyMath.Geo3D;
 using Cad.CyUtil;
-using Cad.CyUtil.DataStructures;
 using Cad.CyUtil.Windows.Forms;
 using Cad.PlugIns.FRWPlan.Base;
 using Cad.PlugIns.FRWPlan.Resources;

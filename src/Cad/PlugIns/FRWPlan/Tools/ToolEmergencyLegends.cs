@@ -1,15 +1,10 @@
 using System;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
-using Cad.CyCore.Editing;
 using Cad.CyCore.Graphics2D;
-using Cad.CyCore.Referencing;
 using Cad.CyCore.Tools;
-using Cad.CyCore.UndoRedo;
 using Cad.CyCore.V2D;
 using Cad.CyMath;
 using Cad.CyUtil;
-using Cad.CyUtil.ExceptionHandling;
 using Cad.PlugIns.FRWPlan.View;
 
 

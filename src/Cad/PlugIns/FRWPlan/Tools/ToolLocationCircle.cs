@@ -1,15 +1,9 @@
 using Cad.CyAEC;
-using Cad.CyAEC.Model;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
 using Cad.CyCore.Cursors;
 using Cad.CyCore.Tools;
-using Cad.CyCore.Toolsets;
 using Cad.CyCore.V2D;
-using Cad.CyCore.ViewMans;
-using Cad.CyCore.ViewMaps;
 using Cad.CyMath;
-using Cad.CyMath.Geo2D;
 using Cad.CyMath.Geo3D;
 using Cad.CyUtil;
 using Cad.CyUtil.Windows.Forms;

@@ -1,10 +1,8 @@
 using System;
 using Cad.CyCore;
 using Cad.CyCore.Tools;
-using Cad.CyCore.UndoRedo;
 using Cad.CyMath;
 using Cad.CyUtil;
-using Cad.CyUtil.ExceptionHandling;
 using Cad.PlugIns.FRWPlan.Base;
 using Cad.PlugIns.FRWPlan.Cursors;
 

@@ -4,9 +4,7 @@ using System.Windows.Forms;
 
 using Cad.CyCore;
 using Cad.CyCore.Cursors;
-using Cad.CyCore.Collections;
 using Cad.CyCore.Tools;
-using Cad.CyGUI.Controls.Bar;
 using Cad.CyMath;
 using Cad.CyMath.Geo3D;
 using Cad.CyUtil;
@@ -14,15 +12,9 @@ using Cad.CyUtil.Windows.Forms;
 using Cad.PlugIns.FRWPlan.Cursors;
 using Cad.PlugIns.FRWPlan.Base;
 using Cad.CyAEC;
-using Cad.CyAEC.Model;
-using Cad.CyCore.OverrideCenter;
 using Cad.CyCore.Graphics2D;
-using Cad.CyGUI.AddOnTools.Drawing;
-using Cad.CyCore.OverrideCenter.FactoryTransformers;
-using Cad.CyCore.Debugging.DebugHelperTool;
 using Cad.CyUtil.Windows;
 using Cad.CyGUI.Base;
-using Cad.CyCore.Interaction;
 
 namespace Cad.PlugIns.FRWPlan.Tools
 {

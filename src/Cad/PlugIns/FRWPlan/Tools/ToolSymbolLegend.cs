@@ -2,24 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cad.CyAEC;
-using Cad.CyAEC.Model;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
 using Cad.CyCore.Cursors;
-using Cad.CyCore.Cursors.Cursors;
-using Cad.CyCore.ObjectSnap;
-using Cad.CyCore.Text;
 using Cad.CyCore.Tools;
-using Cad.CyCore.Toolsets;
-using Cad.CyCore.UndoRedo;
 using Cad.CyCore.V2D;
-using Cad.CyCore.ViewMans;
-using Cad.CyCore.ViewMaps;
 using Cad.CyGUI.Drawing;
 using Cad.CyMath;
-using Cad.CyMath.Geo2D;
 using Cad.CyUtil;
-using Cad.CyUtil.Windows.Forms.OptionsPanels.OptionsPanel_controls;
 using Cad.PlugIns.FRWPlan.Assistant;
 using Cad.PlugIns.FRWPlan.Base;
 using Cad.PlugIns.FRWPlan.Resources;
@@ -41,10 +30,10 @@ namespace Cad.PlugIns.FRWPlan.Tools {
             _poly = new Poly2();
             // A legend is built only in a 2D top view and only when legend symbols exist.
             // Otherwise the outline stays an empty polygon.
-            if (currentViewMap is ViewMap2D && currentViewMap.ViewMan is FEPViewManTopView && FRWPlanSettingsData.LegendSymbols.Count > 0) {
+            if (currentViewMap is ViewMap2D && currentViewMap.ViewMan is FEPViewManTopView && FRWPlan.FRWPlanSettingsData.LegendSymbols.Count > 0) {
                 var legendList = new V2DObjectList();
-                var titleProperties = FRWPlanSettingsData.LegendTitleTextProperties;
-                titleProperties.Text = FRWPlanSettingsData.LegendName;
+                var titleProperties = FRWPlan.FRWPlanSettingsData.LegendTitleTextProperties;
+                titleProperties.Text = FRWPlan.FRWPlanSettingsData.LegendName;
                 titleProperties.CreateFontObject();
                 var legenTextWidth = 0.0;
                 var legenTextHeight = 0.0;
@@ -56,28 +45,28 @@ namespace Cad.PlugIns.FRWPlan.Tools {
                     V2DObjectBehaviorFlags.Highlighting | V2DObjectBehaviorFlags.StrongObject, 10);
                 legendList.Add(legendText);
 
-                var textProperties = FRWPlanSettingsData.LegendLineTextProperties;
+                var textProperties = FRWPlan.FRWPlanSettingsData.LegendLineTextProperties;
                 textProperties.Text = GetLongestSymbolName();
                 textProperties.CreateFontObject();
                 var textWidth = 0.0;
                 var textHeight = 0.0;
                 textProperties.UpdateWorldDimensions(startViewMap.ViewMan.View, ref textWidth, ref textHeight);
-                var maxSymbolWidth = GetMaxLength(FRWPlanSettingsData.LegendSymbols);
+                var maxSymbolWidth = GetMaxLength(FRWPlan.FRWPlanSettingsData.LegendSymbols);
                 // The widest-symbol width measured just before is overwritten here. Every symbol
                 // slot is NewSymbolWidth wide, and the same value is used as the row height below
                 // it.
-                maxSymbolWidth = FRWPlanSettingsData.NewSymbolWidth;
+                maxSymbolWidth = FRWPlan.FRWPlanSettingsData.NewSymbolWidth;
                 var offsetY = -legenTextWidth;
                 var count = 1;
-                for (int i = 0; i < FRWPlanSettingsData.LegendSymbols.Count; i++) {
-                    if (FRWPlanSettingsData.LegendSymbols[i].SymbolChecked) {
-                        textProperties.Text = FRWPlanSettingsData.LegendSymbols[i].SymbolDescription;
+                for (int i = 0; i < FRWPlan.FRWPlanSettingsData.LegendSymbols.Count; i++) {
+                    if (FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolChecked) {
+                        textProperties.Text = FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolDescription;
                         var tmpWidth = 0.0;
                         var tmpHeight = 0.0;
                         textProperties.UpdateWorldDimensions(startViewMap.ViewMan.View, ref tmpWidth, ref tmpHeight);
                         var textMaxSpace = textHeight + maxSymbolWidth + 0.5;
-                        var heightOfBBoxSymbol = FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.GetBoundingBox().Height;
-                        heightOfBBoxSymbol = FRWPlanSettingsData.NewSymbolWidth;
+                        var heightOfBBoxSymbol = FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.GetBoundingBox().Height;
+                        heightOfBBoxSymbol = FRWPlan.FRWPlanSettingsData.NewSymbolWidth;
                         // Each row drops by one symbol height plus a further 0.04 times the row
                         // number. With NewSymbolWidth 1 and a title width of 2, row one sits at Y
                         // -3.54 and row two at Y -4.58.
@@ -86,10 +75,10 @@ namespace Cad.PlugIns.FRWPlan.Tools {
                             0.0, textProperties.Color, 1, textProperties.TextData.HAlign, textProperties.TextData.VAlign,
                             V2DObjectBehaviorFlags.Highlighting | V2DObjectBehaviorFlags.StrongObject, 10);
                         legendList.Add(infoText);
-                        var symbolList = (FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.Clone() as V2DObjectList);
+                        var symbolList = (FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.Clone() as V2DObjectList);
                         // Scaling to NewSymbolWidth keeps the symbol's proportions. A symbol with
                         // a zero-width bounding box gives a division by zero here.
-                        var scaleFactor = FRWPlanSettingsData.NewSymbolWidth / symbolList.GetBoundingBox().Width;
+                        var scaleFactor = FRWPlan.FRWPlanSettingsData.NewSymbolWidth / symbolList.GetBoundingBox().Width;
 
                         var transformMatrix = Cad.CyMath.Matrix4.Scaling(scaleFactor, scaleFactor, 1);
                         symbolList.Transform(transformMatrix);
@@ -124,7 +113,7 @@ namespace Cad.PlugIns.FRWPlan.Tools {
             optionsControl = new LegendOptionsControl(this);
             GetPoly();
 
-            cursor = new Cursors.CursorLegend(this);
+            cursor = new Cursors.SymbolLegendCursor(this);
 
         }
 
@@ -142,10 +131,10 @@ namespace Cad.PlugIns.FRWPlan.Tools {
             // places.
             UpdateAllViews(ViewUpdateReason.ViewManSwapped);
 
-            if (currentViewMap is ViewMap2D && currentViewMap.ViewMan is FEPViewManTopView && FRWPlanSettingsData.LegendSymbols.Count > 0) {
+            if (currentViewMap is ViewMap2D && currentViewMap.ViewMan is FEPViewManTopView && FRWPlan.FRWPlanSettingsData.LegendSymbols.Count > 0) {
                 var legendList = new V2DObjectList();
-                var titleProperties = FRWPlanSettingsData.LegendTitleTextProperties;
-                titleProperties.Text = FRWPlanSettingsData.LegendName;
+                var titleProperties = FRWPlan.FRWPlanSettingsData.LegendTitleTextProperties;
+                titleProperties.Text = FRWPlan.FRWPlanSettingsData.LegendName;
                 titleProperties.CreateFontObject();
                 var legenTextWidth = 0.0;
                 var legenTextHeight = 0.0;
@@ -155,32 +144,32 @@ namespace Cad.PlugIns.FRWPlan.Tools {
                     V2DObjectBehaviorFlags.Highlighting | V2DObjectBehaviorFlags.StrongObject, 10);
                 legendList.Add(legendText);
 
-                var textProperties = FRWPlanSettingsData.LegendLineTextProperties;
+                var textProperties = FRWPlan.FRWPlanSettingsData.LegendLineTextProperties;
                 textProperties.Text = GetLongestSymbolName();
                 textProperties.CreateFontObject();
                 var textWidth = 0.0;
                 var textHeight = 0.0;
                 textProperties.UpdateWorldDimensions(startViewMap.ViewMan.View, ref textWidth, ref textHeight);
-                var maxSymbolWidth = GetMaxLength(FRWPlanSettingsData.LegendSymbols);
-                maxSymbolWidth = FRWPlanSettingsData.NewSymbolWidth;
+                var maxSymbolWidth = GetMaxLength(FRWPlan.FRWPlanSettingsData.LegendSymbols);
+                maxSymbolWidth = FRWPlan.FRWPlanSettingsData.NewSymbolWidth;
                 var offsetY = -legenTextWidth;
                 var count = 1;
-                for (int i = 0; i < FRWPlanSettingsData.LegendSymbols.Count; i++) {
-                    if (FRWPlanSettingsData.LegendSymbols[i].SymbolChecked) {
-                        textProperties.Text = FRWPlanSettingsData.LegendSymbols[i].SymbolDescription;
+                for (int i = 0; i < FRWPlan.FRWPlanSettingsData.LegendSymbols.Count; i++) {
+                    if (FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolChecked) {
+                        textProperties.Text = FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolDescription;
                         var tmpWidth = 0.0;
                         var tmpHeight = 0.0;
                         textProperties.UpdateWorldDimensions(startViewMap.ViewMan.View, ref tmpWidth, ref tmpHeight);
                         var textMaxSpace = textHeight + maxSymbolWidth + 0.5;
-                        var heightOfBBoxSymbol = FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.GetBoundingBox().Height;
-                        heightOfBBoxSymbol = FRWPlanSettingsData.NewSymbolWidth;
+                        var heightOfBBoxSymbol = FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.GetBoundingBox().Height;
+                        heightOfBBoxSymbol = FRWPlan.FRWPlanSettingsData.NewSymbolWidth;
                         var infoText = new V2DText(new Vector2(-textMaxSpace / 2.0 + maxSymbolWidth + 0.5, -0.5 + offsetY - heightOfBBoxSymbol / 2 - count * 0.04 + tmpWidth / 2.0), textProperties.Text,
                             textProperties.Font, tmpWidth, tmpHeight, textProperties.TextData.Scaled,
                             0.0, textProperties.Color, 1, textProperties.TextData.HAlign, textProperties.TextData.VAlign,
                             V2DObjectBehaviorFlags.Highlighting | V2DObjectBehaviorFlags.StrongObject, 10);
                         legendList.Add(infoText);
-                        var symbolList = (FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.Clone() as V2DObjectList);
-                        var scaleFactor = FRWPlanSettingsData.NewSymbolWidth / symbolList.GetBoundingBox().Width;
+                        var symbolList = (FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.Clone() as V2DObjectList);
+                        var scaleFactor = FRWPlan.FRWPlanSettingsData.NewSymbolWidth / symbolList.GetBoundingBox().Width;
 
                         var transformMatrix = Cad.CyMath.Matrix4.Scaling(scaleFactor, scaleFactor, 1);
                         symbolList.Transform(transformMatrix);
@@ -194,7 +183,7 @@ namespace Cad.PlugIns.FRWPlan.Tools {
                 poly.Inflate(0.5);
                 // The frame is added before recentring, so the frame is centred together with the
                 // content.
-                legendList.Add(new V2DPolygon(poly, CyCore.Hatchures.HatchFillProperties.Empty, new LineProperties(FRWPlanSettingsData.FrameLineProperties),
+                legendList.Add(new V2DPolygon(poly, CyCore.Hatchures.HatchFillProperties.Empty, new LineProperties(FRWPlan.FRWPlanSettingsData.FrameLineProperties),
                     V2DObjectBehaviorFlags.Strong | V2DObjectBehaviorFlags.StrongObject | V2DObjectBehaviorFlags.Highlighting));
 
                 legendList.Translate(-legendList.GetBoundingBox().GetCenter());
@@ -232,7 +221,7 @@ namespace Cad.PlugIns.FRWPlan.Tools {
         private static string GetLongestSymbolName() {
             var str = string.Empty;
 
-            foreach (var listObj in FRWPlanSettingsData.LegendSymbols.Where(x => x.SymbolChecked)) {
+            foreach (var listObj in FRWPlan.FRWPlanSettingsData.LegendSymbols.Where(x => x.SymbolChecked)) {
                 if (listObj.SymbolDescription.Length > str.Length)
                     str = listObj.SymbolDescription;
             }

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Cad.CyCore;
 using Cad.CyGUI.Base;
-using Cad.CyGUI.Forms;
 
 using Cad.CyUtil;
 

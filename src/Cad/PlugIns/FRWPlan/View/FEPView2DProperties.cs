@@ -6,11 +6,9 @@ using System.Runtime.Serialization;
 using Cad.CyAEC;
 
 using Cad.CyCore.Hatchures;
-using Cad.CyCore.Views;
 
 using Cad.CyGUI.Base;
 using Cad.CyGUI.Drawing;
-using Cad.CyGUI.Forms;
 
 using Cad.CyMath;
 

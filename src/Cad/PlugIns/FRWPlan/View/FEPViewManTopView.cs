@@ -1,18 +1,10 @@
 using System;
 using System.Linq;
 using System.Runtime.Serialization;
-using Cad.CyAEC.Elements;
 using Cad.CyCore;
-using Cad.CyCore.Collections;
-using Cad.CyCore.Controls.ObjectFinder;
-using Cad.CyCore.Editing;
 using Cad.CyCore.Hatchures;
-using Cad.CyCore.Referencing;
-using Cad.CyCore.Serialization;
-using Cad.CyCore.XYZ;
 using Cad.CyMath;
 using Cad.CyUtil;
-using Cad.CyUtil.Licenses;
 using Cad.PlugIns.FRWPlan.Base;
 
 namespace Cad.PlugIns.FRWPlan.View
