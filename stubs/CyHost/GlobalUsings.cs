@@ -39,3 +39,8 @@ global using System.Collections.Generic;
 global using System.Drawing;
 global using System.Linq;
 global using System.Runtime.Serialization;
+#if BRIVELIN
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Brivelin.Tests")]
+#else
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Cad.Tests")]
+#endif

@@ -15,9 +15,9 @@ namespace Cad.CyCore
 
         /// <summary>The GUID of the host version stood in for; plug-ins check it.</summary>
 #if BRIVELIN
-        public static Guid AppGuid { get; } = new Guid("{E74F4F84-EFA6-46A8-91CD-9DE3ED514807}");
+        public static Guid AppGuid { get; internal set; } = new Guid("{E74F4F84-EFA6-46A8-91CD-9DE3ED514807}");
 #else
-        public static Guid AppGuid { get; } = new Guid("{B15E3B74-1BD4-4614-BD0A-DBFF149CA8B9}");
+        public static Guid AppGuid { get; internal set; } = new Guid("{B15E3B74-1BD4-4614-BD0A-DBFF149CA8B9}");
 #endif
 
         /// <summary>The host's main window (null until it is created).</summary>
