@@ -45,6 +45,7 @@ public static class Host
         Thread.CurrentThread.CurrentCulture = german;
         Thread.CurrentThread.CurrentUICulture = german;
         var form = new MainForm();
+        form.Show();
         plugIn = form.LoadPlugIns(PlugInFolder).Single();
         mainForm = form;
     }
