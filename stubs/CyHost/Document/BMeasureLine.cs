@@ -5,18 +5,11 @@ namespace Brivelin.CyCore.Measurement
 namespace Cad.CyCore.Measurement
 #endif
 {
-    /// <summary>A dimension line from start to end, drawn as an open polyline.</summary>
+    /// <summary>A dimension line; the plug-in only hides this type in its views.</summary>
     [Serializable]
     public class BMeasureLine : BaseObject
     {
-        public BMeasureLine(Document doc, Vector3 start, Vector3 end) : base(doc)
-        {
-            hg = new Poly3();
-            hg.Points.Add(new Vector3(start));
-            hg.Points.Add(new Vector3(end));
-        }
-
-        protected BMeasureLine(SerializationInfo info, StreamingContext context) : base(info, context)
+        protected BMeasureLine(Document doc) : base(doc)
         {
         }
     }

@@ -1,5 +1,5 @@
-// Part of the stand-in CAD host: stands in for the host's building elements (walls, floors/rooms, openings, stairs,
-// supports, 2D polygons, text labels). Each keeps its outline in hg and its line and fill in a Filled2DProperties.
+// Part of the stand-in CAD host: stands in for the host's building elements (walls, floors/rooms, and the types
+// the plug-in only filters by). Walls and floors keep their outline in hg and their line and fill in a Filled2DProperties.
 #if BRIVELIN
 namespace Brivelin.CyCore
 #else
@@ -74,106 +74,12 @@ namespace Cad.CyCore
         public Poly3 Contour => hg;
     }
 
-    /// <summary>A door, drawn by its outline.</summary>
-    [Serializable]
-    public class BaseDoor : BaseObject
-    {
-        public BaseDoor(Document doc, Poly3 outline) : base(doc)
-        {
-            hg = ElementStyle.ClosedCopy(outline);
-            objectProps.Add(ElementStyle.Create(typeof(BaseDoor), FillStyle.Solid, Color.White, Color.Black));
-        }
-
-        protected BaseDoor(SerializationInfo info, StreamingContext context) : base(info, context)
-        {
-        }
-    }
-
-    /// <summary>A window, drawn by its outline.</summary>
-    [Serializable]
-    public class BaseWindow : BaseObject
-    {
-        public BaseWindow(Document doc, Poly3 outline) : base(doc)
-        {
-            hg = ElementStyle.ClosedCopy(outline);
-            objectProps.Add(ElementStyle.Create(typeof(BaseWindow), FillStyle.Solid, Color.White, Color.Black));
-        }
-
-        protected BaseWindow(SerializationInfo info, StreamingContext context) : base(info, context)
-        {
-        }
-    }
-
-    /// <summary>A window construction (frame), drawn by its outline.</summary>
-    [Serializable]
-    public class BaseWindowConstruction : BaseObject
-    {
-        public BaseWindowConstruction(Document doc, Poly3 outline) : base(doc)
-        {
-            hg = ElementStyle.ClosedCopy(outline);
-            objectProps.Add(ElementStyle.Create(typeof(BaseWindowConstruction), FillStyle.Empty, Color.White, Color.Black));
-        }
-
-        protected BaseWindowConstruction(SerializationInfo info, StreamingContext context) : base(info, context)
-        {
-        }
-    }
-
-    /// <summary>A stair, drawn by its outline.</summary>
-    [Serializable]
-    public class BaseStair : BaseObject
-    {
-        public BaseStair(Document doc, Poly3 outline) : base(doc)
-        {
-            hg = ElementStyle.ClosedCopy(outline);
-            objectProps.Add(ElementStyle.Create(typeof(BaseStair), FillStyle.Empty, Color.White, Color.Black));
-        }
-
-        protected BaseStair(SerializationInfo info, StreamingContext context) : base(info, context)
-        {
-        }
-    }
-
-    /// <summary>A support (column), drawn by its outline.</summary>
-    [Serializable]
-    public class BaseSupport : BaseObject
-    {
-        public BaseSupport(Document doc, Poly3 outline) : base(doc)
-        {
-            hg = ElementStyle.ClosedCopy(outline);
-            objectProps.Add(ElementStyle.Create(typeof(BaseSupport), FillStyle.Solid, Color.DimGray, Color.Black));
-        }
-
-        protected BaseSupport(SerializationInfo info, StreamingContext context) : base(info, context)
-        {
-        }
-    }
-
-    /// <summary>A 2D polygon (open or closed as given).</summary>
-    [Serializable]
-    public class BasePoly : BaseObject
-    {
-        public BasePoly(Document doc, Poly3 polygon) : base(doc)
-        {
-            hg = polygon == null ? new Poly3() : new Poly3(polygon);
-            objectProps.Add(ElementStyle.Create(typeof(BasePoly), FillStyle.Empty, Color.White, Color.Black));
-        }
-
-        protected BasePoly(SerializationInfo info, StreamingContext context) : base(info, context)
-        {
-        }
-    }
-
-    /// <summary>A text label that belongs to another object (e.g. a room name).</summary>
-    [Serializable]
-    public class BChildTextLabel : BaseObject
-    {
-        public BChildTextLabel(Document doc) : base(doc)
-        {
-        }
-
-        protected BChildTextLabel(SerializationInfo info, StreamingContext context) : base(info, context)
-        {
-        }
-    }
+    // Element types the plug-in names only in its type filters; the stand-in's plans hold none of them.
+    [Serializable] public class BaseDoor : BaseObject { protected BaseDoor(Document doc) : base(doc) { } }
+    [Serializable] public class BaseWindow : BaseObject { protected BaseWindow(Document doc) : base(doc) { } }
+    [Serializable] public class BaseWindowConstruction : BaseObject { protected BaseWindowConstruction(Document doc) : base(doc) { } }
+    [Serializable] public class BaseStair : BaseObject { protected BaseStair(Document doc) : base(doc) { } }
+    [Serializable] public class BaseSupport : BaseObject { protected BaseSupport(Document doc) : base(doc) { } }
+    [Serializable] public class BasePoly : BaseObject { protected BasePoly(Document doc) : base(doc) { } }
+    [Serializable] public class BChildTextLabel : BaseObject { protected BChildTextLabel(Document doc) : base(doc) { } }
 }
