@@ -22,8 +22,6 @@ namespace Cad.CyCore
         public event ViewEventHandler ViewCreated;
         public event DocumentEventHandler DocumentLoaded;
 
-        public IReadOnlyList<Document> Documents => documents;
-        public IReadOnlyList<IView> Views => views;
 
         private IView activeView;
 

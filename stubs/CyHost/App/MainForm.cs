@@ -67,9 +67,6 @@ namespace Cad.CyCore
         /// <summary>The control shown in the tool-options panel, or null.</summary>
         public Control ToolOptionsControl => toolOptionsPanel.Controls.Count > 0 ? toolOptionsPanel.Controls[0] : null;
 
-        /// <summary>The text shown in the status bar.</summary>
-        public string StatusText => statusLabel.Text;
-
         /// <summary>The ribbon's tool strips, one per category.</summary>
         public IReadOnlyList<ToolStrip> RibbonStrips => ribbonStrips;
 
@@ -203,13 +200,6 @@ namespace Cad.CyCore
             foreach (ToolStripItem item in AllRibbonItems().Where(i => string.Equals(i.Name, elementName, StringComparison.OrdinalIgnoreCase)))
                 item.Enabled = enable;
         }
-
-        /// <summary>The first ribbon item of the tool, or null.</summary>
-        public ToolStripItem FindRibbonItem(Guid toolGuid) => AllRibbonItems().FirstOrDefault(i => (i.Tag as ToolsData)?.ToolGuid == toolGuid);
-
-        /// <summary>The ribbon item with the name (tab name + tool GUID without braces), or null.</summary>
-        public ToolStripItem FindRibbonItem(string elementName) =>
-            AllRibbonItems().FirstOrDefault(i => string.Equals(i.Name, elementName, StringComparison.OrdinalIgnoreCase));
 
         private ToolStripItem CreateRibbonItem(ToolsData tool, string tabName, ImageList images, bool inDropDown)
         {
@@ -382,8 +372,9 @@ namespace Cad.CyCore
             BaseObject selected = SelectedObjects().FirstOrDefault();
             if (document == null || selected == null)
                 return;
-            if (selected.Properties.ShowDialog(this) == DialogResult.OK)
-                document.UpdateAllViews(ViewUpdateReason.PropertyChanged, Application.ActiveViewMap);
+            // The dialog edits a copy of the object's data; OK applies it to the object (OnAppliedData).
+            if (selected.GetDataFromObject(true) is BasePropertiesCollList data && data.ShowDialog(this) == DialogResult.OK)
+                selected.ApplyData(data);
         }
 
         private static List<BaseObject> SelectedObjects()

@@ -51,9 +51,6 @@ namespace Cad.CyCore
         protected BaseWall(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
-
-        /// <summary>The wall's outline.</summary>
-        public Poly3 Outline => hg;
     }
 
     /// <summary>A floor (room): its contour.</summary>

@@ -112,9 +112,6 @@ namespace Cad.CyCore
         /// <summary>The file the document was last saved to or opened from (null for a new document).</summary>
         public string FileName { get; private set; }
 
-        /// <summary>False between DisableAllViewMans and EnableAllViewMans.</summary>
-        public bool ViewMansEnabled => viewMansEnabled;
-
         /// <summary>An object was put on a foil.</summary>
         public event EventHandler<BaseObjectEventArgs> ObjectInserted;
 
@@ -140,12 +137,6 @@ namespace Cad.CyCore
             foreach (BaseObject obj in foil.BaseObjectList)
                 obj.Attach(this, foil);
             Changed(ViewUpdateReason.DocumentModified, null);
-        }
-
-        /// <summary>Every object on every foil.</summary>
-        public IEnumerable<BaseObject> GetAllObjects()
-        {
-            return foils.SelectMany(f => f.BaseObjectList).ToList();
         }
 
         /// <summary>The object (or foil) with the GUID, or null.</summary>

@@ -99,11 +99,6 @@ namespace Cad.CyCore
             this.story = story;
         }
 
-        public BFoilAEC(BFoilAEC source) : base(source)
-        {
-            story = source.story;
-        }
-
         protected BFoilAEC(SerializationInfo info, StreamingContext context) : base(info, context)
         {
             story = (BStory)info.GetValue(KeyStory, typeof(BStory));
@@ -174,8 +169,6 @@ namespace Cad.CyCore
                 }
             }
         }
-
-        public WorkingPlane WorkingPlane => workingPlane;
 
         /// <summary>True if the view shows a section (its view manager is a section view manager).</summary>
         public bool IsSectionView => view?.ViewMap?.ViewMan is ViewManSection;

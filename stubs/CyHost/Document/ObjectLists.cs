@@ -12,10 +12,6 @@ namespace Cad.CyCore
         public BaseObjectCollList()
         {
         }
-
-        public BaseObjectCollList(IEnumerable<BaseObject> objects) : base(objects)
-        {
-        }
     }
 
     /// <summary>A list of object types (visibility filters, detection arguments).</summary>

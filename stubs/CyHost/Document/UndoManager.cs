@@ -73,12 +73,6 @@ namespace Cad.CyCore
 
         public bool CanRedo => redoEntries.Count > 0 && openEntry == null;
 
-        /// <summary>The text of the step Undo would undo (null if none).</summary>
-        public string UndoText => undoEntries.Count > 0 ? undoEntries[undoEntries.Count - 1].Text : null;
-
-        /// <summary>The text of the step Redo would redo (null if none).</summary>
-        public string RedoText => redoEntries.Count > 0 ? redoEntries[redoEntries.Count - 1].Text : null;
-
         /// <summary>Undoes the latest step; false if there is none.</summary>
         public bool Undo()
         {
@@ -109,15 +103,6 @@ namespace Cad.CyCore
             });
             undoEntries.Add(entry);
             return true;
-        }
-
-        /// <summary>Forgets all steps.</summary>
-        public void Clear()
-        {
-            undoEntries.Clear();
-            redoEntries.Clear();
-            openEntry = null;
-            openDepth = 0;
         }
 
         private void Replay(Action apply)

@@ -12,17 +12,13 @@ namespace Cad.CyCore
     {
         public static int Min(int a, int b) => Math.Min(a, b);
         public static int Max(int a, int b) => Math.Max(a, b);
-        public static double Min(double a, double b) => Math.Min(a, b);
-        public static double Max(double a, double b) => Math.Max(a, b);
         public static bool NearZero(double value) => value.NearZero();
         public static bool NearEqual(double a, double b) => a.NearEqual(b);
 
         /// <summary>The plug-in also writes <c>Util.AxisType.Z</c>; these are the values of the enum <c>AxisType</c>.</summary>
         public static class AxisType
         {
-            public const AxisTypeEnum XA = AxisTypeEnum.XA;
             public const AxisTypeEnum Z = AxisTypeEnum.Z;
-            public const AxisTypeEnum UnitZ = AxisTypeEnum.UnitZ;
         }
     }
 

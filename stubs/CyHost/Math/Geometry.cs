@@ -79,7 +79,6 @@ namespace Cad.CyMath
         public bool IsEmpty => min.x > max.x || min.y > max.y || min.z > max.z;
         public double Width => IsEmpty ? 0 : max.x - min.x;
         public double Depth => IsEmpty ? 0 : max.y - min.y;
-        public double Height => IsEmpty ? 0 : max.z - min.z;
 
         public void Add(Vector3 p)
         {

@@ -129,13 +129,6 @@ namespace Cad.CyMath
         public Line2List(IEnumerable<Line2> lines) : base(lines) { }
     }
 
-    [Serializable]
-    public class Line3List : List<Line3>
-    {
-        public Line3List() { }
-        public Line3List(IEnumerable<Line3> lines) : base(lines) { }
-    }
-
     /// <summary>
     /// A rectangle in space: corner 0 = origin, 1 = origin + sideX, 2 = origin + sideX + sideY, 3 = origin + sideY.
     /// </summary>

@@ -91,15 +91,6 @@ namespace Cad.CyMath
             m[4] * p.x + m[5] * p.y + m[6] * p.z + m[7],
             m[8] * p.x + m[9] * p.y + m[10] * p.z + m[11]);
 
-        /// <summary>Transforms a point of the plane z = 0 and drops the z of the result.</summary>
-        public Vector2 TransformPoint(Vector2 p) => new Vector2(TransformPoint(new Vector3(p)));
-
-        /// <summary>Transforms a direction (no translation).</summary>
-        public Vector3 TransformVector(Vector3 v) => new Vector3(
-            m[0] * v.x + m[1] * v.y + m[2] * v.z,
-            m[4] * v.x + m[5] * v.y + m[6] * v.z,
-            m[8] * v.x + m[9] * v.y + m[10] * v.z);
-
         public static Matrix4 operator *(Matrix4 a, Matrix4 b)
         {
             var r = new Matrix4();
@@ -111,36 +102,6 @@ namespace Cad.CyMath
                     r.m[i * 4 + j] = s;
                 }
             return r;
-        }
-
-        /// <summary>The inverse matrix (Gauss-Jordan); throws for a singular matrix.</summary>
-        public Matrix4 Inverted()
-        {
-            double[] a = (double[])m.Clone();
-            var inv = new Matrix4();
-            double[] b = inv.m;
-            for (int col = 0; col < 4; col++)
-            {
-                int pivot = col;
-                for (int row = col + 1; row < 4; row++)
-                    if (Math.Abs(a[row * 4 + col]) > Math.Abs(a[pivot * 4 + col])) pivot = row;
-                if (Math.Abs(a[pivot * 4 + col]) < 1e-15) throw new InvalidOperationException("Matrix4 is singular.");
-                for (int k = 0; k < 4; k++)
-                {
-                    (a[col * 4 + k], a[pivot * 4 + k]) = (a[pivot * 4 + k], a[col * 4 + k]);
-                    (b[col * 4 + k], b[pivot * 4 + k]) = (b[pivot * 4 + k], b[col * 4 + k]);
-                }
-                double d = a[col * 4 + col];
-                for (int k = 0; k < 4; k++) { a[col * 4 + k] /= d; b[col * 4 + k] /= d; }
-                for (int row = 0; row < 4; row++)
-                {
-                    if (row == col) continue;
-                    double f = a[row * 4 + col];
-                    if (f == 0) continue;
-                    for (int k = 0; k < 4; k++) { a[row * 4 + k] -= f * a[col * 4 + k]; b[row * 4 + k] -= f * b[col * 4 + k]; }
-                }
-            }
-            return inv;
         }
     }
 }

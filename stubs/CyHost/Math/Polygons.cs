@@ -24,11 +24,6 @@ namespace Cad.CyMath
 
         public void Translate(Vector2 v) { foreach (Vector2 p in Points) { p.x += v.x; p.y += v.y; } }
 
-        public void Transform(Matrix4 matrix)
-        {
-            for (int i = 0; i < Points.Count; i++) Points[i] = matrix.TransformPoint(Points[i]);
-        }
-
         /// <summary>Centre of the bounding box.</summary>
         public Vector2 GetCenter()
         {

@@ -34,15 +34,11 @@ namespace Cad.CyMath
         public Vector2 PerpendicularedRight() => new Vector2(y, -x);
         /// <summary>This point moved by <paramref name="distance"/> along <paramref name="direction"/>.</summary>
         public Vector2 AddedToPoint(double distance, Vector2 direction) => new Vector2(x + distance * direction.x, y + distance * direction.y);
-        public bool NearEqual(Vector2 v) => v != null && x.NearEqual(v.x) && y.NearEqual(v.y);
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
         public static Vector2 operator *(Vector2 a, double f) => new Vector2(a.x * f, a.y * f);
-        public static Vector2 operator *(double f, Vector2 a) => a * f;
-
-        public override string ToString() => $"({x}; {y})";
     }
 
     /// <summary>A mutable 3D point or direction.</summary>
@@ -84,9 +80,6 @@ namespace Cad.CyMath
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator -(Vector3 a) => a.Inverted();
         public static Vector3 operator *(Vector3 a, double f) => new Vector3(a.x * f, a.y * f, a.z * f);
-        public static Vector3 operator *(double f, Vector3 a) => a * f;
-
-        public override string ToString() => $"({x}; {y}; {z})";
     }
 
     /// <summary>List of 2D points.</summary>
@@ -94,7 +87,6 @@ namespace Cad.CyMath
     public class Vector2List : List<Vector2>
     {
         public Vector2List() { }
-        public Vector2List(IEnumerable<Vector2> points) : base(points) { }
     }
 
     /// <summary>List of 3D points; <see cref="IndexOf"/> compares by value.</summary>
@@ -102,7 +94,6 @@ namespace Cad.CyMath
     public class Vector3List : List<Vector3>
     {
         public Vector3List() { }
-        public Vector3List(IEnumerable<Vector3> points) : base(points) { }
 
         /// <summary>Index of the first point equal (NearEqual) to <paramref name="v"/>, or -1.</summary>
         public new int IndexOf(Vector3 v) => FindIndex(p => p == v || (p != null && p.NearEqual(v)));

@@ -8,10 +8,6 @@ namespace Cad.CyCore
     /// <summary>A list of dialog data objects (the wizard asks each one for its pages).</summary>
     public class CyDialogDataList : List<CyDialogData>
     {
-        public CyDialogDataList()
-        {
-        }
-
         /// <summary>Starts with the given items (may be null) and room for <paramref name="capacity"/> more.</summary>
         public CyDialogDataList(IEnumerable<CyDialogData> items, int capacity) : base(Math.Max(0, capacity))
         {

@@ -14,11 +14,6 @@ namespace Cad.CyUtil.Windows.Forms
         {
         }
 
-        public DialogEventArgs(DialogResult dialogResult)
-        {
-            DialogResult = dialogResult;
-        }
-
         public DialogResult DialogResult { get; set; } = DialogResult.None;
     }
 }

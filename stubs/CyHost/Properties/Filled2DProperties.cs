@@ -46,12 +46,6 @@ namespace Cad.CyCore
             fillProps = (HatchFillProperties)info.GetValue("FillProps", typeof(HatchFillProperties));
         }
 
-        public Filled2DType Filled2DType
-        {
-            get { return filled2DType; }
-            set { filled2DType = value; }
-        }
-
         public LineProperties LineProps
         {
             get { return lineProps; }

@@ -41,19 +41,6 @@ namespace Cad.CyCore
             set { color = value; }
         }
 
-        /// <summary>Line width in millimetres.</summary>
-        public double Width
-        {
-            get { return width; }
-            set { width = value; }
-        }
-
-        public DashStyle DashStyle
-        {
-            get { return dashStyle; }
-            set { dashStyle = value; }
-        }
-
         /// <summary>A pen of this colour, dash style and width (converted to pixels of <paramref name="g"/>, at least one).</summary>
         public Pen CreatePen(Graphics g)
         {

@@ -29,11 +29,6 @@ namespace Cad.CyGUI.Drawing
             scale = info.GetDouble("Scale");
         }
 
-        public bool IsSectionView
-        {
-            get { return isSectionView; }
-        }
-
         /// <summary>The view's scale as the n of 1:n (100 by default).</summary>
         public double Scale
         {

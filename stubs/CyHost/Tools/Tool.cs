@@ -82,7 +82,6 @@ namespace Cad.CyCore.Tools
       this.currentViewMap = this.startViewMap;
     }
 
-    public Document Document => document;
     public IViewMap StartViewMap => startViewMap;
     public IViewMap CurrentViewMap => currentViewMap;
     public Vector3 CurrentPoint => currentPoint;
@@ -108,11 +107,6 @@ namespace Cad.CyCore.Tools
     {
       currentPoint = point;
       return Result.DEFAULT;
-    }
-
-    internal Result CallTransferPoint(Vector3 point)
-    {
-      return TransferPoint(point);
     }
 
     /// <summary>Called by the tool stack when the tool leaves the stack.</summary>

@@ -111,8 +111,6 @@ namespace Cad.CyCore
         private readonly Dictionary<BaseObject, BaseObjectV2DObjectListPair> pairs = new Dictionary<BaseObject, BaseObjectV2DObjectListPair>();
         private readonly List<BaseObjectV2DObjectListPair> order = new List<BaseObjectV2DObjectListPair>();
 
-        public int Count => order.Count;
-
         /// <summary>The 2D objects of the object, or null if it has none here.</summary>
         public V2DObjectCollList this[BaseObject baseObject] =>
             baseObject != null && pairs.TryGetValue(baseObject, out var pair) ? pair.Value : null;
@@ -456,10 +454,6 @@ namespace Cad.CyCore
     [Serializable]
     public class ViewManSection : ViewMan2D
     {
-        public ViewManSection(Document doc, Matrix4 viewTrans) : base(doc, viewTrans)
-        {
-        }
-
         public ViewManSection(ViewManSection source) : base(source)
         {
         }
@@ -484,10 +478,6 @@ namespace Cad.CyCore
     [Serializable]
     public class ViewMan3D : ViewMan
     {
-        public ViewMan3D(Document doc) : base(doc)
-        {
-        }
-
         public ViewMan3D(ViewMan3D source) : base(source)
         {
         }

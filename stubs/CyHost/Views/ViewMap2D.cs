@@ -120,16 +120,6 @@ namespace Cad.CyCore
             top = centerY + clientSize.Height / 2.0 / pixelsPerUnit;
         }
 
-        /// <summary>Zooms by the factor, keeping the view point under the given pixel in place.</summary>
-        public void Zoom(double factor, Point center)
-        {
-            Vector2 fixedPoint = DCtoViewManC(center);
-            pixelsPerUnit = Math.Max(1e-4, Math.Min(1e6, pixelsPerUnit * factor));
-            left = fixedPoint.x - center.X / pixelsPerUnit;
-            top = fixedPoint.y + center.Y / pixelsPerUnit;
-            UpdateView(ViewUpdateReason.None, this);
-        }
-
         public override void ShowAll()
         {
             ViewMan2D man = ViewMan2D;

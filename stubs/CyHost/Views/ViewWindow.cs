@@ -37,7 +37,6 @@ namespace Cad.CyCore
             canvas.MouseUp += OnCanvasMouseUp;
             canvas.MouseEnter += OnCanvasMouseEnter;
             canvas.MouseLeave += (s, e) => { mouseInside = false; canvas.Invalidate(); };
-            canvas.MouseWheel += OnCanvasMouseWheel;
             canvas.DragEnter += (s, e) => e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
             canvas.DragDrop += OnCanvasDragDrop;
             KeyDown += OnWindowKeyDown;
@@ -45,9 +44,6 @@ namespace Cad.CyCore
             FormClosing += (s, e) => (viewMap as ViewMap2D)?.OnClosing(this, e);
             FormClosed += (s, e) => viewMap.ViewMan?.Remove(viewMap);
         }
-
-        /// <summary>The view map this window shows.</summary>
-        public IViewMap ViewMap => viewMap;
 
         private ViewMap2D Map2D => viewMap as ViewMap2D;
         private IViewMapGeo Geo => viewMap as IViewMapGeo;
@@ -111,11 +107,6 @@ namespace Cad.CyCore
             ToolStack toolStack = viewMap.ToolStack;
             if (toolStack != null && !toolStack.IsEmpty && Geo != null)
                 toolStack.OnMouseEnter(sender, e, Geo);
-        }
-
-        private void OnCanvasMouseWheel(object sender, MouseEventArgs e)
-        {
-            Map2D?.Zoom(e.Delta > 0 ? 1.25 : 0.8, e.Location);
         }
 
         private void OnWindowKeyDown(object sender, KeyEventArgs e)

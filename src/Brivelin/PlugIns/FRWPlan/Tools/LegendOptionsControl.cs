@@ -615,12 +615,12 @@ public class LegendOptionsControl : ToolOptionsControl
 
                     string strName = symbolDescription == null ?  infoX.Name : symbolDescription.Description;
 
+                    // Entsprechende Liste muss definiert sein
+                    FRWPlan.FRWPlanSettingsData.LegendSymbols.Add(SetLegendSymbol(clear, enumerateFile,strName ,symbol.V2DObjects));
+
                     // Row cells follow the columns: check state, preview image, description text,
                     // file path. The handlers below read column 0 and column 2 by index.
                     dgvSymbols.Rows.Add(clear, infoX.Image, strName, enumerateFile);
-
-                    // Entsprechende Liste muss definiert sein
-                    FRWPlan.FRWPlanSettingsData.LegendSymbols.Add(SetLegendSymbol(clear, enumerateFile,strName ,symbol.V2DObjects));
 
                     symbol.Dispose();
                 }

@@ -487,9 +487,9 @@ namespace Cad.PlugIns.FRWPlan.Tools
 
                         // The row and the LegendSymbol are added in the same step, which keeps the
                         // two lists' indices in step.
-                        dgvSymbols.Rows.Add(new object[] { renderArrow, info.Image, desc, enumerateFile });
                         LegendSymbol fepLegSym = CreateFEPLegendSymbol(renderArrow, enumerateFile, desc, symbol.V2DObjects);
                         FRWPlan.FRWPlanSettingsData.LegendSymbols.Add(fepLegSym);
+                        dgvSymbols.Rows.Add(new object[] { renderArrow, info.Image, desc, enumerateFile });
                         symbol.Dispose();
                     }
                 }
