@@ -1,9 +1,11 @@
-// Test helper: starts the stand-in host once per test run, the way its program does, and loads the plug-in
-// through the host's own loader from the folder the plug-in build writes to.
+// Test helper: starts the stand-in host once per test run, the way its program does (German culture, main
+// window in its own message loop), and loads the plug-in through the host's own loader from the folder the
+// plug-in build writes to. Tests run their steps on the host's UI thread through Run.
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -34,19 +36,46 @@ public static class Host
 
     public static IPlugIn PlugIn { get { Start(); return plugIn; } }
 
-    public static Assembly PlugInAssembly => PlugIn.GetType().Assembly;
+    public static Type PlugInType(string name) => PlugIn.GetType().Assembly.GetTypes().Single(t => t.Name == name);
 
-    public static Type PlugInType(string name) => PlugInAssembly.GetTypes().Single(t => t.Name == name);
+    /// <summary>Runs a test's steps on the host's UI thread and rethrows what they throw.</summary>
+    public static void Run(Action steps)
+    {
+        Start();
+        Exception error = null;
+        var done = new ManualResetEventSlim();
+        pending.Add(() => { try { steps(); } catch (Exception e) { error = e; } finally { done.Set(); } });
+        done.Wait();
+        if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+    }
+
+    static readonly System.Collections.Concurrent.BlockingCollection<Action> pending =
+        new System.Collections.Concurrent.BlockingCollection<Action>();
 
     static void Start()
     {
         if (mainForm != null) return;
-        CultureInfo german = CultureInfo.GetCultureInfo("de-DE");
-        Thread.CurrentThread.CurrentCulture = german;
-        Thread.CurrentThread.CurrentUICulture = german;
-        var form = new MainForm();
-        form.Show();
-        plugIn = form.LoadPlugIns(PlugInFolder).Single();
-        mainForm = form;
+        var ready = new ManualResetEventSlim();
+        var ui = new Thread(() =>
+        {
+            CultureInfo german = CultureInfo.GetCultureInfo("de-DE");
+            Thread.CurrentThread.CurrentCulture = german;
+            Thread.CurrentThread.CurrentUICulture = german;
+            var form = new MainForm();
+            form.Load += (s, e) =>
+            {
+                plugIn = form.LoadPlugIns(PlugInFolder).Single();
+                mainForm = form;
+                // Test steps are taken from the queue by the UI thread's own message loop.
+                var poll = new System.Windows.Forms.Timer { Interval = 10 };
+                poll.Tick += (t, a) => { if (pending.TryTake(out Action steps)) steps(); };
+                poll.Start();
+                ready.Set();
+            };
+            System.Windows.Forms.Application.Run(form);
+        }) { IsBackground = true };
+        ui.SetApartmentState(ApartmentState.STA);
+        ui.Start();
+        ready.Wait();
     }
 }

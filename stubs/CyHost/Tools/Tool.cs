@@ -195,7 +195,7 @@ namespace Cad.CyCore.Tools
     /// <summary>Escape cancels the tool.</summary>
     public virtual Result OnKeyDown(object sender, WF.KeyEventArgs e, IViewMapGeo viewMap)
     {
-      return e.KeyCode == WF.Keys.Escape ? Result.Cancel : Result.DEFAULT;
+      return e.KeyCode == WF.Keys.Escape ? Result.EscWithoutMenu : Result.DEFAULT;
     }
 
     public virtual void OnPropertiesChanged(int caseID, DialogEventArgs e)

@@ -1,0 +1,22 @@
+// Test helper: the sample plan opened in the host, and a fire escape plan view made from it with the assistant.
+using System.IO;
+using System.Linq;
+
+public static class Plan
+{
+    /// <summary>Opens a fresh copy of the sample plan (the host closes a file that is open already before it opens it again).</summary>
+    public static Document Open()
+    {
+        string copy = Path.Combine(Path.GetTempPath(), "plan-" + Guid.NewGuid().ToString("N") + ".txt");
+        File.Copy(Path.Combine(Host.RepoRoot, "stubs", "sample-plan.txt"), copy);
+        try { return Host.MainForm.OpenFile(copy); }
+        finally { File.Delete(copy); }
+    }
+
+    public static IViewMap OpenEscapePlanView()
+    {
+        Open();
+        UserInput.AnswerDialog<CyWizard>(() => UserInput.ClickTool("Assistent"), "Fertig stellen");
+        return Application.ActiveViewMap;
+    }
+}

@@ -1,0 +1,56 @@
+// Test helper: what a user does in the host program — clicking ribbon tools, answering a modal dialog, and
+// pressing the mouse in a view window (the events go to the view's own control, as from the window system).
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+
+public static class UserInput
+{
+    public static void ClickTool(string name, MouseButtons button = MouseButtons.Left)
+    {
+        ToolStripItem item = Host.MainForm.RibbonStrips.SelectMany(s => s.Items.Cast<ToolStripItem>())
+            .SelectMany(i => new[] { i }.Concat(i is ToolStripDropDownItem d ? d.DropDownItems.Cast<ToolStripItem>() : new ToolStripItem[0]))
+            .Single(i => i.Text == name);
+        if (button == MouseButtons.Left)
+            item.PerformClick();
+        else
+            Raise(item, "OnMouseUp", new MouseEventArgs(button, 1, 0, 0, 0));
+    }
+
+    /// <summary>Runs <paramref name="open"/>, which shows a modal form of type T, and presses that form's button.</summary>
+    /// <summary>Runs <paramref name="open"/>, which shows a modal form of type T, and presses that form's button
+    /// once the form has stood open for a moment (its own start-up may pump messages before its modal loop).</summary>
+    public static void AnswerDialog<T>(Action open, string button) where T : Form
+    {
+        int ticksOpen = 0;
+        var timer = new Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            T form = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+            if (form == null || ++ticksOpen < 10) return;
+            timer.Stop();
+            AllControls(form).OfType<Button>().Single(b => b.Text == button).PerformClick();
+        };
+        timer.Start();
+        try { open(); } finally { timer.Dispose(); }
+    }
+
+    public static void Click(IViewMap viewMap, Vector3 world, MouseButtons button = MouseButtons.Left)
+    {
+        Point p = ((IViewMapGeo)viewMap).WCtoDC(world);
+        var args = new MouseEventArgs(button, 1, p.X, p.Y, 0);
+        Raise(viewMap.ViewControl, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0));
+        Raise(viewMap.ViewControl, "OnMouseDown", args);
+        Raise(viewMap.ViewControl, "OnMouseUp", args);
+    }
+
+    public static void Key(IViewMap viewMap, Keys key) =>
+        Raise(viewMap.ViewForm, "OnKeyDown", new KeyEventArgs(key));
+
+    static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent) =>
+        parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+
+    static void Raise(object target, string method, EventArgs args) =>
+        target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { args.GetType() }, null)
+            .Invoke(target, new object[] { args });
+}
