@@ -45,7 +45,9 @@ public static class Host
         Exception error = null;
         var done = new ManualResetEventSlim();
         pending.Add(() => { try { steps(); } catch (Exception e) { error = e; } finally { done.Set(); } });
-        done.Wait();
+        if (!done.Wait(TimeSpan.FromMinutes(2)))
+            throw new TimeoutException("The host did not finish the steps; open windows: " +
+                string.Join(", ", System.Windows.Forms.Application.OpenForms.Cast<Form>().Select(f => f.Text)));
         if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
     }
 
