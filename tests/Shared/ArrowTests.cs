@@ -22,4 +22,28 @@ public class ArrowTests
             Assert.Contains(arrow, ((ViewMap2D)map).objHookInfos.Keys);
         });
     }
+
+    [Fact]
+    public void PlacingAnArrowIsUndoneRedoneAndDeletedFromTheEditMenu()
+    {
+        Host.Run(() =>
+        {
+            IViewMap map = Plan.OpenEscapePlanView();
+            UserInput.ClickTool("Gerade Fluchtrichtung");
+            UserInput.Click(map, new Vector3(2, 5, 0));
+            UserInput.Click(map, new Vector3(12, 5, 0));
+            UserInput.Key(map, Keys.Escape);
+            Func<int> arrows = () => map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Count(o => o.GetType().Name == "FEPArrow");
+
+            UserInput.ClickMenu("&Bearbeiten", "&Rückgängig");
+            Assert.Equal(0, arrows());
+            UserInput.ClickMenu("&Bearbeiten", "&Wiederholen");
+            Assert.Equal(1, arrows());
+
+            UserInput.Click(map, new Vector3(7, 5, 0));
+            UserInput.ClickMenu("&Bearbeiten", "&Löschen");
+            Assert.Equal(0, arrows());
+            Assert.DoesNotContain(((ViewMan2D)map.ViewMan).ObjectV2DDictionary, p => p.Key.GetType().Name == "FEPArrow");
+        });
+    }
 }

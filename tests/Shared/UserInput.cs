@@ -17,7 +17,10 @@ public static class UserInput
             Raise(item, "OnMouseUp", new MouseEventArgs(button, 1, 0, 0, 0));
     }
 
-    /// <summary>Runs <paramref name="open"/>, which shows a modal form of type T, and presses that form's button.</summary>
+    public static void ClickMenu(string menu, string item) =>
+        ((ToolStripMenuItem)Host.MainForm.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(m => m.Text == menu)
+            .DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item)).PerformClick();
+
     /// <summary>Runs <paramref name="open"/>, which shows a modal form of type T, and presses that form's button
     /// once the form has stood open for a moment (its own start-up may pump messages before its modal loop).</summary>
     public static void AnswerDialog<T>(Action open, string button) where T : Form
