@@ -77,6 +77,12 @@ namespace Brivelin.PlugIns.FRWPlan.Base
         #endregion
 
         #region Constructors
+        public FEPArrowPropertyPage()
+        {
+            InitializeComponent();
+            prvFillProperties.PropertiesChanged += prvFillProperties_FillPropertyChanged;
+            prvLineProperties.PropertiesChanged += prvLineProperties_LinePropertyChanged;
+        }
 
         #endregion
 

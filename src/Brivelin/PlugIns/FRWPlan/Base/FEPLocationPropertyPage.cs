@@ -36,6 +36,13 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 
 		private readonly IContainer components;
 
+		public FEPLocationPropertyPage()
+		{
+			InitializeComponent();
+			prvFillProperties.PropertiesChanged += OnFillPropertiesChanged;
+			prvLineProperties.PropertiesChanged += OnLinePropertiesChanged;
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			bool flag = disposing;

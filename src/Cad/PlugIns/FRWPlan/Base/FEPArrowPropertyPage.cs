@@ -32,6 +32,13 @@ namespace Cad.PlugIns.FRWPlan.Base
         private Label lblWidth;
         private readonly Container components = null;
 
+        public FEPArrowPropertyPage()
+        {
+            InitializeComponent();
+            prvFillProperties.PropertiesChanged += OnFillingChanged;
+            prvLineProperties.PropertiesChanged += OnBorderChanged;
+        }
+
         /// <summary>
         /// Releases the unmanaged resources used and optionally releases the managed resources.
         /// </summary>

@@ -24,6 +24,13 @@ namespace Cad.PlugIns.FRWPlan.Base
     private Label lblDiameter;
     private readonly System.ComponentModel.Container components = null;
 
+    public FEPLocationPropertyPage()
+    {
+      InitializeComponent();
+      prvFillProperties.PropertiesChanged += fillProperties_NonVisualParameter_PropertyValueModifying;
+      prvLineProperties.PropertiesChanged += lineProperties_NonVisualParameter_PropertyValueModifying;
+    }
+
     /// <summary>
     /// Releases unmanaged and - optionally - managed resources.
     /// </summary>
