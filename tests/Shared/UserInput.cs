@@ -50,6 +50,17 @@ public static class UserInput
     public static void Key(IViewMap viewMap, Keys key) =>
         Raise(viewMap.ViewForm, "OnKeyDown", new KeyEventArgs(key));
 
+    /// <summary>Ticks the check box in the first column of a grid row.</summary>
+    public static void Tick(DataGridView grid, int row)
+    {
+        grid.Rows[row].Cells[0].Value = true;
+        Raise(grid, "OnCellContentClick", new DataGridViewCellEventArgs(0, row));
+    }
+
+    /// <summary>The control with that text in the tool-options panel.</summary>
+    public static T OptionsControl<T>(string text) where T : Control =>
+        AllControls(Host.MainForm.ToolOptionsControl).OfType<T>().Single(c => c.Text == text);
+
     static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent) =>
         parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
 
