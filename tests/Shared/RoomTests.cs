@@ -1,0 +1,26 @@
+// Colouring rooms of a fire escape plan view: a click on a room tags it, the view fills it with the room colour.
+using System.Drawing;
+using System.Linq;
+
+public class RoomTests
+{
+    [Fact]
+    public void ClickedRoomIsColouredAndTheColouringIsTakenBack()
+    {
+        Host.Run(() =>
+        {
+            IViewMap map = Plan.OpenEscapePlanView();
+            var viewMan = (ViewMan2D)map.ViewMan;
+            BaseFloor office = map.ActiveFoil.BaseObjectList.OfType<BaseFloor>().Single(f => f.Contour.GetBBox().GetCenter().y > 7 && f.Contour.GetBBox().GetCenter().x < 5);
+            Func<Color> fill = () => viewMan.ObjectV2DDictionary.Single(p => p.Key == office).Value.OfType<V2DPolygon>().Single().FillProps.FillColor;
+
+            UserInput.ClickTool("Räume &einfärben");
+            UserInput.Click(map, new Vector3(4, 8, 0));
+            Assert.Equal(Color.LightGreen.ToArgb(), fill().ToArgb());
+
+            UserInput.ClickTool("Einfärbung &zurücknehmen");
+            UserInput.Click(map, new Vector3(4, 8, 0));
+            Assert.NotEqual(Color.LightGreen.ToArgb(), fill().ToArgb());
+        });
+    }
+}
