@@ -46,4 +46,34 @@ public class ArrowTests
             Assert.DoesNotContain(((ViewMan2D)map.ViewMan).ObjectV2DDictionary, p => p.Key.GetType().Name == "FEPArrow");
         });
     }
+
+    [Fact]
+    public void BentArrowKeepsStartAndBendWhenItsEndHookIsMoved()
+    {
+        Host.Run(() =>
+        {
+            IViewMap map = Plan.OpenEscapePlanView();
+            UserInput.ClickTool("Krumme Fluchtrichtung");
+            UserInput.Click(map, new Vector3(2, 5, 0));
+            UserInput.Click(map, new Vector3(10, 5, 0));
+            UserInput.Click(map, new Vector3(10, 8.5, 0));
+            UserInput.Key(map, Keys.Escape);
+            var arrow = (IReshapeable)map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPArrow");
+
+            UserInput.Click(map, new Vector3(6, 5, 0));
+            UserInput.Click(map, new Vector3(10, 8.5, 0));
+            UserInput.Click(map, new Vector3(13, 8.5, 0));
+
+            Vector3List outline = ((Poly3)arrow.GeometricData).Points;
+            AssertNear(new Vector3(2, 5, 0), outline[0].MidPoint(outline[8]));
+            AssertNear(new Vector3(10, 5, 0), outline[1].MidPoint(outline[7]));
+            AssertNear(new Vector3(13, 8.5, 0), outline[2].MidPoint(outline[6]));
+        });
+    }
+
+    static void AssertNear(Vector3 expected, Vector3 actual)
+    {
+        Assert.Equal(expected.x, actual.x, 1);
+        Assert.Equal(expected.y, actual.y, 1);
+    }
 }

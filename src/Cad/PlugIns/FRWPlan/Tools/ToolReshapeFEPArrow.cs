@@ -225,7 +225,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
           geometry.Points.Clear();
           // The first point is repeated at the end, so the ring is closed explicitly with 10
           // entries.
-          geometry.Points.Add( new Vector3( addPPs3.x, addPPs3.y, point3Z ) );
+          geometry.Points.Add( new Vector3( addPPs2.x, addPPs2.y, point3Z ) );
           geometry.Points.Add( new Vector3( pnt1.x, pnt1.y, point3Z ) );
           geometry.Points.Add( new Vector3( addPPs4.x, addPPs4.y, point3Z ) );
           Vector2 addPp7 = vector1.AddedToPoint( compare * 2.0, pvClicksPoints2 );
@@ -234,10 +234,10 @@ namespace Cad.PlugIns.FRWPlan.Tools
           geometry.Points.Add( new Vector3( addPp7.x, addPp7.y, point3Z ) );
           geometry.Points.Add( new Vector3( addPp8.x, addPp8.y, point3Z ) );
           geometry.Points.Add( new Vector3( addPp9.x, addPp9.y, point3Z ) );
-          geometry.Points.Add( new Vector3( addPPs1.x, addPPs1.y, point3Z ) );
-          geometry.Points.Add( new Vector3( pnt2.x, pnt2.y, point3Z ) );
-          geometry.Points.Add( new Vector3( addPPs2.x, addPPs2.y, point3Z ) );
           geometry.Points.Add( new Vector3( addPPs3.x, addPPs3.y, point3Z ) );
+          geometry.Points.Add( new Vector3( pnt2.x, pnt2.y, point3Z ) );
+          geometry.Points.Add( new Vector3( addPPs1.x, addPPs1.y, point3Z ) );
+          geometry.Points.Add( new Vector3( addPPs2.x, addPPs2.y, point3Z ) );
         }
       }
       return geometry;
