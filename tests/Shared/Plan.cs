@@ -13,10 +13,10 @@ public static class Plan
         finally { File.Delete(copy); }
     }
 
-    public static IViewMap OpenEscapePlanView()
+    public static IViewMap OpenEscapePlanView(Action<CyWizard> edit = null)
     {
         Open();
-        UserInput.AnswerDialog<CyWizard>(() => UserInput.ClickTool("Assistent"), "Fertig stellen");
+        UserInput.AnswerDialog(() => UserInput.ClickTool("Assistent"), "Fertig stellen", edit);
         return Application.ActiveViewMap;
     }
 }

@@ -23,7 +23,7 @@ public static class UserInput
 
     /// <summary>Runs <paramref name="open"/>, which shows a modal form of type T, and presses that form's button
     /// once the form has stood open for a moment (its own start-up may pump messages before its modal loop).</summary>
-    public static void AnswerDialog<T>(Action open, string button) where T : Form
+    public static void AnswerDialog<T>(Action open, string button, Action<T> edit = null) where T : Form
     {
         int ticksOpen = 0;
         var timer = new Timer { Interval = 50 };
@@ -32,6 +32,7 @@ public static class UserInput
             T form = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
             if (form == null || ++ticksOpen < 10) return;
             timer.Stop();
+            edit?.Invoke(form);
             AllControls(form).OfType<Button>().Single(b => b.Text == button).PerformClick();
         };
         timer.Start();
@@ -61,7 +62,7 @@ public static class UserInput
     public static T OptionsControl<T>(string text) where T : Control =>
         AllControls(Host.MainForm.ToolOptionsControl).OfType<T>().Single(c => c.Text == text);
 
-    static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent) =>
+    public static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent) =>
         parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
 
     static void Raise(object target, string method, EventArgs args) =>

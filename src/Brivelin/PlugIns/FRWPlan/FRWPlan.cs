@@ -328,6 +328,7 @@ namespace Brivelin.PlugIns.FRWPlan {
 
                 //----- Create the ViewMap
                 FEPView2DProperties viewProp = new FEPView2DProperties(FRWPlanSettingsData.FEPView2DProperties);
+                FRWPlanSettingsData.WallRepresentationFillProperties.CopyValuesTo(viewProp.WallRepresentationFillProperties);
 
                 FEPBView2D bView = new FEPBView2D(null, Brivelin.CyCore.Application.ActiveDocument, "FRWPlanViewForm", new WorkingPlane("dummy"));
                 bView.Properties.Add(viewProp);

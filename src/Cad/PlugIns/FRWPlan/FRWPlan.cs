@@ -362,6 +362,7 @@ namespace Cad.PlugIns.FRWPlan
 
                 // The new view's 2D properties are built from the settings chosen in the wizard.
                 FEPView2DProperties myProp = new FEPView2DProperties(FRWPlanSettingsData.FEPView2DProperties);
+                FRWPlanSettingsData.WallRepresentationFillProperties.CopyValuesTo(myProp.WallRepresentationFillProperties);
 
                 FEPBView2D newView = new FEPBView2D(null, Application.ActiveDocument, "FRWPlanViewForm", new WorkingPlane("dummy"));
                 newView.Properties.Add(myProp);
