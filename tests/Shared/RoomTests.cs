@@ -5,7 +5,7 @@ using System.Linq;
 public class RoomTests
 {
     [Fact]
-    public void ClickedRoomIsColouredAndTheColouringIsTakenBack()
+    public void ClickedRoomIsColouredInTheChosenColourAndTheColouringIsTakenBack()
     {
         Host.Run(() =>
         {
@@ -18,9 +18,13 @@ public class RoomTests
             UserInput.Click(map, new Vector3(4, 8, 0));
             Assert.Equal(Color.LightGreen.ToArgb(), fill().ToArgb());
 
+            UserInput.AnswerDialog<CyDialog>(() => UserInput.ClickTool("Teile einfärben"), "OK",
+                dialog => UserInput.AllControls(dialog).OfType<ColorSelector>().Single().Color = Color.Orange);
+            Assert.Equal(Color.Orange.ToArgb(), fill().ToArgb());
+
             UserInput.ClickTool("Einfärbung &zurücknehmen");
             UserInput.Click(map, new Vector3(4, 8, 0));
-            Assert.NotEqual(Color.LightGreen.ToArgb(), fill().ToArgb());
+            Assert.NotEqual(Color.Orange.ToArgb(), fill().ToArgb());
         });
     }
 }
