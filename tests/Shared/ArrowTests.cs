@@ -71,6 +71,26 @@ public class ArrowTests
         });
     }
 
+    [Fact]
+    public void ArrowWidthSetInTheDrawingElementDefaultsIsUsedByTheNextArrow()
+    {
+        Host.Run(() =>
+        {
+            IViewMap map = Plan.OpenEscapePlanView();
+            UserInput.ClickTool("Zeichenelemente", MouseButtons.Right);
+            CyDialog defaults = System.Windows.Forms.Application.OpenForms.OfType<CyDialog>().Single(f => f.Visible);
+            Control arrowWidth = UserInput.AllControls(defaults).OfType<NumericEditor>().Single(n => n.Name == "numArrowWidth");
+            UserInput.AllControls(arrowWidth).OfType<TextBox>().Single().Text = "2";
+            defaults.Close();
+
+            UserInput.ClickTool("Gerade Fluchtrichtung");
+            UserInput.Click(map, new Vector3(2, 5, 0));
+            UserInput.Click(map, new Vector3(12, 5, 0));
+            var arrow = (IReshapeable)map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPArrow");
+            Assert.Equal(4, ((Poly3)arrow.GeometricData).GetBBox().Depth, 1);
+        });
+    }
+
     static void AssertNear(Vector3 expected, Vector3 actual)
     {
         Assert.Equal(expected.x, actual.x, 1);
