@@ -22,4 +22,19 @@ public class LegendTests
             Assert.Equal(new[] { "Legende", "Feuerlöscher" }, texts);
         });
     }
+
+    [Fact]
+    public void PredefinedFireLegendIsPlacedWithAClick()
+    {
+        Host.Run(() =>
+        {
+            IViewMap map = Plan.OpenEscapePlanView();
+            UserInput.ClickTool("Zeichenlegende");
+            UserInput.OptionsControl<RadioButton>("Vordefiniert:").PerformClick();
+
+            UserInput.Click(map, new Vector3(20, 5, 0));
+            BSymbol legend = map.ActiveFoil.BaseObjectList.OfType<BSymbol>().Single(o => o.GetType().Name == "BaseFEPSymbol");
+            Assert.Contains("Verhalten im Brandfall", legend.V2DObjects.OfType<V2DText>().Select(t => t.Text));
+        });
+    }
 }
