@@ -48,6 +48,13 @@ public static class UserInput
         Raise(viewMap.ViewControl, "OnMouseUp", args);
     }
 
+    /// <summary>Drops a file from the file manager onto the view.</summary>
+    public static void Drop(IViewMap viewMap, string file)
+    {
+        var data = new DataObject(DataFormats.FileDrop, new[] { file });
+        Raise(viewMap.ViewControl, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+    }
+
     public static void Key(IViewMap viewMap, Keys key) =>
         Raise(viewMap.ViewForm, "OnKeyDown", new KeyEventArgs(key));
 
