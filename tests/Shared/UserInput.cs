@@ -29,7 +29,7 @@ public static class UserInput
         var timer = new Timer { Interval = 50 };
         timer.Tick += (s, e) =>
         {
-            T form = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+            T form = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
             if (form == null || ++ticksOpen < 10) return;
             timer.Stop();
             edit?.Invoke(form);
