@@ -10,14 +10,9 @@ public class ArrowTests
         Host.Run(() =>
         {
             IViewMap map = Plan.OpenEscapePlanView();
-            UserInput.ClickTool("Gerade Fluchtrichtung");
-            UserInput.Click(map, new Vector3(2, 5, 0));
-            UserInput.Click(map, new Vector3(12, 5, 0));
-
-            BaseObject arrow = map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPArrow");
+            BaseObject arrow = Plan.PlaceStraightArrow(map);
             Assert.Contains(arrow, ((ViewMan2D)map.ViewMan).ObjectV2DDictionary.Select(p => p.Key));
 
-            UserInput.Key(map, Keys.Escape);
             UserInput.Click(map, new Vector3(7, 5, 0));
             Assert.Contains(arrow, ((ViewMap2D)map).objHookInfos.Keys);
         });
@@ -29,10 +24,7 @@ public class ArrowTests
         Host.Run(() =>
         {
             IViewMap map = Plan.OpenEscapePlanView();
-            UserInput.ClickTool("Gerade Fluchtrichtung");
-            UserInput.Click(map, new Vector3(2, 5, 0));
-            UserInput.Click(map, new Vector3(12, 5, 0));
-            UserInput.Key(map, Keys.Escape);
+            Plan.PlaceStraightArrow(map);
             Func<int> arrows = () => map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Count(o => o.GetType().Name == "FEPArrow");
 
             UserInput.ClickMenu("&Bearbeiten", "&Rückgängig");
@@ -83,10 +75,7 @@ public class ArrowTests
             UserInput.AllControls(arrowWidth).OfType<TextBox>().Single().Text = "2";
             defaults.Close();
 
-            UserInput.ClickTool("Gerade Fluchtrichtung");
-            UserInput.Click(map, new Vector3(2, 5, 0));
-            UserInput.Click(map, new Vector3(12, 5, 0));
-            var arrow = (IReshapeable)map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPArrow");
+            var arrow = (IReshapeable)Plan.PlaceStraightArrow(map);
             Assert.Equal(4, ((Poly3)arrow.GeometricData).GetBBox().Depth, 1);
         });
     }

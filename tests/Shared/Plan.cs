@@ -19,4 +19,14 @@ public static class Plan
         UserInput.AnswerDialog(() => UserInput.ClickTool("Assistent"), "Fertig stellen", edit);
         return Application.ActiveViewMap;
     }
+
+    /// <summary>Places a straight arrow along the corridor with the ribbon tool and ends the tool.</summary>
+    public static BaseObject PlaceStraightArrow(IViewMap map)
+    {
+        UserInput.ClickTool("Gerade Fluchtrichtung");
+        UserInput.Click(map, new Vector3(2, 5, 0));
+        UserInput.Click(map, new Vector3(12, 5, 0));
+        UserInput.Key(map, Keys.Escape);
+        return map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPArrow");
+    }
 }

@@ -10,11 +10,7 @@ public class SavingTests
         Host.Run(() =>
         {
             IViewMap map = Plan.OpenEscapePlanView();
-            UserInput.ClickTool("Gerade Fluchtrichtung");
-            UserInput.Click(map, new Vector3(2, 5, 0));
-            UserInput.Click(map, new Vector3(12, 5, 0));
-            UserInput.Key(map, Keys.Escape);
-            Poly3 outline = ((IReshapeable)map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPArrow")).GeometricData as Poly3;
+            Poly3 outline = (Poly3)((IReshapeable)Plan.PlaceStraightArrow(map)).GeometricData;
 
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".cyd");
             DocumentLoader.Save(map.ActiveFoil.Document, file);

@@ -1,27 +1,14 @@
 // Part of the stand-in CAD host: stands in for the host's FillPropertiesPreview (a fill swatch the user can click to change the colour).
-using System.Windows.Forms;
-
 #if BRIVELIN
 namespace Brivelin.CyCore.Graphics2D
 #else
 namespace Cad.CyCore.Graphics2D
 #endif
 {
-    /// <summary>
-    /// Shows a swatch of <see cref="FillProperties"/> (the object itself, not a copy). A click lets the
-    /// user pick the fill colour; the object is changed and <see cref="PropertiesChanged"/> is raised.
-    /// </summary>
-    public class FillPropertiesPreview : Control
+    /// <summary>Shows a swatch of <see cref="FillProperties"/>; a click lets the user pick the fill colour.</summary>
+    public class FillPropertiesPreview : PropertiesPreviewControl
     {
         private HatchFillProperties fillProperties;
-
-        public FillPropertiesPreview()
-        {
-            SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint, true);
-            Size = new Size(80, 22);
-        }
-
-        public event PropertiesChangedEventHandler PropertiesChanged;
 
         public HatchFillProperties FillProperties
         {
@@ -33,35 +20,21 @@ namespace Cad.CyCore.Graphics2D
             }
         }
 
-        protected override void OnClick(EventArgs e)
+        protected override Color? SampleColor
         {
-            base.OnClick(e);
-            if (fillProperties == null)
-                return;
-            using (var dialog = new ColorDialog { Color = fillProperties.FillColor, FullOpen = true })
-            {
-                if (dialog.ShowDialog(FindForm()) != DialogResult.OK)
-                    return;
-                fillProperties.FillColor = dialog.Color;
-            }
-            Invalidate();
-            PropertiesChanged?.Invoke(this, new PropertiesPreviewEventArgs());
+            get { return fillProperties?.FillColor; }
+            set { fillProperties.FillColor = value.Value; }
         }
 
-        protected override void OnPaint(PaintEventArgs e)
+        protected override void PaintSample(Graphics graphics, Rectangle bounds)
         {
-            base.OnPaint(e);
-            Rectangle r = new Rectangle(0, 0, Width - 1, Height - 1);
-            e.Graphics.FillRectangle(Brushes.White, r);
-            if (fillProperties != null)
+            if (fillProperties == null)
+                return;
+            using (Brush brush = fillProperties.CreateBrush())
             {
-                using (Brush brush = fillProperties.CreateBrush())
-                {
-                    if (brush != null)
-                        e.Graphics.FillRectangle(brush, r);
-                }
+                if (brush != null)
+                    graphics.FillRectangle(brush, bounds);
             }
-            e.Graphics.DrawRectangle(Pens.Black, r);
         }
     }
 }

@@ -15,21 +15,53 @@ namespace Cad.CyGUI.Drawing
     public delegate void PropertiesChangedEventHandler(object sender, PropertiesPreviewEventArgs e);
 
     /// <summary>
-    /// Shows a sample line drawn with the pen of <see cref="LineProperties"/> (the object itself, not a
-    /// copy). A click lets the user pick the line colour; the object is changed and
-    /// <see cref="PropertiesChanged"/> is raised.
+    /// A sample of properties (the object itself, not a copy). A click lets the user pick the colour; the
+    /// object is changed and <see cref="PropertiesChanged"/> is raised.
     /// </summary>
-    public class LinePropertiesPreview : Control
+    public abstract class PropertiesPreviewControl : Control
     {
-        private LineProperties lineProperties;
-
-        public LinePropertiesPreview()
+        protected PropertiesPreviewControl()
         {
             SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint, true);
             Size = new Size(80, 22);
         }
 
         public event PropertiesChangedEventHandler PropertiesChanged;
+
+        /// <summary>The colour of the shown properties; null when there are none.</summary>
+        protected abstract Color? SampleColor { get; set; }
+
+        protected abstract void PaintSample(Graphics graphics, Rectangle bounds);
+
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            if (SampleColor == null)
+                return;
+            using (var dialog = new ColorDialog { Color = SampleColor.Value, FullOpen = true })
+            {
+                if (dialog.ShowDialog(FindForm()) != DialogResult.OK)
+                    return;
+                SampleColor = dialog.Color;
+            }
+            Invalidate();
+            PropertiesChanged?.Invoke(this, new PropertiesPreviewEventArgs());
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            Rectangle r = new Rectangle(0, 0, Width - 1, Height - 1);
+            e.Graphics.FillRectangle(Brushes.White, r);
+            PaintSample(e.Graphics, r);
+            e.Graphics.DrawRectangle(Pens.Black, r);
+        }
+    }
+
+    /// <summary>Shows a sample line drawn with the pen of <see cref="LineProperties"/>.</summary>
+    public class LinePropertiesPreview : PropertiesPreviewControl
+    {
+        private LineProperties lineProperties;
 
         public LineProperties LineProperties
         {
@@ -41,35 +73,21 @@ namespace Cad.CyGUI.Drawing
             }
         }
 
-        protected override void OnClick(EventArgs e)
+        protected override Color? SampleColor
         {
-            base.OnClick(e);
-            if (lineProperties == null)
-                return;
-            using (var dialog = new ColorDialog { Color = lineProperties.Color, FullOpen = true })
-            {
-                if (dialog.ShowDialog(FindForm()) != DialogResult.OK)
-                    return;
-                lineProperties.Color = dialog.Color;
-            }
-            Invalidate();
-            PropertiesChanged?.Invoke(this, new PropertiesPreviewEventArgs());
+            get { return lineProperties?.Color; }
+            set { lineProperties.Color = value.Value; }
         }
 
-        protected override void OnPaint(PaintEventArgs e)
+        protected override void PaintSample(Graphics graphics, Rectangle bounds)
         {
-            base.OnPaint(e);
-            Rectangle r = new Rectangle(0, 0, Width - 1, Height - 1);
-            e.Graphics.FillRectangle(Brushes.White, r);
-            if (lineProperties != null)
+            if (lineProperties == null)
+                return;
+            using (Pen pen = lineProperties.CreatePen(graphics))
             {
-                using (Pen pen = lineProperties.CreatePen(e.Graphics))
-                {
-                    if (pen != null)
-                        e.Graphics.DrawLine(pen, 6, Height / 2, Width - 7, Height / 2);
-                }
+                if (pen != null)
+                    graphics.DrawLine(pen, 6, Height / 2, Width - 7, Height / 2);
             }
-            e.Graphics.DrawRectangle(Pens.Black, r);
         }
     }
 }
