@@ -80,6 +80,30 @@ public class ArrowTests
         });
     }
 
+    [Fact]
+    public void DraggingAnArrowMovesItOrACopyWithItsHooks()
+    {
+        Host.Run(() =>
+        {
+            IViewMap map = Plan.OpenEscapePlanView();
+            BaseObject arrow = Plan.PlaceStraightArrow(map);
+#if BRIVELIN
+            // This host's escape plan views copy with the middle button.
+            UserInput.Drag(map, new Vector3(7, 5, 0), new Vector3(7, 2, 0), MouseButtons.Middle);
+            BaseObject moved = map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPArrow" && o != arrow);
+#else
+            UserInput.Drag(map, new Vector3(7, 5, 0), new Vector3(7, 2, 0), MouseButtons.Left);
+            BaseObject moved = arrow;
+#endif
+            Vector3List outline = ((Poly3)((IReshapeable)moved).GeometricData).Points;
+            AssertNear(new Vector3(2, 2, 0), outline[0].MidPoint(outline[6]));
+            AssertNear(new Vector3(12, 2, 0), outline[1].MidPoint(outline[5]));
+
+            UserInput.Click(map, new Vector3(7, 2, 0));
+            Assert.Equal(2, ((ViewMap2D)map).objHookInfos[moved].HookPoints2D[0].y, 1);
+        });
+    }
+
     static void AssertNear(Vector3 expected, Vector3 actual)
     {
         Assert.Equal(expected.x, actual.x, 1);

@@ -48,6 +48,15 @@ public static class UserInput
         Raise(viewMap.ViewControl, "OnMouseUp", args);
     }
 
+    public static void Drag(IViewMap viewMap, Vector3 from, Vector3 to, MouseButtons button)
+    {
+        Point start = ((IViewMapGeo)viewMap).WCtoDC(from), end = ((IViewMapGeo)viewMap).WCtoDC(to);
+        Raise(viewMap.ViewControl, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, start.X, start.Y, 0));
+        Raise(viewMap.ViewControl, "OnMouseDown", new MouseEventArgs(button, 1, start.X, start.Y, 0));
+        Raise(viewMap.ViewControl, "OnMouseMove", new MouseEventArgs(button, 0, end.X, end.Y, 0));
+        Raise(viewMap.ViewControl, "OnMouseUp", new MouseEventArgs(button, 1, end.X, end.Y, 0));
+    }
+
     /// <summary>Drops a file from the file manager onto the view.</summary>
     public static void Drop(IViewMap viewMap, string file)
     {
