@@ -12,21 +12,50 @@ public class SavingTests
             IViewMap map = Plan.OpenEscapePlanView();
             Poly3 outline = (Poly3)((IReshapeable)Plan.PlaceStraightArrow(map)).GeometricData;
 
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".cyd");
-            DocumentLoader.Save(map.ActiveFoil.Document, file);
-            // A copy, as the host closes a file that is open already before it opens it again.
-            string copy = file + ".copy.cyd";
-            File.Copy(file, copy);
-            Document reopened = Host.MainForm.OpenFile(copy);
-            File.Delete(file);
-            File.Delete(copy);
+            IViewMap escapePlanView = SaveAndOpenCopy(map.ActiveFoil.Document);
 
-            BaseObject arrow = reopened.Foils.SelectMany(f => f.BaseObjectList.Cast<BaseObject>()).Single(o => o.GetType().Name == "FEPArrow");
+            BaseObject arrow = escapePlanView.ActiveFoil.Document.Foils.SelectMany(f => f.BaseObjectList.Cast<BaseObject>()).Single(o => o.GetType().Name == "FEPArrow");
             Poly3 reloaded = (Poly3)((IReshapeable)arrow).GeometricData;
             Assert.Equal(outline.Points.Select(p => (p.x, p.y)), reloaded.Points.Select(p => (p.x, p.y)));
-            IViewMap escapePlanView = Application.ActiveViewMap;
             Assert.Equal("FEPViewMap2D", escapePlanView.GetType().Name);
             Assert.Contains(arrow, ((ViewMan2D)escapePlanView.ViewMan).ObjectV2DDictionary.Select(p => p.Key));
         });
+    }
+
+    [Fact]
+    public void ReopenedLocationKeepsItsSizeThroughThePropertiesDialog()
+    {
+        Host.Run(() =>
+        {
+            IViewMap map = Plan.OpenEscapePlanView();
+            UserInput.ClickTool("Zeichenelemente", MouseButtons.Right);
+            CyDialog defaults = System.Windows.Forms.Application.OpenForms.OfType<CyDialog>().Single(f => f.Visible);
+            Control radius = UserInput.AllControls(defaults).OfType<NumericEditor>().Single(n => n.Name == "numLocationRadius");
+            UserInput.AllControls(radius).OfType<TextBox>().Single().Text = "2";
+            defaults.Close();
+            UserInput.ClickTool("Position ändern");
+            UserInput.Click(map, new Vector3(4, 8, 0));
+            UserInput.Key(map, Keys.Escape);
+
+            IViewMap reopened = SaveAndOpenCopy(map.ActiveFoil.Document);
+            BaseObject location = reopened.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPLocation");
+            UserInput.Click(reopened, new Vector3(4, 8, 0));
+            UserInput.AnswerDialog<CyDialog>(() => UserInput.ClickMenu("&Bearbeiten", "&Eigenschaften…"), "OK");
+            Assert.Equal(4, ((Poly3)((IReshapeable)location).GeometricData).GetBBox().Width, 1);
+        });
+    }
+
+    /// <summary>Saves the document and opens a copy of the file (the host closes a file that is open already
+    /// before it opens it again); returns the reopened escape plan view.</summary>
+    static IViewMap SaveAndOpenCopy(Document document)
+    {
+        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".cyd");
+        DocumentLoader.Save(document, file);
+        string copy = file + ".copy.cyd";
+        File.Copy(file, copy);
+        Host.MainForm.OpenFile(copy);
+        File.Delete(file);
+        File.Delete(copy);
+        return Application.ActiveViewMap;
     }
 }

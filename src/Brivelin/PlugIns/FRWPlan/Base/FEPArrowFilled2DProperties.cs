@@ -51,6 +51,13 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 
 		public FEPArrowFilled2DProperties(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
+			width = info.GetDouble("width");
+		}
+
+		public override void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("width", width);
 		}
 
 		public override void CopyValuesTo(CyDialogData destination)

@@ -83,6 +83,13 @@ namespace Cad.PlugIns.FRWPlan.Base
     public FEPLocationFilled2DProperties(SerializationInfo info, StreamingContext context)
       : base(info, context)
     {
+      width = info.GetDouble("width");
+    }
+
+    public override void GetObjectData(SerializationInfo info, StreamingContext context)
+    {
+      base.GetObjectData(info, context);
+      info.AddValue("width", width);
     }
     #endregion // Serialization
 
