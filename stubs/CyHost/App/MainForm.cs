@@ -45,6 +45,7 @@ namespace Cad.CyCore
             statusLabel.Spring = true;
             statusLabel.TextAlign = ContentAlignment.MiddleLeft;
             statusStrip.Items.Add(statusLabel);
+            statusStrip.MinimumSize = new Size(0, 22);
 
             toolOptionsPanel.Dock = DockStyle.Right;
             toolOptionsPanel.Width = 320;
