@@ -69,11 +69,7 @@ public class ArrowTests
         Host.Run(() =>
         {
             IViewMap map = Plan.OpenEscapePlanView();
-            UserInput.ClickTool("Zeichenelemente", MouseButtons.Right);
-            CyDialog defaults = System.Windows.Forms.Application.OpenForms.OfType<CyDialog>().Single(f => f.Visible);
-            Control arrowWidth = UserInput.AllControls(defaults).OfType<NumericEditor>().Single(n => n.Name == "numArrowWidth");
-            UserInput.AllControls(arrowWidth).OfType<TextBox>().Single().Text = "2";
-            defaults.Close();
+            Plan.SetDrawingElementDefault("numArrowWidth", "2");
 
             var arrow = (IReshapeable)Plan.PlaceStraightArrow(map);
             Assert.Equal(4, ((Poly3)arrow.GeometricData).GetBBox().Depth, 1);

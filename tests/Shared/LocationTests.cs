@@ -9,10 +9,7 @@ public class LocationTests
         Host.Run(() =>
         {
             IViewMap map = Plan.OpenEscapePlanView();
-            UserInput.ClickTool("Position ändern");
-            UserInput.Click(map, new Vector3(4, 8, 0));
-            UserInput.Key(map, Keys.Escape);
-            BaseObject location = map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPLocation");
+            BaseObject location = Plan.PlaceLocation(map);
             BBox3 placed = ((Poly3)((IReshapeable)location).GeometricData).GetBBox();
             Assert.Equal(4, placed.GetCenter().x, 1);
             Assert.Equal(8, placed.GetCenter().y, 1);

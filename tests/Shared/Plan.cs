@@ -29,4 +29,23 @@ public static class Plan
         UserInput.Key(map, Keys.Escape);
         return map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPArrow");
     }
+
+    /// <summary>Places a location marker in the first office with the ribbon tool and ends the tool.</summary>
+    public static BaseObject PlaceLocation(IViewMap map)
+    {
+        UserInput.ClickTool("Position ändern");
+        UserInput.Click(map, new Vector3(4, 8, 0));
+        UserInput.Key(map, Keys.Escape);
+        return map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPLocation");
+    }
+
+    /// <summary>Types a value into a field of the drawing element defaults (right click on the ribbon group).</summary>
+    public static void SetDrawingElementDefault(string field, string value)
+    {
+        UserInput.ClickTool("Zeichenelemente", MouseButtons.Right);
+        CyDialog defaults = System.Windows.Forms.Application.OpenForms.OfType<CyDialog>().Single(f => f.Visible);
+        Control editor = UserInput.AllControls(defaults).OfType<NumericEditor>().Single(n => n.Name == field);
+        UserInput.AllControls(editor).OfType<TextBox>().Single().Text = value;
+        defaults.Close();
+    }
 }

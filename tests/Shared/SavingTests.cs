@@ -28,14 +28,8 @@ public class SavingTests
         Host.Run(() =>
         {
             IViewMap map = Plan.OpenEscapePlanView();
-            UserInput.ClickTool("Zeichenelemente", MouseButtons.Right);
-            CyDialog defaults = System.Windows.Forms.Application.OpenForms.OfType<CyDialog>().Single(f => f.Visible);
-            Control radius = UserInput.AllControls(defaults).OfType<NumericEditor>().Single(n => n.Name == "numLocationRadius");
-            UserInput.AllControls(radius).OfType<TextBox>().Single().Text = "2";
-            defaults.Close();
-            UserInput.ClickTool("Position ändern");
-            UserInput.Click(map, new Vector3(4, 8, 0));
-            UserInput.Key(map, Keys.Escape);
+            Plan.SetDrawingElementDefault("numLocationRadius", "2");
+            Plan.PlaceLocation(map);
 
             IViewMap reopened = SaveAndOpenCopy(map.ActiveFoil.Document);
             BaseObject location = reopened.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPLocation");
