@@ -64,6 +64,26 @@ public class ArrowTests
     }
 
     [Fact]
+    public void HooksAndSelectionFollowTheArrowThroughReshapeAndUndo()
+    {
+        Host.Run(() =>
+        {
+            IViewMap map = Plan.OpenEscapePlanView();
+            Plan.PlaceStraightArrow(map);
+            UserInput.Click(map, new Vector3(7, 5, 0));
+            UserInput.Click(map, new Vector3(12, 5, 0));
+            UserInput.Click(map, new Vector3(12, 8, 0));
+            Func<Vector2> endHook = () => ((ViewMap2D)map).objHookInfos.Values.Single().HookPoints2D.Last();
+            Assert.Equal(8, endHook().y, 1);
+
+            UserInput.ClickMenu("&Bearbeiten", "&Rückgängig");
+            Assert.Equal(5, endHook().y, 1);
+            UserInput.ClickMenu("&Bearbeiten", "&Löschen");
+            Assert.DoesNotContain(map.ActiveFoil.BaseObjectList.Cast<BaseObject>(), o => o.GetType().Name == "FEPArrow");
+        });
+    }
+
+    [Fact]
     public void ArrowWidthSetInTheDrawingElementDefaultsIsUsedByTheNextArrow()
     {
         Host.Run(() =>

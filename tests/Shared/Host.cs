@@ -57,6 +57,8 @@ public static class Host
     static void Start()
     {
         if (mainForm != null) return;
+        // The host keeps its settings (drawing element defaults) in the application-data folder: one of this run's own.
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "frwplan-tests-" + Guid.NewGuid().ToString("N")));
         var ready = new ManualResetEventSlim();
         var ui = new Thread(() =>
         {

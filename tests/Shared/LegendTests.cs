@@ -24,7 +24,7 @@ public class LegendTests
     }
 
     [Fact]
-    public void PredefinedFireLegendIsPlacedWithAClick()
+    public void PredefinedFireLegendIsPlacedWithAClickAtTheViewsScale()
     {
         Host.Run(() =>
         {
@@ -35,6 +35,8 @@ public class LegendTests
             UserInput.Click(map, new Vector3(20, 5, 0));
             BSymbol legend = map.ActiveFoil.BaseObjectList.OfType<BSymbol>().Single(o => o.GetType().Name == "BaseFEPSymbol");
             Assert.Contains("Verhalten im Brandfall", legend.V2DObjects.OfType<V2DText>().Select(t => t.Text));
+            // The legend file is drawn at 1:100 (7.4 m wide); the assistant's view is 1:55.
+            Assert.Equal(7.4 * 0.55, legend.V2DObjects.GetBoundingBox().Width, 1);
         });
     }
 }

@@ -1,4 +1,6 @@
 // Loading the plug-in through the host's loader: what it registers with the host, and which host it refuses.
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -45,6 +47,31 @@ public class LoadingTests
             {
                 Application.AppGuid = own;
             }
+            // The plug-in built for the other host version is skipped.
+            string other = Host.Variant == "Cad" ? "Brivelin" : "Cad";
+            Assert.Empty(PlugInLoader.Load(Path.Combine(Host.RepoRoot, "bin", other, "PlugIns", other + ".PlugIns.FRWPlan.dll"), Host.MainForm));
+        });
+    }
+
+    [Fact]
+    public void DrawingElementDefaultsAreKeptForTheNextRun()
+    {
+        Host.Run(() =>
+        {
+            Plan.OpenEscapePlanView();
+            UserInput.ClickTool("Zeichenelemente", MouseButtons.Right);
+            CyDialog defaults = System.Windows.Forms.Application.OpenForms.OfType<CyDialog>().Single(f => f.Visible);
+            Control arrowFill = UserInput.AllControls(defaults).Single(c => c.Name == "prvArrowFillProperties");
+            UserInput.AnswerDialog<Form>(() => UserInput.Press(arrowFill), "OK", colors => UserInput.Press(UserInput.AllControls(colors)
+                .Single(c => c.GetType().Name == "SmallColorControl" && Color.Red.Equals(c.GetType().GetProperty("InternalColor").GetValue(c)))));
+            defaults.Close();
+
+            // The program ends, and the next run registers the plug-in's defaults again.
+            Application.WriteDefaults();
+            var next = (BaseProperties)Activator.CreateInstance(Host.PlugInType("FEPArrowProperties"), Host.PlugInType("FEPArrow"), 0);
+            Application.RegisterBasePropertiesObject(next);
+            Application.BaseProps.Remove(next);
+            Assert.Equal(Color.Red, ((HatchFillProperties)next.GetType().GetProperty("FillProps").GetValue(next)).FillColor);
         });
     }
 }

@@ -23,6 +23,21 @@ public class SavingTests
     }
 
     [Fact]
+    public void EscapePlanViewWindowShowsTheNameGivenInTheAssistantAlsoAfterReopening()
+    {
+        Host.Run(() =>
+        {
+            IViewMap map = Plan.OpenEscapePlanView(wizard =>
+                UserInput.AllControls(wizard).OfType<TextBox>().Single(t => t.Name == "edtName").Text = "Fluchtplan EG");
+            Assert.Equal("Fluchtplan EG", map.ViewForm.Text);
+
+            IViewMap reopened = SaveAndOpenCopy(map.ActiveFoil.Document);
+            Assert.Equal("Fluchtplan EG", reopened.ViewForm.Text);
+            Assert.Equal(55, reopened.ViewMan.Scale);
+        });
+    }
+
+    [Fact]
     public void ReopenedLocationKeepsItsSizeThroughThePropertiesDialog()
     {
         Host.Run(() =>

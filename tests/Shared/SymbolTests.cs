@@ -10,9 +10,7 @@ public class SymbolTests
         Host.Run(() =>
         {
             IViewMap map = Plan.OpenEscapePlanView();
-            // The path as the host reports it on Windows, where the plug-in's library folder checks were written.
-            string file = Path.Combine(Host.RepoRoot, "src").Replace('/', '\\') + @"\1_FR\Brandschutzzeichen\Feuerloescher.cys";
-            UserInput.Drop(map, file);
+            UserInput.Drop(map, Path.Combine(Host.RepoRoot, "src", "1_FR", "Rettungszeichen", "Notausgang.cys"));
             UserInput.Click(map, new Vector3(4, 8, 0));
 
             BSymbol sign = map.ActiveFoil.BaseObjectList.OfType<BSymbol>().Single(o => o.GetType().Name == "BaseFEPSymbol");

@@ -67,6 +67,9 @@ public static class UserInput
     public static void Key(IViewMap viewMap, Keys key) =>
         Raise(viewMap.ViewForm, "OnKeyDown", new KeyEventArgs(key));
 
+    /// <summary>Clicks a control that reacts to a click anywhere on it.</summary>
+    public static void Press(Control control) => Raise(control, "OnClick", EventArgs.Empty);
+
     /// <summary>Ticks the check box in the first column of a grid row.</summary>
     public static void Tick(DataGridView grid, int row)
     {

@@ -83,7 +83,20 @@ namespace Cad.CyCore
             if (properties == null)
                 throw new BaseArgumentNullException("properties");
             BaseProps.Add(properties);
+            // A defaults provider gets the defaults kept from the last run.
+            (properties as ICyDialogDefaultsProvider)?.ReadDefaults(DefaultsEventArgs(properties));
         }
+
+        /// <summary>Writes the defaults of every registered defaults provider to the configuration (the program ends).</summary>
+        internal static void WriteDefaults()
+        {
+            foreach (BaseProperties properties in BaseProps.OfType<BaseProperties>())
+                (properties as ICyDialogDefaultsProvider)?.WriteDefaults(DefaultsEventArgs(properties));
+            CyConfiguration.Default.PersistChanges();
+        }
+
+        private static CyDialogDefaultsEventArgs DefaultsEventArgs(BaseProperties properties) =>
+            new CyDialogDefaultsEventArgs(CyConfiguration.Default.GetCategory(properties.BaseObjectType.FullName + "." + properties.SubType));
 
         /// <summary>Shows a tool's options control in the tool-options panel (null hides the panel).</summary>
         public static void ShowToolOptions(Control optionsControl) => MainForm?.ShowToolOptions(optionsControl);

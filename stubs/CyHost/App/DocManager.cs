@@ -92,8 +92,13 @@ namespace Cad.CyCore
             if (!document.ViewMans.Contains(viewMan))
                 document.ViewMans.Add(viewMan);
 
+            // A view foil's 2D properties give the view its scale and its window's title.
+            View2DProperties viewProps = viewFoil?.Properties.OfType<View2DProperties>().FirstOrDefault();
+            if (viewProps != null)
+                viewMan.Scale = viewProps.Scale;
             viewMan.InsertAllObjects();
-            ViewWindow window = new ViewWindow(viewMap) { Text = viewFoil?.Name ?? ("Draufsicht - " + activeFoil?.Name) };
+            string title = string.IsNullOrEmpty(viewProps?.ObjectName) ? viewFoil?.Name : viewProps.ObjectName;
+            ViewWindow window = new ViewWindow(viewMap) { Text = title ?? ("Draufsicht - " + activeFoil?.Name) };
             if (viewFoil != null)
                 viewFoil.View = view;
             views.Add(view);

@@ -131,6 +131,12 @@ namespace Cad.CyCore
             }
         }
 
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            Application.WriteDefaults();
+        }
+
         /// <summary>Shows the status bar text.</summary>
         public void ShowStatusText(string text)
         {

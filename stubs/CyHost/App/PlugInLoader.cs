@@ -109,8 +109,16 @@ namespace Cad.CyCore
             {
                 types = ex.Types.Where(t => t != null).ToArray();
             }
-            return types.Where(t => t.IsClass && !t.IsAbstract && t.IsPublic && typeof(IPlugIn).IsAssignableFrom(t)
-                                    && t.GetConstructor(Type.EmptyTypes) != null);
+            try
+            {
+                return types.Where(t => t.IsClass && !t.IsAbstract && t.IsPublic && typeof(IPlugIn).IsAssignableFrom(t)
+                                        && t.GetConstructor(Type.EmptyTypes) != null).ToList();
+            }
+            catch (Exception ex) when (ex is TypeLoadException || ex is FileNotFoundException)
+            {
+                // Built against another host: its types cannot be loaded here.
+                return new Type[0];
+            }
         }
 
         /// <summary>Resolves a plug-in's references: an assembly already loaded, or a .dll in a plug-in folder.</summary>

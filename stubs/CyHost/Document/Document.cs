@@ -398,8 +398,26 @@ namespace Cad.CyCore
         /// <summary>Every view manager rebuilds its objects (ViewMan.UpdateAllViews calls InsertAllObjects) and redraws.</summary>
         private void RefreshViews(ViewUpdateReason reason, IViewMap viewMap)
         {
+            // The selection follows its objects through undo and redo (same guid, another instance).
+            List<BaseObject> selection = ToolSelect.GetSelection(this);
+            for (int i = selection.Count - 1; i >= 0; i--)
+            {
+                BaseObject current = FindBaseObjectByGuid(selection[i].ObjectGuid);
+                if (current == null)
+                    selection.RemoveAt(i);
+                else
+                    selection[i] = current;
+            }
             foreach (ViewMan viewMan in viewMans.ToList())
+            {
                 viewMan.UpdateAllViews(reason, viewMap);
+                // Shown hooks are made anew from the selected objects' new geometry.
+                foreach (ViewMap2D map in viewMan.OfType<ViewMap2D>().Where(m => m.objHookInfos.Count > 0))
+                {
+                    map.objHookInfos.Clear();
+                    selection.ForEach(map.ShowHooks);
+                }
+            }
         }
 
         #endregion

@@ -74,7 +74,11 @@ namespace Cad.CyCore
                 catch (Exception) { continue; }
                 foreach (Type type in types)
                 {
-                    if (type.IsClass && typeof(BaseObject).IsAssignableFrom(type))
+                    bool isBaseObject;
+                    // A plug-in built for another host stays loaded, but its types cannot be.
+                    try { isBaseObject = type.IsClass && typeof(BaseObject).IsAssignableFrom(type); }
+                    catch (TypeLoadException) { continue; }
+                    if (isBaseObject)
                         yield return type;
                 }
             }

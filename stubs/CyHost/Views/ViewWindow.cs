@@ -130,8 +130,9 @@ namespace Cad.CyCore
 #else
             const CyFileType fileType = CyFileType.DWG;
 #endif
+            // The CAD host is a Windows program: it hands on file names with backslashes.
             foreach (string file in files)
-                Map2D.StartInsertionTool(file, fileType, e.KeyState);
+                Map2D.StartInsertionTool(file.Replace('/', '\\'), fileType, e.KeyState);
         }
 
         private void OnCanvasPaint(object sender, PaintEventArgs e)
