@@ -287,6 +287,8 @@ namespace Cad.CyCore
             edit.DropDownItems.Add(new ToolStripMenuItem("&Rückgängig", null, (s, e) => Undo()) { ShortcutKeys = Keys.Control | Keys.Z });
             edit.DropDownItems.Add(new ToolStripMenuItem("&Wiederholen", null, (s, e) => Redo()) { ShortcutKeys = Keys.Control | Keys.Y });
             edit.DropDownItems.Add(new ToolStripMenuItem("&Löschen", null, (s, e) => DeleteSelection()) { ShortcutKeys = Keys.Delete });
+            edit.DropDownItems.Add(new ToolStripMenuItem("&Drehen", null, (s, e) => ChangeSelection((o, c) => o.Rotate(c, Vector3.unitZ, Math.PI / 2, true))));
+            edit.DropDownItems.Add(new ToolStripMenuItem("&Spiegeln", null, (s, e) => ChangeSelection((o, c) => o.Mirror(c, Vector3.unitX, true))));
             edit.DropDownItems.Add(new ToolStripMenuItem("&Eigenschaften…", null, (s, e) => ShowSelectionProperties()));
 
             menuStrip.Items.Add(file);
@@ -364,6 +366,25 @@ namespace Cad.CyCore
             foreach (BaseObject baseObject in selected)
                 objects.Add(baseObject);
             document.Remove(objects, Document.UndoMode.Undo);
+            document.UpdateAllViews(ViewUpdateReason.DocumentModified, Application.ActiveViewMap);
+        }
+
+        /// <summary>Turns or mirrors each selected object (with undo) about the centre of the selection's bounding box.</summary>
+        private void ChangeSelection(Action<BaseObject, Vector3> change)
+        {
+            Document document = Application.ActiveDocument;
+            List<BaseObject> selected = SelectedObjects();
+            if (document == null || selected.Count == 0)
+                return;
+            BBox2 box = new BBox2();
+            foreach (BaseObject baseObject in selected)
+            {
+                foreach (Vector2 point in baseObject.GetPoly2D(null).Points)
+                    box.Add(point);
+            }
+            Vector3 center = new Vector3(box.GetCenter());
+            foreach (BaseObject baseObject in selected)
+                change(baseObject, center);
             document.UpdateAllViews(ViewUpdateReason.DocumentModified, Application.ActiveViewMap);
         }
 
