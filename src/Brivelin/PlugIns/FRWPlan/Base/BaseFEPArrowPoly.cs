@@ -107,10 +107,10 @@ namespace Brivelin.PlugIns.FRWPlan.Base
             base.Mirror(center, axis, createUndoEntry);
             Matrix4 matrix = new Matrix4();
             matrix.InitMirrored(center, axis);
+            poly.Transform(matrix);
             FEPArrowProperties props2D = Props2D;
             if (props2D == null)
                 return;
-            // Only the fill image is flipped here; the base class handles the geometry.
             Image image = props2D.FillProps.Image;
             if (image != null)
                 image.RotateFlip(System.Drawing.RotateFlipType.RotateNoneFlipX);

@@ -199,12 +199,13 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 		public override void Mirror(Vector3 center, Vector3 axis, bool createUndoEntry)
 		{
 			base.Mirror(center, axis, createUndoEntry);
-			new Matrix4().InitMirrored(center, axis);
+			Matrix4 matrix = new Matrix4();
+			matrix.InitMirrored(center, axis);
+			this.poly.Transform(matrix);
 			FEPLocationProperties props2D = this.Props2D;
 			bool flag = props2D == null;
 			if (!flag)
 			{
-				// Only a fill image is flipped; the polygon points are left to the base call.
 				Image image = props2D.FillProps.Image;
 				bool flag2 = image == null;
 				if (!flag2)

@@ -245,6 +245,12 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 			FixPointData();
 		}
 
+		public override void Mirror(Vector3 center, Vector3 axis, bool createUndoEntry)
+		{
+			base.Mirror(center, axis, createUndoEntry);
+			FixPointData();
+		}
+
 		/// <summary>
 		/// Interactively reshapes a reshape mark to a specified position.
 		/// </summary>

@@ -242,9 +242,9 @@ namespace Cad.PlugIns.FRWPlan.Base
     {
       base.Mirror(center, axis, createUndoEntry);
 
-      // The mirror matrix is created but never applied here; the geometry follows only what the
-      // base class does.
-      new Matrix4().InitMirrored(center, axis);
+      Matrix4 matrix = new Matrix4();
+      matrix.InitMirrored(center, axis);
+      polygon.Transform(matrix);
 
       FEPLocationProperties props = Props2D;
       if (props == null)

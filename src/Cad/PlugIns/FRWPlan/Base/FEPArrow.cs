@@ -190,6 +190,12 @@ namespace Cad.PlugIns.FRWPlan.Base
             UpdateProps();
         }
 
+        /// <summary>Überschreibt Mirror.</summary>
+        public override void Mirror(Vector3 center, Vector3 axis, bool createUndoEntry) {
+            base.Mirror(center, axis, createUndoEntry);
+            UpdateProps();
+        }
+
         /// <summary>Überschreibt Transform.</summary>
         public override void Transform(Matrix4 matrix, bool createUndoEntry) {
             base.Transform(matrix, createUndoEntry);
