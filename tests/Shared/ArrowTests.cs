@@ -45,12 +45,7 @@ public class ArrowTests
         Host.Run(() =>
         {
             IViewMap map = Plan.OpenEscapePlanView();
-            UserInput.ClickTool("Krumme Fluchtrichtung");
-            UserInput.Click(map, new Vector3(2, 5, 0));
-            UserInput.Click(map, new Vector3(10, 5, 0));
-            UserInput.Click(map, new Vector3(10, 8.5, 0));
-            UserInput.Key(map, Keys.Escape);
-            var arrow = (IReshapeable)map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPArrow");
+            var arrow = (IReshapeable)Plan.PlaceBentArrow(map);
 
             UserInput.Click(map, new Vector3(6, 5, 0));
             UserInput.Click(map, new Vector3(10, 8.5, 0));

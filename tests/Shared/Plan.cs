@@ -30,6 +30,17 @@ public static class Plan
         return map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPArrow");
     }
 
+    /// <summary>Places a bent arrow from the corridor into the second office with the ribbon tool and ends the tool.</summary>
+    public static BaseObject PlaceBentArrow(IViewMap map)
+    {
+        UserInput.ClickTool("Krumme Fluchtrichtung");
+        UserInput.Click(map, new Vector3(2, 5, 0));
+        UserInput.Click(map, new Vector3(10, 5, 0));
+        UserInput.Click(map, new Vector3(10, 8.5, 0));
+        UserInput.Key(map, Keys.Escape);
+        return map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPArrow");
+    }
+
     /// <summary>Places a location marker in the first office with the ribbon tool and ends the tool.</summary>
     public static BaseObject PlaceLocation(IViewMap map)
     {

@@ -28,12 +28,7 @@ public class TurnAndMirrorTests
         Host.Run(() =>
         {
             IViewMap map = Plan.OpenEscapePlanView();
-            UserInput.ClickTool("Krumme Fluchtrichtung");
-            UserInput.Click(map, new Vector3(2, 5, 0));
-            UserInput.Click(map, new Vector3(10, 5, 0));
-            UserInput.Click(map, new Vector3(10, 8.5, 0));
-            UserInput.Key(map, Keys.Escape);
-            BaseObject arrow = Arrow(map);
+            BaseObject arrow = Plan.PlaceBentArrow(map);
             UserInput.Click(map, new Vector3(6, 5, 0));
             double x2 = 2 * ((Poly3)((IReshapeable)arrow).GeometricData).GetCenter().x;
 
