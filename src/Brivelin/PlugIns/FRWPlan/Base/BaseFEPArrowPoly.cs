@@ -141,15 +141,6 @@ namespace Brivelin.PlugIns.FRWPlan.Base
                     return base.GetTypeName(nameCase);
             }
         }
-        public override IList GetDataFromObject(bool deepCopyDataObjects)
-        {
-            IList list = base.GetDataFromObject(deepCopyDataObjects);
-            // set width of serialized data
-            FEPArrowFilled2DProperties props = (list as BasePropertiesCollList)?.GetTypedObject(typeof(FEPArrowFilled2DProperties)) as FEPArrowFilled2DProperties;
-            if (props != null)
-                props.Width = Width;
-            return list;
-        }
         protected override void OnAppliedData(AppliedDataEventArgs eventArgs)
         {
             FEPArrowProperties props = Props2D;

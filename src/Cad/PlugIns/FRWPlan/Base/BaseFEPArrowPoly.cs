@@ -326,25 +326,6 @@ namespace Cad.PlugIns.FRWPlan.Base
     }
 
     /// <summary>
-    /// Gets data from the object owned by the user.
-    /// </summary>
-    /// <param name="deepCopyDataObjects">Wether property data objects should be deep copied.</param>
-    /// <returns>Data.</returns>
-    public override IList GetDataFromObject(bool deepCopyDataObjects)
-    {
-      // The width property is overwritten with the measured polygon width, so the dialog always
-      // shows the width the symbol really has.
-      IList baseData = base.GetDataFromObject(deepCopyDataObjects);
-
-      FEPArrowFilled2DProperties props = (baseData as BasePropertiesCollList)
-        ?.GetTypedObject(typeof(FEPArrowFilled2DProperties)) as FEPArrowFilled2DProperties;
-
-      // If the base list carries no arrow properties, the data is returned as it is.
-      if (props != null) props.Width = Width;
-      return baseData;
-    }
-
-    /// <summary>
     /// Called after the object has been modified.
     /// </summary>
     /// <param name="eventArgs">AppliedDataEventArgs.</param>
