@@ -435,6 +435,9 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
         /// </summary>
         private void btnMax_Click(object e, EventArgs r)
         {
+            DeleteFrames();
+            UpdateRefViewMan();
+
             FRWPlanSettingsData planData = Data as FRWPlanSettingsData;
             if (planData != null)
             {

@@ -431,6 +431,9 @@ namespace Cad.PlugIns.FRWPlan.Assistant
         /// </summary>
         private void scaleView_Click(object sender, EventArgs e)
         {
+            LayoutImportPage.DeleteLayout();
+            UpdateFEPViewMan();
+
             if (Data is FRWPlanSettingsData settings)
             {
                 // Calculating a suitable paper size according to BBox and Scale
