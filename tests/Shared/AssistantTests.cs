@@ -39,11 +39,11 @@ public class AssistantTests
         {
             IViewMap map = Plan.OpenEscapePlanView(wizard =>
             {
-                Choose(wizard, "cboPaperSize", "A3");
-                Field<NumericUpDown>(wizard, "numScale").Value = 50;
-                Choose(wizard, "cboLanguageSelection", "&Englisch");
+                UserInput.Choose(wizard, "cboPaperSize", "A3");
+                UserInput.Field<NumericUpDown>(wizard, "numScale").Value = 50;
+                UserInput.Choose(wizard, "cboLanguageSelection", "&Englisch");
             });
-            Assert.Equal(50, map.ViewFoil.Properties.OfType<View2DProperties>().Single().Scale);
+            Assert.Equal(50, map.ViewMan.Scale);
             BSymbol frame = map.ActiveFoil.BaseObjectList.OfType<BSymbol>().Single(o => o.GetType().Name == "BaseFEPFrame");
             Assert.Equal(0.42 * 50, frame.Props.Width, 6);
             Assert.Contains("Escape and rescue plan", frame.V2DObjects.OfType<V2DText>().Select(t => t.Text));
@@ -59,7 +59,7 @@ public class AssistantTests
             string atForty = null, atHundred = null;
             UserInput.AnswerDialog<CyWizard>(() => UserInput.ClickTool("Assistent"), "Abbrechen", wizard =>
             {
-                Choose(wizard, "cboPaperSize", "A3");
+                UserInput.Choose(wizard, "cboPaperSize", "A3");
                 atForty = FitPaper(wizard, 40);
                 atHundred = FitPaper(wizard, 100);
             });
@@ -88,20 +88,11 @@ public class AssistantTests
         });
     }
 
-    static T Field<T>(Control form, string name) where T : Control =>
-        UserInput.AllControls(form).OfType<T>().Single(c => c.Name == name);
-
-    static void Choose(Control form, string combo, string item)
-    {
-        ComboBox box = Field<ComboBox>(form, combo);
-        box.SelectedIndex = box.Items.Cast<object>().ToList().FindIndex(i => i.ToString().StartsWith(item));
-    }
-
     /// <summary>Types an own scale, clicks "Papierformat anpassen" and returns the paper then chosen.</summary>
     static string FitPaper(Control wizard, int scale)
     {
-        Field<NumericUpDown>(wizard, "numScale").Value = scale;
+        UserInput.Field<NumericUpDown>(wizard, "numScale").Value = scale;
         UserInput.AllControls(wizard).OfType<Button>().Single(b => b.Text == "Papierformat anpassen").PerformClick();
-        return Field<ComboBox>(wizard, "cboPaperSize").Text;
+        return UserInput.Field<ComboBox>(wizard, "cboPaperSize").Text;
     }
 }

@@ -13,10 +13,20 @@ public static class Plan
         finally { File.Delete(copy); }
     }
 
+    /// <summary>Opens the sample plan and makes a fire escape plan view with the assistant's first values (A4 landscape,
+    /// 1:55, German; the assistant keeps what an earlier test chose), then with what <paramref name="edit"/> types.</summary>
     public static IViewMap OpenEscapePlanView(Action<CyWizard> edit = null)
     {
         Open();
-        UserInput.AnswerDialog(() => UserInput.ClickTool("Assistent"), "Fertig stellen", edit);
+        UserInput.AnswerDialog<CyWizard>(() => UserInput.ClickTool("Assistent"), "Fertig stellen", wizard =>
+        {
+            UserInput.Choose(wizard, "cboPaperSize", "A4");
+            UserInput.Choose(wizard, "cboOrientation", "Querformat");
+            UserInput.Field<CheckBox>(wizard, "chkScaleEdit").Checked = true;
+            UserInput.Field<NumericUpDown>(wizard, "numScale").Value = 55;
+            UserInput.Choose(wizard, "cboLanguageSelection", "&Deutsch");
+            edit?.Invoke(wizard);
+        });
         return Application.ActiveViewMap;
     }
 

@@ -67,6 +67,17 @@ public static class UserInput
     public static void Key(IViewMap viewMap, Keys key) =>
         Raise(viewMap.ViewForm, "OnKeyDown", new KeyEventArgs(key));
 
+    /// <summary>The control of a form with that name.</summary>
+    public static T Field<T>(Control form, string name) where T : Control =>
+        AllControls(form).OfType<T>().Single(c => c.Name == name);
+
+    /// <summary>Chooses the first item of a combo box that starts with <paramref name="item"/>.</summary>
+    public static void Choose(Control form, string combo, string item)
+    {
+        ComboBox box = Field<ComboBox>(form, combo);
+        box.SelectedIndex = box.Items.Cast<object>().ToList().FindIndex(i => i.ToString().StartsWith(item));
+    }
+
     /// <summary>Clicks a control that reacts to a click anywhere on it.</summary>
     public static void Press(Control control) => Raise(control, "OnClick", EventArgs.Empty);
 
