@@ -98,7 +98,15 @@ namespace Cad.CyCore
             return plugIn;
         }
 
-        private static IEnumerable<Type> PlugInTypes(Assembly assembly)
+        private static IEnumerable<Type> PlugInTypes(Assembly assembly) =>
+            LoadableTypes(assembly, t => t.IsClass && !t.IsAbstract && t.IsPublic && typeof(IPlugIn).IsAssignableFrom(t)
+                                         && t.GetConstructor(Type.EmptyTypes) != null);
+
+        /// <summary>
+        /// The assembly's types that match. Types that cannot be loaded here are left out: a plug-in built against
+        /// another host stays loaded, but its types cannot be.
+        /// </summary>
+        internal static List<Type> LoadableTypes(Assembly assembly, Func<Type, bool> match)
         {
             Type[] types;
             try
@@ -109,16 +117,19 @@ namespace Cad.CyCore
             {
                 types = ex.Types.Where(t => t != null).ToArray();
             }
-            try
+            List<Type> matching = new List<Type>();
+            foreach (Type type in types)
             {
-                return types.Where(t => t.IsClass && !t.IsAbstract && t.IsPublic && typeof(IPlugIn).IsAssignableFrom(t)
-                                        && t.GetConstructor(Type.EmptyTypes) != null).ToList();
+                try
+                {
+                    if (match(type))
+                        matching.Add(type);
+                }
+                catch (Exception ex) when (ex is TypeLoadException || ex is FileNotFoundException)
+                {
+                }
             }
-            catch (Exception ex) when (ex is TypeLoadException || ex is FileNotFoundException)
-            {
-                // Built against another host: its types cannot be loaded here.
-                return new Type[0];
-            }
+            return matching;
         }
 
         /// <summary>Resolves a plug-in's references: an assembly already loaded, or a .dll in a plug-in folder.</summary>

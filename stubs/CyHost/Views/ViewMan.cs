@@ -66,22 +66,13 @@ namespace Cad.CyCore
 
         private static IEnumerable<Type> AllBaseObjectTypes()
         {
+            List<Type> found = new List<Type>();
             foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
-                Type[] types;
-                try { types = assembly.GetTypes(); }
-                catch (System.Reflection.ReflectionTypeLoadException ex) { types = ex.Types.Where(t => t != null).ToArray(); }
-                catch (Exception) { continue; }
-                foreach (Type type in types)
-                {
-                    bool isBaseObject;
-                    // A plug-in built for another host stays loaded, but its types cannot be.
-                    try { isBaseObject = type.IsClass && typeof(BaseObject).IsAssignableFrom(type); }
-                    catch (TypeLoadException) { continue; }
-                    if (isBaseObject)
-                        yield return type;
-                }
+                try { found.AddRange(PlugInLoader.LoadableTypes(assembly, t => t.IsClass && typeof(BaseObject).IsAssignableFrom(t))); }
+                catch (Exception) { }
             }
+            return found;
         }
 
         internal static Type FindType(string fullName)
