@@ -56,16 +56,21 @@ public class AssistantTests
         Host.Run(() =>
         {
             Plan.Open();
-            string atForty = null, atHundred = null;
+            string atForty = null, atHundred = null, orientation = null;
+            decimal scale = 0;
             UserInput.AnswerDialog<CyWizard>(() => UserInput.ClickTool("Assistent"), "Abbrechen", wizard =>
             {
                 UserInput.Choose(wizard, "cboPaperSize", "A3");
                 atForty = FitPaper(wizard, 40);
                 atHundred = FitPaper(wizard, 100);
+                scale = UserInput.Field<NumericUpDown>(wizard, "numScale").Value;
+                orientation = UserInput.Field<ComboBox>(wizard, "cboOrientation").Text;
             });
             // The 16 m x 10 m storey is 0.40 m x 0.25 m on paper at 1:40, 0.16 m x 0.10 m at 1:100.
             Assert.StartsWith("A3", atForty);
             Assert.StartsWith("A4", atHundred);
+            Assert.Equal(100, scale);
+            Assert.Equal("Hochformat", orientation);
         });
     }
 

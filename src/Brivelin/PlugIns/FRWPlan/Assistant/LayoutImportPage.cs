@@ -478,7 +478,10 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     int indexPaperSize = paperSizes.FindIndex(size => size.PaperName == newPaperName);
                     if (indexPaperSize >= 0)
                     {
+                        // The paper box's own handler would refit the scale that is kept here.
+                        this.cboPaperSize.SelectedIndexChanged -= this.cboPaperSize_SelectedIndexChanged;
                         this.cboPaperSize.SelectedIndex = indexPaperSize;
+                        this.cboPaperSize.SelectedIndexChanged += this.cboPaperSize_SelectedIndexChanged;
                         planData.PrintDocument.DefaultPageSettings.PaperSize = paperSizes[indexPaperSize];
                         planData.PrintDocument.DefaultPageSettings.Landscape = landscape;
                         this.cboOrientation.SelectedIndex = (planData.PrintDocument.DefaultPageSettings.Landscape == true ? 1 : 0);

@@ -478,7 +478,10 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                     int pPsizeIndex = settings.PrintDocument.PrinterSettings.PaperSizes.OfType<PaperSize>().ToList().FindIndex(f => f.PaperName == newPaperName);
                     if (pPsizeIndex >= 0)
                     {
+                        // The paper box's own handler would refit the scale that is kept here.
+                        comboPageFormat.SelectedIndexChanged -= btnScaleToFit_Click;
                         comboPageFormat.SelectedIndex = pPsizeIndex;
+                        comboPageFormat.SelectedIndexChanged += btnScaleToFit_Click;
                         PaperSize newPaperSize = settings.PrintDocument.PrinterSettings.PaperSizes.OfType<PaperSize>().FirstOrDefault(f => f.PaperName == newPaperName);
                         settings.PrintDocument.DefaultPageSettings.PaperSize = newPaperSize;
 
