@@ -382,13 +382,10 @@ namespace Cad.CyCore
             List<BaseObject> selected = SelectedObjects();
             if (document == null || selected.Count == 0)
                 return;
-            BBox2 box = new BBox2();
+            Poly2 outlines = new Poly2();
             foreach (BaseObject baseObject in selected)
-            {
-                foreach (Vector2 point in baseObject.GetPoly2D(null).Points)
-                    box.Add(point);
-            }
-            Vector3 center = new Vector3(box.GetCenter());
+                outlines.Points.AddRange(baseObject.GetPoly2D(null).Points);
+            Vector3 center = new Vector3(outlines.GetCenter());
             foreach (BaseObject baseObject in selected)
                 change(baseObject, center);
             document.UpdateAllViews(ViewUpdateReason.DocumentModified, Application.ActiveViewMap);
