@@ -54,6 +54,24 @@ public class SavingTests
         });
     }
 
+    [Fact]
+    public void ReopenedPlanKeepsItsAssistantLanguageAlsoAfterTheAssistantRanInAnotherPlan()
+    {
+        Host.Run(() =>
+        {
+            // Each plan keeps the values of its own assistant run, which reopening it hands on.
+            Document german = Plan.OpenEscapePlanView().ActiveFoil.Document;
+            Plan.OpenEscapePlanView(wizard => UserInput.Choose(wizard, "cboLanguageSelection", "&Englisch"));
+
+            IViewMap reopened = SaveAndOpenCopy(german);
+            UserInput.ClickTool("Zeichenlegende");
+            UserInput.OptionsControl<RadioButton>("Vordefiniert:").PerformClick();
+            UserInput.Click(reopened, new Vector3(20, 5, 0));
+            BSymbol legend = reopened.ActiveFoil.BaseObjectList.OfType<BSymbol>().Single(o => o.GetType().Name == "BaseFEPSymbol");
+            Assert.Contains("Verhalten im Brandfall", legend.V2DObjects.OfType<V2DText>().Select(t => t.Text));
+        });
+    }
+
     /// <summary>Saves the document and opens a copy of the file (the host closes a file that is open already
     /// before it opens it again); returns the reopened escape plan view.</summary>
     static IViewMap SaveAndOpenCopy(Document document)

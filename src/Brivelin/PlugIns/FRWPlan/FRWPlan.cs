@@ -49,8 +49,8 @@ namespace Brivelin.PlugIns.FRWPlan {
         static int iImageUncolorRoomData;
 
         /// <summary>
-        /// One static settings instance is shared by the wizard across all documents. The same
-        /// object is added to a document each time the wizard finishes.
+        /// One static settings instance is shared by the wizard across all documents. A copy of
+        /// it is added to a document each time the wizard finishes.
         /// </summary>
         public static FRWPlanSettingsData FRWPlanSettingsData { get; set; } = new FRWPlanSettingsData();
 
@@ -311,9 +311,9 @@ namespace Brivelin.PlugIns.FRWPlan {
                 FRWPlanSettingsData
             };
             if (wizard.ShowDialog(Brivelin.CyCore.Application.MDIWindow, list) == DialogResult.OK) { //Finished!
-                // Stores the wizard's settings with the document before the view is built from
-                // them.
-                Brivelin.CyCore.Application.ActiveDocument.DataObjects.Add(FRWPlanSettingsData);
+                // Stores a copy of the wizard's settings with the document before the view is
+                // built from them.
+                Brivelin.CyCore.Application.ActiveDocument.DataObjects.Add((FRWPlanSettingsData)FRWPlanSettingsData.Clone());
 
                 //----- Create the ViewManager
                 ViewMan viewMan = CreateSampleViewMan();

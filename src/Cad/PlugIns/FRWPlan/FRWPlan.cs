@@ -338,8 +338,8 @@ namespace Cad.PlugIns.FRWPlan
             }
 
             CyWizard myWiz = new CyWizard();
-            // The wizard edits the shared static settings instance, which is added to the
-            // document's data objects after OK.
+            // The wizard edits the shared static settings instance; after OK a copy of it is
+            // added to the document's data objects.
             CyDialogDataList PageData = new CyDialogDataList(null, 0)
             {
                 FRWPlanSettingsData
@@ -347,7 +347,7 @@ namespace Cad.PlugIns.FRWPlan
 
             if (myWiz.ShowDialog(Application.MDIWindow, PageData) == DialogResult.OK)
             {
-                Application.ActiveDocument.DataObjects.Add(FRWPlanSettingsData);
+                Application.ActiveDocument.DataObjects.Add((FRWPlanSettingsData)FRWPlanSettingsData.Clone());
 
                 ViewMan myVMan = MyFEPViewManTopView();
                 // Either the source view's excluded foils are copied, or only the active foil is

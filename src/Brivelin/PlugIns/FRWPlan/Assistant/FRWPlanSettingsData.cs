@@ -122,9 +122,8 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 
 		public FRWPlanSettingsData(FRWPlanSettingsData source)
 		{
-			// The view properties object is shared by reference with the source, while text, fill
-			// and room lists are copied into new instances.
-			fepView2DProperties = source.fepView2DProperties;
+			// The view properties, text, fill and room lists are copied into new instances.
+			fepView2DProperties = (FEPView2DProperties)source.fepView2DProperties.Clone();
 			ownScale = source.ownScale;
 			legendName = source.legendName;
 			legendTitleTextProperties = new TextProperties(source.legendTitleTextProperties);
@@ -391,13 +390,12 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 		#region Private Methods
 
 		/// <summary>
-		/// Arrow and location fill properties, symbol width, location radius, legend symbols,
-		/// selection and reference view are not copied here, so clones keep their own defaults for
-		/// those.
+		/// Symbol width, location radius, legend symbols, selection and reference view are not
+		/// copied here, so clones keep their own defaults for those.
 		/// </summary>
 		private void DefaultCopyTo(FRWPlanSettingsData destination)
 		{
-			destination.fepView2DProperties = fepView2DProperties;
+			destination.fepView2DProperties = (FEPView2DProperties)fepView2DProperties.Clone();
 			destination.ownScale = ownScale;
 			destination.legendName = legendName;
 			destination.legendTitleTextProperties = new TextProperties(legendTitleTextProperties);
@@ -409,6 +407,8 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 			destination.taggedRooms = new List<Guid>(taggedRooms);
 			destination.currentLanguage = currentLanguage;
 			destination.adoptOriginalViewProperties = adoptOriginalViewProperties;
+			destination.filledArrowProperties = new Filled2DProperties(filledArrowProperties);
+			destination.filledLocationProperties = new Filled2DProperties(filledLocationProperties);
 			destination.printDocument = printDocument;
 		}
 

@@ -124,9 +124,9 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
         /// <summary>Initializes a new instance of FRWPlanSettingsData as a copy of another such dialog data.</summary>
         public FRWPlanSettingsData(FRWPlanSettingsData source) {
-            // The view properties are shared by reference and not copied, so changing them through
-            // a clone also changes the source.
-            this.fepView2DProperties = source.fepView2DProperties;
+            // The view properties are copied, so changing them through a clone leaves the source
+            // as it is.
+            this.fepView2DProperties = (FEPView2DProperties)source.fepView2DProperties.Clone();
             this.ownScale = source.ownScale;
             this.legendName = source.legendName;
             this.legendTitleTextProperties = new TextProperties(source.legendTitleTextProperties);
@@ -178,9 +178,8 @@ namespace Cad.PlugIns.FRWPlan.Assistant
         /// <summary>Copies all member variables of this dialog data to the destination dialog data.</summary>
         /// <param name="destination">Das Ziel der Kopie.</param>
         private void CopyMembersTo(FRWPlanSettingsData destination) {
-            // The same reference is shared here as in the copy constructor. Text, line and fill
-            // properties and the room list are copied as new objects.
-            destination.fepView2DProperties = this.fepView2DProperties;
+            // View, text, line and fill properties and the room list are copied as new objects.
+            destination.fepView2DProperties = (FEPView2DProperties)this.fepView2DProperties.Clone();
             destination.ownScale = this.ownScale;
             destination.legendName = this.legendName;
             destination.legendTitleTextProperties = new TextProperties(this.legendTitleTextProperties);
@@ -191,8 +190,9 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             destination.taggedRooms = new List<Guid>(this.taggedRooms);
             destination.currentLanguage = this.currentLanguage;
             destination.adoptOriginalViewProperties = this.adoptOriginalViewProperties;
-            // The print document is shared, not copied. The arrow and location fill properties are
-            // not transferred here.
+            destination.filledArrowProperties = new Filled2DProperties(this.filledArrowProperties);
+            destination.filledLocationProperties = new Filled2DProperties(this.filledLocationProperties);
+            // The print document is shared, not copied.
             destination.printDocument = this.printDocument;
         }
 
