@@ -88,8 +88,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 			LegendLineTextProperties.TextData.WorldHeight = 0.175;
 
 			// The print document is taken from the application at construction and is not
-			// serialized, so deserialized instances keep whatever the base initialisation leaves
-			// here.
+			// serialized, so the deserialising constructor takes it from the application too.
 			printDocument = Brivelin.CyCore.Application.PrintDocument;
 
 			filledArrowProperties.FillProps.FillStyle = FillStyle.FillSolid;
@@ -118,6 +117,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 			// Arrow and location fill settings are read last, in the same order they are written.
 			filledArrowProperties = (Filled2DProperties)info.GetValue("filledArrowProperties", typeof(Filled2DProperties));
 			filledLocationProperties = (Filled2DProperties)info.GetValue("filledLocationProperties", typeof(Filled2DProperties));
+			printDocument = Brivelin.CyCore.Application.PrintDocument;
 		}
 
 		public FRWPlanSettingsData(FRWPlanSettingsData source)

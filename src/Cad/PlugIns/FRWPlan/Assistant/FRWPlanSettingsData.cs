@@ -92,8 +92,8 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             this.LegendTitleTextProperties.TextData.WorldHeight = 0.175;
             this.LegendLineTextProperties.TextData.Scaled = true;
             this.LegendLineTextProperties.TextData.WorldHeight = 0.175;
-            // The print document is taken from the running application at construction. The
-            // deserialising constructor does not set it.
+            // The print document is taken from the running application at construction, as in
+            // the deserialising constructor.
             this.printDocument = Application.PrintDocument;
             this.filledArrowProperties.FillProps.FillStyle = FillStyle.Solid;
             this.filledArrowProperties.FillProps.FillColor = System.Drawing.Color.ForestGreen;
@@ -120,6 +120,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             this.adoptOriginalViewProperties = info.GetBoolean("adoptOriginalViewProperties");
             this.filledArrowProperties = (Filled2DProperties)info.GetValue("filledArrowProperties", typeof(Filled2DProperties));
             this.filledLocationProperties = (Filled2DProperties)info.GetValue("filledLocationProperties", typeof(Filled2DProperties));
+            this.printDocument = Application.PrintDocument;
         }
 
         /// <summary>Initializes a new instance of FRWPlanSettingsData as a copy of another such dialog data.</summary>
