@@ -10,11 +10,15 @@ public class SavingTests
         Host.Run(() =>
         {
             IViewMap map = Plan.OpenEscapePlanView();
+            Plan.SetDrawingElementDefault("numArrowWidth", "1");
             Poly3 outline = (Poly3)((IReshapeable)Plan.PlaceStraightArrow(map)).GeometricData;
 
             IViewMap escapePlanView = SaveAndOpenCopy(map.ActiveFoil.Document);
 
             BaseObject arrow = escapePlanView.ActiveFoil.Document.Foils.SelectMany(f => f.BaseObjectList.Cast<BaseObject>()).Single(o => o.GetType().Name == "FEPArrow");
+            // The properties dialog's OK rebuilds the arrow from its reloaded width.
+            UserInput.Click(escapePlanView, new Vector3(7, 5, 0));
+            UserInput.AnswerDialog<CyDialog>(() => UserInput.ClickMenu("&Bearbeiten", "&Eigenschaften…"), "OK");
             Poly3 reloaded = (Poly3)((IReshapeable)arrow).GeometricData;
             Assert.Equal(outline.Points.Select(p => (p.x, p.y)), reloaded.Points.Select(p => (p.x, p.y)));
             Assert.Equal("FEPViewMap2D", escapePlanView.GetType().Name);
