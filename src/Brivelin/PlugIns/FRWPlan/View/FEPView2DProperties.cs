@@ -28,11 +28,18 @@ namespace Brivelin.PlugIns.FRWPlan.View
     { }
 
     /// <summary>
-    /// Built from a base View2DProperties, the fills and tagged room list keep their defaults and
-    /// are not copied from the source.
+    /// Built from a base View2DProperties, the fills and tagged room list keep their defaults; an
+    /// FEPView2DProperties source hands over copies of its own.
     /// </summary>
     public FEPView2DProperties(View2DProperties source) : base(source)
-    { }
+    {
+      if (source is FEPView2DProperties fepSource)
+      {
+        wallRepresentationFillProperties = new HatchFillProperties(fepSource.wallRepresentationFillProperties);
+        roomRepresentationFillProperties = new HatchFillProperties(fepSource.roomRepresentationFillProperties);
+        taggedRooms = new List<Guid>(fepSource.taggedRooms);
+      }
+    }
 
     public FEPView2DProperties(SerializationInfo info, StreamingContext context) : base(info, context)
     {
@@ -68,8 +75,7 @@ namespace Brivelin.PlugIns.FRWPlan.View
     }
 
     /// <summary>
-    /// Clone uses the View2DProperties constructor, so the clone gets default fills and an empty
-    /// tagged room list.
+    /// Clone uses the copy constructor, so the clone gets copies of the fills and tagged room list.
     /// </summary>
     public override Object Clone() => new FEPView2DProperties(this);
 

@@ -29,7 +29,14 @@ namespace Cad.PlugIns.FRWPlan.View {
         private List<System.Guid> pTaggedRooms = new List<System.Guid>();
 
 		public FEPView2DProperties(Boolean isSectionView) : base(isSectionView) { }
-		public FEPView2DProperties(View2DProperties source) : base(source) { }
+		public FEPView2DProperties(View2DProperties source) : base(source) {
+			// A fire escape plan source also hands over copies of its fills and tagged rooms.
+			if (source is FEPView2DProperties fepSource) {
+				this.pFepWallRepr = new HatchFillProperties(fepSource.pFepWallRepr);
+				this.pFepRoomRepr = new HatchFillProperties(fepSource.pFepRoomRepr);
+				this.pTaggedRooms = new List<System.Guid>(fepSource.pTaggedRooms);
+			}
+		}
 		public FEPView2DProperties(SerializationInfo info, StreamingContext context) : base(info, context) {
 			// These keys must match GetObjectData. A stream lacking any of them fails to load.
 			this.pFepWallRepr = (HatchFillProperties) info.GetValue("wallRepresentationFillProperties", typeof(HatchFillProperties));
