@@ -66,9 +66,9 @@ namespace Brivelin.PlugIns.FRWPlan.Base
             lineProps = (LineProperties)info.GetValue("LineProps", typeof(LineProperties));
             try
             {
-                // Data older than version 11 holds a plain FillProperties, which is wrapped in a
-                // HatchFillProperties.
-                if (DataVersion < 11)
+                // Data older than the class version holds a plain FillProperties, which is wrapped
+                // in a HatchFillProperties.
+                if (DataVersion < CLASS_VERSION)
                     fillProps = new HatchFillProperties((FillProperties)info.GetValue("FillProps", typeof(FillProperties)));
                 else
                     fillProps = (HatchFillProperties)info.GetValue("FillProps", typeof(HatchFillProperties));

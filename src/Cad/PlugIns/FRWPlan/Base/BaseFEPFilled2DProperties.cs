@@ -86,9 +86,9 @@ namespace Cad.PlugIns.FRWPlan.Base
             lineProps = (LineProperties)info.GetValue("LineProps", typeof(LineProperties));
             try
             {
-                // Streams below version 11 hold plain fill properties, which are wrapped into
-                // hatch fill properties.
-                if (DataVersion < 11)
+                // Streams below the current data version hold plain fill properties, which are
+                // wrapped into hatch fill properties.
+                if (DataVersion < CurrentDataVersion)
                 {
                     fillProps = new HatchFillProperties((FillProperties)info.GetValue("FillProps", typeof(FillProperties)));
                 }
