@@ -1,4 +1,4 @@
-// Turning (Drehen) and mirroring (Spiegeln) the selected escape arrow from the Bearbeiten menu, and undoing it.
+// Turning (Drehen) and mirroring (Spiegeln) the selected escape arrow or location from the Bearbeiten menu, and undoing it.
 using System.Linq;
 
 public class TurnAndMirrorTests
@@ -16,9 +16,25 @@ public class TurnAndMirrorTests
             UserInput.ClickMenu("&Bearbeiten", "&Drehen");
             // A quarter turn to the left about c: the arrow points along y.
             AssertArrow(map, arrow, new Vector3(c.x, c.y + 2 - c.x, 0), new Vector3(c.x, c.y + 12 - c.x, 0));
+            Assert.Equal(Math.PI / 2, FillRotation(arrow), 6);
 
             UserInput.ClickMenu("&Bearbeiten", "&Rückgängig");
             AssertArrow(map, Arrow(map), new Vector3(2, 5, 0), new Vector3(12, 5, 0));
+        });
+    }
+
+    [Fact]
+    public void DrehenTurnsALocationsFillWithIt()
+    {
+        Host.Run(() =>
+        {
+            IViewMap map = Plan.OpenEscapePlanView();
+            BaseObject location = Plan.PlaceLocation(map);
+            UserInput.Click(map, new Vector3(4, 8, 0));
+
+            UserInput.ClickMenu("&Bearbeiten", "&Drehen");
+            UserInput.ClickMenu("&Bearbeiten", "&Drehen");
+            Assert.Equal(Math.PI, FillRotation(location), 6);
         });
     }
 
@@ -42,6 +58,9 @@ public class TurnAndMirrorTests
 
     static BaseObject Arrow(IViewMap map) =>
         map.ActiveFoil.BaseObjectList.Cast<BaseObject>().Single(o => o.GetType().Name == "FEPArrow");
+
+    static double FillRotation(BaseObject o) =>
+        ((HatchFillProperties)o.Properties[0].GetType().GetProperty("FillProps").GetValue(o.Properties[0])).Rotation;
 
     /// <summary>The arrow's centre line (start, bend, end from the outline's point pairs) and the hooks of the
     /// selected arrow lie on <paramref name="points"/>.</summary>

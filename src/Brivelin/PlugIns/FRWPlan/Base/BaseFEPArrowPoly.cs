@@ -51,9 +51,9 @@ namespace Brivelin.PlugIns.FRWPlan.Base
         {
             base.Rotate(center, axis, angle, createUndoEntry);
             poly.Rotate(center, axis, angle);
-            // The fill rotation is set from the angle of the rotation center, not from the angle
-            // argument.
-            Props2D.FillProps.Rotation = center.Angle;
+            // The fill turns with the outline by the angle of the rotation.
+            if (Props2D != null)
+                Props2D.FillProps.Rotation += angle;
         }
         public override void Transform(Matrix4 matrix, bool createUndoEntry)
         {

@@ -112,9 +112,9 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 		{
 			base.Rotate(center, axis, angle, createUndoEntry);
 			this.poly.Rotate(center, axis, angle);
-			// The fill rotation is set from the centre vector's angle, not from the rotation angle
-			// passed in.
-			this.Props2D.FillProps.Rotation = center.Angle;
+			// The fill turns with the polygon by the rotation angle.
+			if (this.Props2D != null)
+				this.Props2D.FillProps.Rotation += angle;
 		}
 
 		public override void Transform(Matrix4 matrix, bool createUndoEntry)

@@ -127,16 +127,14 @@ namespace Cad.PlugIns.FRWPlan.Base
     /// <param name="createUndoEntry">Determine if undo redo information should be created</param>
     public override void Rotate(Vector3 center, Vector3 axis, double angle, bool createUndoEntry)
     {
-      // Props2D is dereferenced without a null check two lines below, so this method needs the
-      // arrow properties to be present.
       base.Rotate(center, axis, angle, createUndoEntry);
 
       // The polygon is kept in world coordinates, so it rotates around the same center and axis as
       // the base transformation.
       polygon.Rotate(center, axis, angle);
-      // The fill rotation is taken from the direction of the center point, not from the angle
-      // passed in, so repeated rotations do not add up in the hatch.
-      Props2D.FillProps.Rotation = center.Angle;
+      // The fill turns with the polygon, so repeated rotations add up in the hatch.
+      if (Props2D != null)
+        Props2D.FillProps.Rotation += angle;
     }
 
     /// <summary>

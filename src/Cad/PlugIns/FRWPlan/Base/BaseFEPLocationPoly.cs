@@ -127,9 +127,9 @@ namespace Cad.PlugIns.FRWPlan.Base
       base.Rotate(center, axis, angle, createUndoEntry);
 
       polygon.Rotate(center, axis, angle);
-      // Props2D is dereferenced without a null check; the fill rotation comes from the center's
-      // direction, not from the angle passed in.
-      Props2D.FillProps.Rotation = center.Angle;
+      // The fill turns with the polygon by the angle passed in.
+      if (Props2D != null)
+        Props2D.FillProps.Rotation += angle;
     }
 
     /// <summary>
