@@ -165,9 +165,9 @@ namespace Brivelin.PlugIns.FRWPlan.Base
                                 BBox3 bbox = poly.GetBBox();
                                 // In a section view each axis is scaled by its share of the
                                 // view-plane normal, e.g. a normal of (0,1,0) gives the full width
-                                // along x and scaleY 0.
-                                scaleX = (props.Width * Math.Abs(viewMan.ViewPlane.Normal.y) / bbox.Width);
-                                scaleY = (props.Width * Math.Abs(viewMan.ViewPlane.Normal.x) / bbox.Depth);
+                                // along x and leaves y as it is.
+                                scaleX = Util.NearZero(viewMan.ViewPlane.Normal.y) ? 1.0 : (props.Width * Math.Abs(viewMan.ViewPlane.Normal.y) / bbox.Width);
+                                scaleY = Util.NearZero(viewMan.ViewPlane.Normal.x) ? 1.0 : (props.Width * Math.Abs(viewMan.ViewPlane.Normal.x) / bbox.Depth);
                                 poly.Scale(scaleX, scaleY, 1.0);
                             }
                         }

@@ -355,11 +355,11 @@ namespace Cad.PlugIns.FRWPlan.Base
                 BBox3 bbox = polygon.GetBBox();
                 // In a section view the scale is split between world X and Y according to the
                 // view-plane normal, so the width seen along the section matches the requested
-                // width.
-                double scaleYp = props.Width * (viewMan.ViewPlane.Normal.y.Abs()) / bbox.Width;
-                // The bounding-box depth is divided here, so a polygon with zero depth gives an
-                // infinite or NaN scale.
-                double scaleXp = props.Width * (viewMan.ViewPlane.Normal.x.Abs()) / bbox.Depth;
+                // width; an axis the normal has no share of keeps its size.
+                double scaleYp = viewMan.ViewPlane.Normal.y.NearZero() ? 1 : props.Width * (viewMan.ViewPlane.Normal.y.Abs()) / bbox.Width;
+                // The bounding-box depth is divided here, so a polygon with zero depth in a view
+                // whose normal has an x share gives an infinite scale.
+                double scaleXp = viewMan.ViewPlane.Normal.x.NearZero() ? 1 : props.Width * (viewMan.ViewPlane.Normal.x.Abs()) / bbox.Depth;
                 polygon.Scale(scaleYp, scaleXp, scaleY);
               }
             }
