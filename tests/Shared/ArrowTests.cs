@@ -67,6 +67,11 @@ public class ArrowTests
             Plan.PlaceStraightArrow(map);
             UserInput.Click(map, new Vector3(7, 5, 0));
             UserInput.Click(map, new Vector3(12, 5, 0));
+            // The status bar's offset is taken from the grabbed hook, also once the preview is drawn.
+            UserInput.Move(map, new Vector3(12, 8, 0));
+            string offset = Application.StatusbarText;
+            UserInput.Move(map, new Vector3(12, 8, 0));
+            Assert.Equal(offset, Application.StatusbarText);
             UserInput.Click(map, new Vector3(12, 8, 0));
             Func<Vector2> endHook = () => ((ViewMap2D)map).objHookInfos.Values.Single().HookPoints2D.Last();
             Assert.Equal(8, endHook().y, 1);

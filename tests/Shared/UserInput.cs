@@ -48,6 +48,14 @@ public static class UserInput
         Raise(viewMap.ViewControl, "OnMouseUp", args);
     }
 
+    /// <summary>Moves the mouse over the view, and the view paints (with the running tool's preview).</summary>
+    public static void Move(IViewMap viewMap, Vector3 world)
+    {
+        Point p = ((IViewMapGeo)viewMap).WCtoDC(world);
+        Raise(viewMap.ViewControl, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0));
+        viewMap.ViewControl.Refresh();
+    }
+
     public static void Drag(IViewMap viewMap, Vector3 from, Vector3 to, MouseButtons button)
     {
         Point start = ((IViewMapGeo)viewMap).WCtoDC(from), end = ((IViewMapGeo)viewMap).WCtoDC(to);

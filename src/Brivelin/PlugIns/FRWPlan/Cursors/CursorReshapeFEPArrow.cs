@@ -73,6 +73,8 @@ namespace Brivelin.PlugIns.FRWPlan.Cursors
 
             if (!(hookInfo.Geometry is Poly3 _HullPolygon))
                 return;
+            // The preview is built in a copy, so the hook geometry keeps the arrow's outline.
+            _HullPolygon = new Poly3(_HullPolygon);
 
             // Only hook indices that address an existing hull point are reshaped; any other index
             // draws nothing rather than indexing past the polygon.
@@ -128,8 +130,7 @@ namespace Brivelin.PlugIns.FRWPlan.Cursors
                 Vector3 _P5 = new Vector3(_HeadL.x, _HeadL.y, _Z);
                 Vector3 _P6 = new Vector3(_EndL.x, _EndL.y, _Z);
                 Vector3 _P7 = new Vector3(_StartL.x, _StartL.y, _Z);
-                // The hook geometry is overwritten in place, so the hull itself follows the mouse
-                // while dragging, not a copy.
+                // The copy is rebuilt in place, so the hull follows the mouse while dragging.
                 _HullPolygon.Points.Clear();
 
                 // Order runs right side forward, round the head, then back down the left side; the

@@ -132,7 +132,8 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
             if (!(startViewMap.ViewMan is ViewMan2D) && hookInfo.Is2DInformation)
                 return null;
 
-            Poly3 g = hookInfo.Geometry as Poly3;
+            // A copy is reshaped, so the event keeps the hook geometry as the old shape.
+            Poly3 g = new Poly3(hookInfo.Geometry as Poly3);
 
             if (hookIndex >= 0 && hookIndex < g.PointCount)
             {
@@ -181,7 +182,7 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
                     Vector2 p11 = point1.AddedToPoint(half * 2.0, normDirection);
                     Vector2 p11l = point1.AddedToPoint(half * 2.0, normLeft);
 
-                    // The outline is rebuilt in place: right side from start to dock, then the
+                    // The outline is rebuilt in the copy: right side from start to dock, then the
                     // head, then back along the left side. Closed joins the last point to the
                     // first.
                     g.Points.Clear();

@@ -55,7 +55,8 @@ namespace Cad.PlugIns.FRWPlan.Cursors {
             IGeo3D geo3D = _mHookInformation.Geometry;
             if (geo3D is Poly3)
             {
-                Poly3 poly = geo3D as Poly3;
+                // The preview is built in a copy, so the hook geometry keeps the arrow's outline.
+                Poly3 poly = new Poly3(geo3D as Poly3);
                 // An index beyond the current outline draws nothing instead of indexing out of
                 // range.
                 if (_mHookIndex >= 0 && _mHookIndex < poly.PointCount)
@@ -100,9 +101,8 @@ namespace Cad.PlugIns.FRWPlan.Cursors {
                         Vector2 p8 = p2.AddedToPoint(distance * 2, d);
                         Vector2 p9 = p2.AddedToPoint(distance * 2, e);
 
-                        // The outline is rebuilt in place in the same order as the straight arrow
-                        // cursor creates it, so later hook indices still refer to the same
-                        // corners.
+                        // The copy is rebuilt in the same order as the straight arrow
+                        // cursor creates the outline.
                         poly.Points.Clear();
                         poly.Points.Add(new Vector3(p4.x, p4.y, z));
                         poly.Points.Add(new Vector3(p6.x, p6.y, z));

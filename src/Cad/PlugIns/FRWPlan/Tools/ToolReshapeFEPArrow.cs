@@ -121,7 +121,8 @@ namespace Cad.PlugIns.FRWPlan.Tools
         return null;
       }
 
-      Poly3 geometry = this.hookInformation.Geometry as Poly3;
+      // A copy is reshaped, so the event keeps the hook geometry as the old shape.
+      Poly3 geometry = new Poly3( this.hookInformation.Geometry as Poly3 );
       // Half the arrow width is the offset from the centre line to each side.
       double compare = arrow1.Width / 2.0;
       double point3Z = point.z;
