@@ -241,14 +241,14 @@ namespace Brivelin.PlugIns.FRWPlan.Cursors
         protected bool PrepareMoveEdgeDrawing(Vector3 point, out Poly3 drawPoly)
         {
             drawPoly = null;
-            Plane plane = new Plane(parallelLine.p1, parallelLine.p2, point);
-            double d = parallelLine.GetDistanceTo(point, plane);
             // These cases leave no plane to move the edge in, so no preview is built.
             if (parallelLine == null || parallelLine.p1.NearEqual(parallelLine.p2) ||
                 parallelLine.p1.NearEqual(point) || parallelLine.p2.NearEqual(point))
             {
                 return false;
             }
+            Plane plane = new Plane(parallelLine.p1, parallelLine.p2, point);
+            double d = parallelLine.GetDistanceTo(point, plane);
             Line3 newLine = parallelLine.CreateParallel(-d, plane);
 
             // recreate the draw polygon
@@ -335,7 +335,9 @@ namespace Brivelin.PlugIns.FRWPlan.Cursors
                     {
                         Vector3 v = line.PerpendicularPoint(point);
                         p = viewMap.WCtoDC(v);
+                        return new Line3(end, v);
                     }
+                    return new Line3(end, point);
                 }
             }
             else if (poly is Rect3 rect)
@@ -395,7 +397,8 @@ namespace Brivelin.PlugIns.FRWPlan.Cursors
                         hull.Points.Add(new Vector2(nextPoint));
                     }
                 }
-                else
+                // Without an edge to move there is nothing to offset, and the hull stays empty.
+                else if (parallelLine != null)
                 {
                     Plane plane = fromPoly.GetPolygonPlane();
                     double distance = parallelLine.GetDistanceTo(point, plane);
