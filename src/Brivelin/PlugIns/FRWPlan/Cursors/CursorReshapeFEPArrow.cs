@@ -73,6 +73,8 @@ namespace Brivelin.PlugIns.FRWPlan.Cursors
 
             if (!(hookInfo.Geometry is Poly3 _HullPolygon))
                 return;
+            // The preview is built in a copy, so the hook geometry keeps the arrow's outline.
+            _HullPolygon = new Poly3(_HullPolygon);
 
             // Only hook indices that address an existing hull point are reshaped; any other index
             // draws nothing rather than indexing past the polygon.
@@ -128,8 +130,7 @@ namespace Brivelin.PlugIns.FRWPlan.Cursors
                 Vector3 _P5 = new Vector3(_HeadL.x, _HeadL.y, _Z);
                 Vector3 _P6 = new Vector3(_EndL.x, _EndL.y, _Z);
                 Vector3 _P7 = new Vector3(_StartL.x, _StartL.y, _Z);
-                // The hook geometry is overwritten in place, so the hull itself follows the mouse
-                // while dragging, not a copy.
+                // The copy is rebuilt in place, so the hull follows the mouse while dragging.
                 _HullPolygon.Points.Clear();
 
                 // Order runs right side forward, round the head, then back down the left side; the
@@ -240,14 +241,14 @@ namespace Brivelin.PlugIns.FRWPlan.Cursors
         protected bool PrepareMoveEdgeDrawing(Vector3 point, out Poly3 drawPoly)
         {
             drawPoly = null;
-            Plane plane = new Plane(parallelLine.p1, parallelLine.p2, point);
-            double d = parallelLine.GetDistanceTo(point, plane);
             // These cases leave no plane to move the edge in, so no preview is built.
             if (parallelLine == null || parallelLine.p1.NearEqual(parallelLine.p2) ||
                 parallelLine.p1.NearEqual(point) || parallelLine.p2.NearEqual(point))
             {
                 return false;
             }
+            Plane plane = new Plane(parallelLine.p1, parallelLine.p2, point);
+            double d = parallelLine.GetDistanceTo(point, plane);
             Line3 newLine = parallelLine.CreateParallel(-d, plane);
 
             // recreate the draw polygon
@@ -334,7 +335,9 @@ namespace Brivelin.PlugIns.FRWPlan.Cursors
                     {
                         Vector3 v = line.PerpendicularPoint(point);
                         p = viewMap.WCtoDC(v);
+                        return new Line3(end, v);
                     }
+                    return new Line3(end, point);
                 }
             }
             else if (poly is Rect3 rect)
@@ -394,7 +397,8 @@ namespace Brivelin.PlugIns.FRWPlan.Cursors
                         hull.Points.Add(new Vector2(nextPoint));
                     }
                 }
-                else
+                // Without an edge to move there is nothing to offset, and the hull stays empty.
+                else if (parallelLine != null)
                 {
                     Plane plane = fromPoly.GetPolygonPlane();
                     double distance = parallelLine.GetDistanceTo(point, plane);

@@ -127,16 +127,14 @@ namespace Cad.PlugIns.FRWPlan.Base
     /// <param name="createUndoEntry">Determine if undo redo information should be created</param>
     public override void Rotate(Vector3 center, Vector3 axis, double angle, bool createUndoEntry)
     {
-      // Props2D is dereferenced without a null check two lines below, so this method needs the
-      // arrow properties to be present.
       base.Rotate(center, axis, angle, createUndoEntry);
 
       // The polygon is kept in world coordinates, so it rotates around the same center and axis as
       // the base transformation.
       polygon.Rotate(center, axis, angle);
-      // The fill rotation is taken from the direction of the center point, not from the angle
-      // passed in, so repeated rotations do not add up in the hatch.
-      Props2D.FillProps.Rotation = center.Angle;
+      // The fill turns with the polygon, so repeated rotations add up in the hatch.
+      if (Props2D != null)
+        Props2D.FillProps.Rotation += angle;
     }
 
     /// <summary>
@@ -357,11 +355,11 @@ namespace Cad.PlugIns.FRWPlan.Base
                 BBox3 bbox = polygon.GetBBox();
                 // In a section view the scale is split between world X and Y according to the
                 // view-plane normal, so the width seen along the section matches the requested
-                // width.
-                double scaleYp = props.Width * (viewMan.ViewPlane.Normal.y.Abs()) / bbox.Width;
-                // The bounding-box depth is divided here, so a polygon with zero depth gives an
-                // infinite or NaN scale.
-                double scaleXp = props.Width * (viewMan.ViewPlane.Normal.x.Abs()) / bbox.Depth;
+                // width; an axis the normal has no share of keeps its size.
+                double scaleYp = viewMan.ViewPlane.Normal.y.NearZero() ? 1 : props.Width * (viewMan.ViewPlane.Normal.y.Abs()) / bbox.Width;
+                // The bounding-box depth is divided here, so a polygon with zero depth in a view
+                // whose normal has an x share gives an infinite scale.
+                double scaleXp = viewMan.ViewPlane.Normal.x.NearZero() ? 1 : props.Width * (viewMan.ViewPlane.Normal.x.Abs()) / bbox.Depth;
                 polygon.Scale(scaleYp, scaleXp, scaleY);
               }
             }
