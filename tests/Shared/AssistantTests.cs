@@ -1,7 +1,9 @@
 // The plan assistant (frame, scale, paper, language of a new fire escape plan view) and the ribbon tools it switches.
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 #if BRIVELIN
 using Brivelin.CyGUI.Drawing;
 #else
@@ -46,6 +48,25 @@ public class AssistantTests
             Assert.Equal(50, map.ViewMan.Scale);
             BSymbol frame = map.ActiveFoil.BaseObjectList.OfType<BSymbol>().Single(o => o.GetType().Name == "BaseFEPFrame");
             Assert.Equal(0.42 * 50, frame.Props.Width, 6);
+            Assert.Contains("Escape and rescue plan", frame.V2DObjects.OfType<V2DText>().Select(t => t.Text));
+        });
+    }
+
+    [Fact]
+    public void AnAssistantStartedInAnotherCultureBuildsTheFrameOfTheLanguageItShows()
+    {
+        Host.Run(() =>
+        {
+            // Austrian German has no template folder of its own; the assistant shows English for it.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("de-AT");
+            try
+            {
+                Plan.Open();
+                UserInput.AnswerDialog<CyWizard>(() => UserInput.ClickTool("Assistent"), "Fertig stellen");
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+            BSymbol frame = Application.ActiveViewMap.ActiveFoil.BaseObjectList.OfType<BSymbol>().Single(o => o.GetType().Name == "BaseFEPFrame");
             Assert.Contains("Escape and rescue plan", frame.V2DObjects.OfType<V2DText>().Select(t => t.Text));
         });
     }

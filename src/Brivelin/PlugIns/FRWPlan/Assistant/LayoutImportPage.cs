@@ -382,7 +382,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     else
                         this.cboLanguageSelection.SelectedIndex = 1;
 
-                    planData.CurrentLanguage = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
+                    planData.CurrentLanguage = (this.cboLanguageSelection.SelectedIndex == 0) ? "de-DE" : "en-GB";
 
                     // The flag is cleared before UpdateRefViewMan and the frame insertion, because
                     // the later calls rely on normal update handling.

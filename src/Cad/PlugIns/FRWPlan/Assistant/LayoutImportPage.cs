@@ -304,10 +304,10 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                     _cboLanguageSelection.Items.Add(Resources.Strings.strGerman);
                     _cboLanguageSelection.Items.Add(Resources.Strings.strEnglish);
                     // The selection is German only for the exact culture "de-DE". The stored
-                    // language, however, is the raw culture name, which also forms the template
+                    // language is the one the selection shows, which also forms the template
                     // folder path.
                     _cboLanguageSelection.SelectedIndex = (System.Threading.Thread.CurrentThread.CurrentCulture.Name == "de-DE" ? 0 : 1); 
-                    settings.CurrentLanguage = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
+                    settings.CurrentLanguage = _cboLanguageSelection.SelectedIndex == 0 ? "de-DE" : "en-GB";
                     // The flag is cleared before the frame is built, so that later control changes
                     // update normally.
                     updatingDialogData = false;
