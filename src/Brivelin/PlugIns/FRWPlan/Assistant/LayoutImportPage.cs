@@ -167,6 +167,8 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     int indexPaperSize;
                     PaperSize paperSize;
 
+                    // The items are built anew, so a repeated transfer adds no second set.
+                    this.cboPaperSize.Items.Clear();
                     foreach (PaperSize size in planData.PrintDocument.PrinterSettings.PaperSizes)
                         this.cboPaperSize.Items.Add(PageSetupSettings.GetFormattedPaperSizeName(size));
 
@@ -579,6 +581,9 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 
         private void cboPaperSize_SelectedIndexChanged(object e, EventArgs r)
         {
+            // A selection set from code while the fields are filled keeps the stored scale.
+            if (this.updatingDialogData)
+                return;
             // A new paper size discards any manual frame offset.
             this.mOffset2D = new Vector2();
             // The chosen paper is written into the print document first, because the fit below

@@ -109,9 +109,10 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                 {
                     if (!updateDialogData)
                     {
-                        // The combo items are built in the same order as
+                        // The combo items are built anew in the same order as
                         // PrinterSettings.PaperSizes. A combo index is therefore used directly as
                         // an index into PaperSizes.
+                        comboPageFormat.Items.Clear();
                         foreach (PaperSize pa in settings.PrintDocument.PrinterSettings.PaperSizes)
                         {
                             comboPageFormat.Items.Add(PageSetupSettings.GetFormattedPaperSizeName(pa));
@@ -369,6 +370,9 @@ namespace Cad.PlugIns.FRWPlan.Assistant
         /// </summary>
         private void btnScaleToFit_Click(object sender, EventArgs e)
         {
+            // A selection set from code while the controls are filled keeps the stored scale.
+            if (updatingDialogData)
+                return;
             offsetVector = new Vector2();
             // The combo selection is committed first, so that the paper name read below is the new
             // one.
