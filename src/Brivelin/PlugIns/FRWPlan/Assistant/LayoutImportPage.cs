@@ -235,8 +235,9 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     }
 
                     // The paper is taken from the printer's list at the combo index; the two lists
-                    // were filled in the same order.
-                    planData.PrintDocument.DefaultPageSettings.PaperSize = planData.PrintDocument.PrinterSettings.PaperSizes[this.cboPaperSize.SelectedIndex];
+                    // were filled in the same order. An empty combo keeps the current paper.
+                    if (this.cboPaperSize.SelectedIndex >= 0)
+                        planData.PrintDocument.DefaultPageSettings.PaperSize = planData.PrintDocument.PrinterSettings.PaperSizes[this.cboPaperSize.SelectedIndex];
                     planData.PrintDocument.DefaultPageSettings.Landscape = this.cboOrientation.SelectedIndex == 0 ? false : true;
 
                     planData.AdoptOriginalViewProperties = (this.uoViewSelection.CheckedIndex == 0);

@@ -173,9 +173,10 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                             settings.OwnScale = false;
                         }
 
-                        // This needs a valid combo selection. An index of -1 here would fail to
-                        // index PaperSizes.
-                        settings.PrintDocument.DefaultPageSettings.PaperSize = settings.PrintDocument.PrinterSettings.PaperSizes[comboPageFormat.SelectedIndex];
+                        // An empty combo (the current paper is not in the printer's list) keeps
+                        // the current paper.
+                        if (comboPageFormat.SelectedIndex >= 0)
+                            settings.PrintDocument.DefaultPageSettings.PaperSize = settings.PrintDocument.PrinterSettings.PaperSizes[comboPageFormat.SelectedIndex];
                         settings.PrintDocument.DefaultPageSettings.Landscape = (_cboOrientation.SelectedIndex == 0 ? false : true);
                         settings.AdoptOriginalViewProperties = (_uoViewSelection.CheckedIndex == 0);
                         // Index 0 is German. Any other choice maps to the English culture, which
