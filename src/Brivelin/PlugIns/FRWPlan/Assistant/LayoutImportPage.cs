@@ -323,13 +323,13 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 
             if (planData != null)
             {
-                this.updatingDialogData = true;
-
                 if (planData.PrintDocument == null)
                     planData.PrintDocument = Brivelin.CyCore.Application.PrintDocument;
 
                 if (planData.PrintDocument != null)
                 {
+                    this.updatingDialogData = true;
+
                     List<PaperSize> paperSizes;
                     int indexPaperSize;
                     PaperSize paperSize;
@@ -511,9 +511,9 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                 double height = bbox.Height;
                 double width = bbox.Width;
 
-                // The fit uses only A0–A4. For any other printer paper name, pos is -1 and the
-                // scale is left as it is.
-                int pos = this.mPaperSizeNames.ToList().IndexOf(planData.PrintDocument.DefaultPageSettings.PaperSize.PaperName);
+                // The fit uses only A0–A4. For any other printer paper name, or without a print
+                // document, pos is -1 and the scale is left as it is.
+                int pos = this.mPaperSizeNames.ToList().IndexOf(planData.PrintDocument?.DefaultPageSettings.PaperSize.PaperName);
                 if (pos >= 0)
                 {
                     double hDiv;

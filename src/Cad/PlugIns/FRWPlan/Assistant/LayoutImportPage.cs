@@ -253,13 +253,13 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
             if (Data is FRWPlanSettingsData settings)
             {
-                updatingDialogData = true;
                 if (settings.PrintDocument == null)
                 {
                     settings.PrintDocument = Cad.CyCore.Application.PrintDocument;
                 }
                 if (settings.PrintDocument != null)
                 {
+                    updatingDialogData = true;
                     foreach (PaperSize pa in settings.PrintDocument.PrinterSettings.PaperSizes)
                     {
                         comboPageFormat.Items.Add(PageSetupSettings.GetFormattedPaperSizeName(pa));
@@ -527,7 +527,8 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                 double objectW = bbox.Width;
 
                 List<string> allPaperSizes = paperSizeString.ToList();
-                int index = allPaperSizes.IndexOf(settings.PrintDocument.DefaultPageSettings.PaperSize.PaperName);
+                // Without a print document (no printer) there is no paper, and the scale stays.
+                int index = allPaperSizes.IndexOf(settings.PrintDocument?.DefaultPageSettings.PaperSize.PaperName);
 
                 if (index >= 0)
                 {
