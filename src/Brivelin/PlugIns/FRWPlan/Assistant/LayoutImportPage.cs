@@ -272,7 +272,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     frame.Props.Height = frame.Props.Height / 100 * planData.FEPView2DProperties.Scale;
                     frame.Props.Width = frame.Props.Width / 100 * planData.FEPView2DProperties.Scale;
                     foreach (V2DText text in frame.V2DObjects.OfType<V2DText>())
-                        text.Scale((planData.FEPView2DProperties.Scale - 2) / 100);
+                        text.Scale(0.98 * planData.FEPView2DProperties.Scale / 100);
 
                     frame.FinalizeUpdate(val);
 

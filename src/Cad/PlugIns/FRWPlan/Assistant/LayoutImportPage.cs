@@ -212,9 +212,9 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                         fep.Props.Width = fep.Props.Width / 100 * settings.FEPView2DProperties.Scale;
                         foreach (V2DText text in fep.V2DObjects.OfType<V2DText>())
                         {
-                            // Texts are scaled by (Scale - 2)/100, slightly less than the frame.
+                            // Texts are scaled by 0.98 * Scale/100, slightly less than the frame.
                             // At 1:100 this gives 0.98.
-                            text.Scale((settings.FEPView2DProperties.Scale - 2) / 100);
+                            text.Scale(0.98 * settings.FEPView2DProperties.Scale / 100);
                         }
                         fep.FinalizeUpdate(initalized);
                         // The reference view is rebuilt a second time so that the selected objects
