@@ -167,6 +167,8 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     int indexPaperSize;
                     PaperSize paperSize;
 
+                    // The items are built anew, so a repeated transfer adds no second set.
+                    this.cboPaperSize.Items.Clear();
                     foreach (PaperSize size in planData.PrintDocument.PrinterSettings.PaperSizes)
                         this.cboPaperSize.Items.Add(PageSetupSettings.GetFormattedPaperSizeName(size));
 
@@ -233,8 +235,9 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     }
 
                     // The paper is taken from the printer's list at the combo index; the two lists
-                    // were filled in the same order.
-                    planData.PrintDocument.DefaultPageSettings.PaperSize = planData.PrintDocument.PrinterSettings.PaperSizes[this.cboPaperSize.SelectedIndex];
+                    // were filled in the same order. An empty combo keeps the current paper.
+                    if (this.cboPaperSize.SelectedIndex >= 0)
+                        planData.PrintDocument.DefaultPageSettings.PaperSize = planData.PrintDocument.PrinterSettings.PaperSizes[this.cboPaperSize.SelectedIndex];
                     planData.PrintDocument.DefaultPageSettings.Landscape = this.cboOrientation.SelectedIndex == 0 ? false : true;
 
                     planData.AdoptOriginalViewProperties = (this.uoViewSelection.CheckedIndex == 0);
@@ -269,7 +272,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     frame.Props.Height = frame.Props.Height / 100 * planData.FEPView2DProperties.Scale;
                     frame.Props.Width = frame.Props.Width / 100 * planData.FEPView2DProperties.Scale;
                     foreach (V2DText text in frame.V2DObjects.OfType<V2DText>())
-                        text.Scale((planData.FEPView2DProperties.Scale - 2) / 100);
+                        text.Scale(0.98 * planData.FEPView2DProperties.Scale / 100);
 
                     frame.FinalizeUpdate(val);
 
@@ -320,13 +323,13 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 
             if (planData != null)
             {
-                this.updatingDialogData = true;
-
                 if (planData.PrintDocument == null)
                     planData.PrintDocument = Brivelin.CyCore.Application.PrintDocument;
 
                 if (planData.PrintDocument != null)
                 {
+                    this.updatingDialogData = true;
+
                     List<PaperSize> paperSizes;
                     int indexPaperSize;
                     PaperSize paperSize;
@@ -382,7 +385,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     else
                         this.cboLanguageSelection.SelectedIndex = 1;
 
-                    planData.CurrentLanguage = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
+                    planData.CurrentLanguage = (this.cboLanguageSelection.SelectedIndex == 0) ? "de-DE" : "en-GB";
 
                     // The flag is cleared before UpdateRefViewMan and the frame insertion, because
                     // the later calls rely on normal update handling.
@@ -508,9 +511,9 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                 double height = bbox.Height;
                 double width = bbox.Width;
 
-                // The fit uses only A0–A4. For any other printer paper name, pos is -1 and the
-                // scale is left as it is.
-                int pos = this.mPaperSizeNames.ToList().IndexOf(planData.PrintDocument.DefaultPageSettings.PaperSize.PaperName);
+                // The fit uses only A0–A4. For any other printer paper name, or without a print
+                // document, pos is -1 and the scale is left as it is.
+                int pos = this.mPaperSizeNames.ToList().IndexOf(planData.PrintDocument?.DefaultPageSettings.PaperSize.PaperName);
                 if (pos >= 0)
                 {
                     double hDiv;
@@ -579,6 +582,9 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 
         private void cboPaperSize_SelectedIndexChanged(object e, EventArgs r)
         {
+            // A selection set from code while the fields are filled keeps the stored scale.
+            if (this.updatingDialogData)
+                return;
             // A new paper size discards any manual frame offset.
             this.mOffset2D = new Vector2();
             // The chosen paper is written into the print document first, because the fit below

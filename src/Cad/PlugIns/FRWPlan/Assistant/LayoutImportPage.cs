@@ -109,9 +109,10 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                 {
                     if (!updateDialogData)
                     {
-                        // The combo items are built in the same order as
+                        // The combo items are built anew in the same order as
                         // PrinterSettings.PaperSizes. A combo index is therefore used directly as
                         // an index into PaperSizes.
+                        comboPageFormat.Items.Clear();
                         foreach (PaperSize pa in settings.PrintDocument.PrinterSettings.PaperSizes)
                         {
                             comboPageFormat.Items.Add(PageSetupSettings.GetFormattedPaperSizeName(pa));
@@ -172,9 +173,10 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                             settings.OwnScale = false;
                         }
 
-                        // This needs a valid combo selection. An index of -1 here would fail to
-                        // index PaperSizes.
-                        settings.PrintDocument.DefaultPageSettings.PaperSize = settings.PrintDocument.PrinterSettings.PaperSizes[comboPageFormat.SelectedIndex];
+                        // An empty combo (the current paper is not in the printer's list) keeps
+                        // the current paper.
+                        if (comboPageFormat.SelectedIndex >= 0)
+                            settings.PrintDocument.DefaultPageSettings.PaperSize = settings.PrintDocument.PrinterSettings.PaperSizes[comboPageFormat.SelectedIndex];
                         settings.PrintDocument.DefaultPageSettings.Landscape = (_cboOrientation.SelectedIndex == 0 ? false : true);
                         settings.AdoptOriginalViewProperties = (_uoViewSelection.CheckedIndex == 0);
                         // Index 0 is German. Any other choice maps to the English culture, which
@@ -210,9 +212,9 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                         fep.Props.Width = fep.Props.Width / 100 * settings.FEPView2DProperties.Scale;
                         foreach (V2DText text in fep.V2DObjects.OfType<V2DText>())
                         {
-                            // Texts are scaled by (Scale - 2)/100, slightly less than the frame.
+                            // Texts are scaled by 0.98 * Scale/100, slightly less than the frame.
                             // At 1:100 this gives 0.98.
-                            text.Scale((settings.FEPView2DProperties.Scale - 2) / 100);
+                            text.Scale(0.98 * settings.FEPView2DProperties.Scale / 100);
                         }
                         fep.FinalizeUpdate(initalized);
                         // The reference view is rebuilt a second time so that the selected objects
@@ -251,13 +253,13 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
             if (Data is FRWPlanSettingsData settings)
             {
-                updatingDialogData = true;
                 if (settings.PrintDocument == null)
                 {
                     settings.PrintDocument = Cad.CyCore.Application.PrintDocument;
                 }
                 if (settings.PrintDocument != null)
                 {
+                    updatingDialogData = true;
                     foreach (PaperSize pa in settings.PrintDocument.PrinterSettings.PaperSizes)
                     {
                         comboPageFormat.Items.Add(PageSetupSettings.GetFormattedPaperSizeName(pa));
@@ -304,10 +306,10 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                     _cboLanguageSelection.Items.Add(Resources.Strings.strGerman);
                     _cboLanguageSelection.Items.Add(Resources.Strings.strEnglish);
                     // The selection is German only for the exact culture "de-DE". The stored
-                    // language, however, is the raw culture name, which also forms the template
+                    // language is the one the selection shows, which also forms the template
                     // folder path.
                     _cboLanguageSelection.SelectedIndex = (System.Threading.Thread.CurrentThread.CurrentCulture.Name == "de-DE" ? 0 : 1); 
-                    settings.CurrentLanguage = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
+                    settings.CurrentLanguage = _cboLanguageSelection.SelectedIndex == 0 ? "de-DE" : "en-GB";
                     // The flag is cleared before the frame is built, so that later control changes
                     // update normally.
                     updatingDialogData = false;
@@ -369,6 +371,9 @@ namespace Cad.PlugIns.FRWPlan.Assistant
         /// </summary>
         private void btnScaleToFit_Click(object sender, EventArgs e)
         {
+            // A selection set from code while the controls are filled keeps the stored scale.
+            if (updatingDialogData)
+                return;
             offsetVector = new Vector2();
             // The combo selection is committed first, so that the paper name read below is the new
             // one.
@@ -522,7 +527,8 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                 double objectW = bbox.Width;
 
                 List<string> allPaperSizes = paperSizeString.ToList();
-                int index = allPaperSizes.IndexOf(settings.PrintDocument.DefaultPageSettings.PaperSize.PaperName);
+                // Without a print document (no printer) there is no paper, and the scale stays.
+                int index = allPaperSizes.IndexOf(settings.PrintDocument?.DefaultPageSettings.PaperSize.PaperName);
 
                 if (index >= 0)
                 {
