@@ -69,13 +69,13 @@ namespace Brivelin.PlugIns.FRWPlan.Export
       {
         // Update ItemListReportData values from dialog controls.
         FRWReportData.SearchOptions = (ItemListSearchOptions)uoSearchOptions.CheckedIndex;
-        updateResult = UpdateDialogDataResult.ErrorUpdated;
+        updateResult = UpdateDialogDataResult.ObjectChanged;
       }
       else
       {
         // Update dialog controls from ItemListReportData values.
         uoSearchOptions.CheckedIndex = (Int32)FRWReportData.SearchOptions;
-        updateResult = UpdateDialogDataResult.ErrorNonCritical;
+        updateResult = UpdateDialogDataResult.DataChanged;
       }
 
       updatingDialogData = false;
