@@ -62,9 +62,8 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
         {
           throw new BaseNullReferenceException("No current story available!");
         }
-        // Properties are read from the application registry at click time, not from
-        // propertiesList, so the marker uses the registered settings.
-        FEPLocationProperties bcp = (Application.BaseProps.FindBasePropertiesList(typeof(FEPLocation), 0).GetTypedObject(typeof(FEPLocationProperties)) as FEPLocationProperties) ?? new FEPLocationProperties(typeof(FEPLocation),
+        // Properties are read from the tool's propertiesList, the ones its properties panel shows.
+        FEPLocationProperties bcp = (this.propertiesList.GetTypedObject(typeof(FEPLocationProperties)) as FEPLocationProperties) ?? new FEPLocationProperties(typeof(FEPLocation),
                                                                                                                                                                                                                    0);
         bcp.StartPoint = new Vector2(point);
         // Width is the diameter; the circle lies flat in the XY plane at the click height.

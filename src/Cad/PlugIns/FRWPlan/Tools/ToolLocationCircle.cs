@@ -77,10 +77,9 @@ namespace Cad.PlugIns.FRWPlan.Tools
                 if (story == null)
                     throw new BaseNullReferenceException("No current story available!");
 
-                // This reads from the application-wide properties list, not from the tool's
-                // propertiesList, so settings changed only on the tool's list do not reach the
-                // marker.
-                FEPLocationProperties locationProperties = Cad.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(FEPLocation), 0).GetTypedObject(typeof(FEPLocationProperties)) as FEPLocationProperties ??
+                // The marker takes the properties of the tool's own list, the ones its properties
+                // panel shows.
+                FEPLocationProperties locationProperties = propertiesList.GetTypedObject(typeof(FEPLocationProperties)) as FEPLocationProperties ??
                                                       new FEPLocationProperties(typeof(FEPLocation), 0);
 
                 locationProperties.StartPoint = new Vector2(point);                     
