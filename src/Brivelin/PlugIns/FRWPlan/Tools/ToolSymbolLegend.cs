@@ -133,8 +133,10 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
             legend.Add(line);
 
             V2DObjectList localSymbolObjectList = (FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.Clone() as V2DObjectList);
-            // A symbol with zero bounding-box width makes zoom infinite.
-            Double zoom = FRWPlan.FRWPlanSettingsData.NewSymbolWidth / localSymbolObjectList.GetBoundingBox().Width;
+            // A symbol with zero bounding-box width, such as a single vertical stroke, is scaled
+            // by its height instead.
+            BBox2 symbolBox = localSymbolObjectList.GetBoundingBox();
+            Double zoom = FRWPlan.FRWPlanSettingsData.NewSymbolWidth / (symbolBox.Width > 0 ? symbolBox.Width : symbolBox.Height);
             Matrix4 matrix = Matrix4.Scaling(zoom, zoom, 1.0);
             localSymbolObjectList.Transform(matrix);
             localSymbolObjectList.Translate(-(localBBoxWidth / 2) + (symbolWidth / 2), -0.5 + top - (localSymbolheight / 2) - (offsetYindex * 0.04));
@@ -261,7 +263,8 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
             legend.Add(line);
 
             V2DObjectList localSymbolObjectList = (FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.Clone() as V2DObjectList);
-            Double zoom = FRWPlan.FRWPlanSettingsData.NewSymbolWidth / localSymbolObjectList.GetBoundingBox().Width;
+            BBox2 symbolBox = localSymbolObjectList.GetBoundingBox();
+            Double zoom = FRWPlan.FRWPlanSettingsData.NewSymbolWidth / (symbolBox.Width > 0 ? symbolBox.Width : symbolBox.Height);
             Matrix4 matrix = Matrix4.Scaling(zoom, zoom, 1.0);
             localSymbolObjectList.Transform(matrix);
             localSymbolObjectList.Translate(-(localBBoxWidth / 2) + (symbolWidth / 2), -0.5 + top - (localSymbolheight / 2) - (offsetYindex * 0.04));

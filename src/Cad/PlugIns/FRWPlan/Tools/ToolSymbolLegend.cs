@@ -77,8 +77,9 @@ namespace Cad.PlugIns.FRWPlan.Tools {
                         legendList.Add(infoText);
                         var symbolList = (FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.Clone() as V2DObjectList);
                         // Scaling to NewSymbolWidth keeps the symbol's proportions. A symbol with
-                        // a zero-width bounding box gives a division by zero here.
-                        var scaleFactor = FRWPlan.FRWPlanSettingsData.NewSymbolWidth / symbolList.GetBoundingBox().Width;
+                        // a zero-width bounding box is scaled by its height instead.
+                        var symbolBox = symbolList.GetBoundingBox();
+                        var scaleFactor = FRWPlan.FRWPlanSettingsData.NewSymbolWidth / (symbolBox.Width > 0 ? symbolBox.Width : symbolBox.Height);
 
                         var transformMatrix = Cad.CyMath.Matrix4.Scaling(scaleFactor, scaleFactor, 1);
                         symbolList.Transform(transformMatrix);
@@ -169,7 +170,8 @@ namespace Cad.PlugIns.FRWPlan.Tools {
                             V2DObjectBehaviorFlags.Highlighting | V2DObjectBehaviorFlags.StrongObject, 10);
                         legendList.Add(infoText);
                         var symbolList = (FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.Clone() as V2DObjectList);
-                        var scaleFactor = FRWPlan.FRWPlanSettingsData.NewSymbolWidth / symbolList.GetBoundingBox().Width;
+                        var symbolBox = symbolList.GetBoundingBox();
+                        var scaleFactor = FRWPlan.FRWPlanSettingsData.NewSymbolWidth / (symbolBox.Width > 0 ? symbolBox.Width : symbolBox.Height);
 
                         var transformMatrix = Cad.CyMath.Matrix4.Scaling(scaleFactor, scaleFactor, 1);
                         symbolList.Transform(transformMatrix);
