@@ -471,9 +471,7 @@ public class LegendOptionsControl : ToolOptionsControl
 
     private void ReadXml(string xmlFile)
     {   
-        // The stream is never closed, so the file stays open for reading until the stream is
-        // finalized.
-        FileStream fs = new FileStream(Path.Combine(xmlFile,"FRWPlan.xml"), FileMode.Open,FileAccess.Read, FileShare.Read);
+        using FileStream fs = new FileStream(Path.Combine(xmlFile,"FRWPlan.xml"), FileMode.Open,FileAccess.Read, FileShare.Read);
 
         XmlDocument doc = new XmlDocument();
         // With no resolver, external entities and DTDs referenced by the file are not fetched.
