@@ -159,6 +159,11 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
 			// Resets the cursor before the base deactivation so the tag cursor does not linger.
 			Cursor.Current = System.Windows.Forms.Cursors.Default;
 			base.OnDeactivate(result);
+			// The cursors loaded from the resources belong to this tool; the shared cross cursor stays.
+			if (_colorCursor != System.Windows.Forms.Cursors.Cross)
+				_colorCursor.Dispose();
+			if (_uncolorCursor != System.Windows.Forms.Cursors.Cross)
+				_uncolorCursor.Dispose();
 		}
 		/// <summary>
 		/// Sets a value to be displayed on the statusbar while this instance is being used. 

@@ -136,6 +136,15 @@ namespace Cad.PlugIns.FRWPlan.Tools
     {
       Cursor.Current = System.Windows.Forms.Cursors.Default;
       base.OnDeactivate( result );
+      // The cursors loaded from the resources belong to this tool; the shared cross cursor stays.
+      if( this.colorCursor != System.Windows.Forms.Cursors.Cross )
+      {
+        this.colorCursor.Dispose();
+      }
+      if( this.uncolorCursor != System.Windows.Forms.Cursors.Cross )
+      {
+        this.uncolorCursor.Dispose();
+      }
     }
 
     public override void SetStatusbarText()
