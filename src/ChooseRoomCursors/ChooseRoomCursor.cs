@@ -81,18 +81,20 @@ namespace ChooseRoomCursors
                     if (tool.IsToBeColored)
                     {
                         viewMap.ViewControl.Cursor = tool.ColorCursor;
-                        graphicsParam.DrawPolygon(new Pen(((FillProperties)viewManTopView.ViewMap.ViewFoil.Properties.OfType<FEPView2DProperties>().First().RoomRepresentationFillProperties).FillColor, 3), points);
+                        using (var pen = new Pen(((FillProperties)viewManTopView.ViewMap.ViewFoil.Properties.OfType<FEPView2DProperties>().First().RoomRepresentationFillProperties).FillColor, 3))
+                            graphicsParam.DrawPolygon(pen, points);
                     }
                     else
                     {
                         viewMap.ViewControl.Cursor = tool.UncolorCursor;
-                        graphicsParam.DrawPolygon(new Pen(Color.Red, 3), points);
+                        using (var pen = new Pen(Color.Red, 3))
+                            graphicsParam.DrawPolygon(pen, points);
                     }
                 }
                 else
                 {
-                    // With no floor under the pointer, the form falls back to the default cursor.
-                    viewMap.ViewForm.Cursor = Cursors.Default;
+                    // With no floor under the pointer, the view control falls back to the default cursor.
+                    viewMap.ViewControl.Cursor = Cursors.Default;
                 }
             }
             finally

@@ -81,12 +81,14 @@ namespace Cad.PlugIns.FRWPlan.Cursors
                     if (tool.IsToBeColored)
                     {
                         viewMap.ViewForm.Cursor = tool.ColorCursor;
-                        graphicsParam.DrawPolygon(new Pen(((FillProperties)viewManTopView.ViewMap.ViewFoil.Properties.OfType<FEPView2DProperties>().First().RoomRepresentationFillProperties).FillColor, 3), points);
+                        using (var pen = new Pen(((FillProperties)viewManTopView.ViewMap.ViewFoil.Properties.OfType<FEPView2DProperties>().First().RoomRepresentationFillProperties).FillColor, 3))
+                            graphicsParam.DrawPolygon(pen, points);
                     }
                     else
                     {
                         viewMap.ViewForm.Cursor = tool.UncolorCursor;
-                        graphicsParam.DrawPolygon(new Pen(Color.Red, 3), points);
+                        using (var pen = new Pen(Color.Red, 3))
+                            graphicsParam.DrawPolygon(pen, points);
                     }
                 }
                 else
