@@ -347,8 +347,9 @@ namespace Brivelin.PlugIns.FRWPlan {
         }
 
         private static void RoomRepresentationFillPropertiesDialog3_ToolClickHandler(IView view, Guid _) {
-            RoomRepresentationFillPropertiesDialog form = new RoomRepresentationFillPropertiesDialog(view);
-            form.ShowDialog();
+            using (RoomRepresentationFillPropertiesDialog form = new RoomRepresentationFillPropertiesDialog(view)) {
+                form.ShowDialog();
+            }
         }
 
         private static void ToolsDataColorRoomData_ToolClickHandler(IView view, Guid _) {

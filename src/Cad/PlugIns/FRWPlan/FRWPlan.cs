@@ -382,7 +382,10 @@ namespace Cad.PlugIns.FRWPlan
 
         private static void OnRoomDataTool(IView pView, Guid pToolGuid)
         {
-            new RoomRepresentationFillPropertiesDialog(pView).ShowDialog();
+            using (RoomRepresentationFillPropertiesDialog dialog = new RoomRepresentationFillPropertiesDialog(pView))
+            {
+                dialog.ShowDialog();
+            }
         }
 
         private static void OnColorRoomDataTool(IView pView, Guid pToolGuid)
