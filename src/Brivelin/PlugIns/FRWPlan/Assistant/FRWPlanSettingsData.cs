@@ -122,8 +122,9 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 
 		public FRWPlanSettingsData(FRWPlanSettingsData source)
 		{
-			// The view properties, text, fill and room lists are copied into new instances.
-			fepView2DProperties = (FEPView2DProperties)source.fepView2DProperties.Clone();
+			// The view properties object is taken by reference here and replaced with a copy by
+			// DefaultCopyTo below, while text, fill and room lists are copied into new instances.
+			fepView2DProperties = source.fepView2DProperties;
 			ownScale = source.ownScale;
 			legendName = source.legendName;
 			legendTitleTextProperties = new TextProperties(source.legendTitleTextProperties);

@@ -125,9 +125,9 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
         /// <summary>Initializes a new instance of FRWPlanSettingsData as a copy of another such dialog data.</summary>
         public FRWPlanSettingsData(FRWPlanSettingsData source) {
-            // The view properties are copied, so changing them through a clone leaves the source
-            // as it is.
-            this.fepView2DProperties = (FEPView2DProperties)source.fepView2DProperties.Clone();
+            // The view properties are taken by reference here; CopyMembersTo below replaces them
+            // with a copy.
+            this.fepView2DProperties = source.fepView2DProperties;
             this.ownScale = source.ownScale;
             this.legendName = source.legendName;
             this.legendTitleTextProperties = new TextProperties(source.legendTitleTextProperties);
