@@ -62,19 +62,16 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 
 		public override void CopyValuesTo(CyDialogData destination)
 		{
-			bool flag = destination == null;
-			if (flag)
+			if (destination == null)
 			{
 				// A null destination throws instead of being ignored.
 				throw new BaseArgumentNullException("destination");
 			}
-			bool flag2 = destination == this;
 			// Copying onto itself does nothing.
-			if (!flag2)
+			if (destination != this)
 			{
 				FEPArrowFilled2DProperties feparrowFilled2DProperties = destination as FEPArrowFilled2DProperties;
-				bool flag3 = feparrowFilled2DProperties == null;
-				if (flag3)
+				if (feparrowFilled2DProperties == null)
 				{
 					// Any other property type is rejected, because its width would otherwise be
 					// left unset.

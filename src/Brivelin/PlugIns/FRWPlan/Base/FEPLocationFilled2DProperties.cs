@@ -63,19 +63,16 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 
 		public override void CopyValuesTo(CyDialogData destination)
 		{
-			bool flag = destination == null;
-			if (flag)
+			if (destination == null)
 			{
 				// A null destination throws.
 				throw new BaseArgumentNullException("destination");
 			}
-			bool flag2 = destination == this;
 			// Copying onto itself is a no-op.
-			if (!flag2)
+			if (destination != this)
 			{
 				FEPLocationFilled2DProperties fepLocationFilled2DProperties = destination as FEPLocationFilled2DProperties;
-				bool flag3 = fepLocationFilled2DProperties == null;
-				if (flag3)
+				if (fepLocationFilled2DProperties == null)
 				{
 					// The destination must be a location property set so that the diameter has
 					// somewhere to go.
