@@ -45,11 +45,9 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 
 		protected override void Dispose(bool disposing)
 		{
-			bool flag = disposing;
-			if (flag)
+			if (disposing)
 			{
-				bool flag2 = this.components != null;
-				if (flag2)
+				if (this.components != null)
 				{
 					this.components.Dispose();
 				}
@@ -60,8 +58,7 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 		protected override void OnInitDialogPage(object sender, CyInitDialogEventArgs e)
 		{
 			FEPLocationProperties fepLocationProperties = base.Data as FEPLocationProperties;
-			bool flag = fepLocationProperties != null;
-			if (flag)
+			if (fepLocationProperties != null)
 			{
 				// The preview controls get references to the data's own line and fill objects, not
 				// copies.
@@ -75,39 +72,35 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 		{
 			// The updatingDialogData flag blocks re-entry while the numeric editor is being
 			// written, since setting its value can raise a change event.
-			bool flag = this.updatingDialogData;
 			UpdateDialogDataResult result;
-			if (flag)
+			if (this.updatingDialogData)
 			{
 				result = UpdateDialogDataResult.NoAction;
 			}
 			else
 			{
 				FEPLocationProperties fepLocationProperties = base.Data as FEPLocationProperties;
-				bool flag2 = fepLocationProperties == null;
-				if (flag2)
+				if (fepLocationProperties == null)
 				{
 					result = UpdateDialogDataResult.BadDialogData;
 				}
 				else
 				{
 					this.updatingDialogData = true;
-					UpdateDialogDataResult updateDialogDataResult;
 					if (updateDialogData)
 					{
 						fepLocationProperties.Width = this.numDiameter.Value;
 						// The fill is copied back from the preview control; the line settings are
 						// not copied here.
 						this.prvFillProperties.FillProperties.CopyValuesTo(fepLocationProperties.FillProps);
-						updateDialogDataResult = UpdateDialogDataResult.Changed;
+						result = UpdateDialogDataResult.Changed;
 					}
 					else
 					{
 						this.numDiameter.Value = fepLocationProperties.Width;
-						updateDialogDataResult = UpdateDialogDataResult.Initialized;
+						result = UpdateDialogDataResult.Initialized;
 					}
 					this.updatingDialogData = false;
-					result = updateDialogDataResult;
 				}
 			}
 			return result;
@@ -127,17 +120,14 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 
 		private void previewPanel_Paint(object sender, PaintEventArgs e)
 		{
-			bool flag = !(base.Data is FEPLocationProperties);
-			if (!flag)
+			if (base.Data is FEPLocationProperties)
 			{
 				Graphics graphics = e.Graphics;
 				RectangleF visibleClipBounds = graphics.VisibleClipBounds;
 				Brush brush = this.prvFillProperties.FillProperties.CreateBrush();
-				bool flag2 = brush != null;
-				if (flag2)
+				if (brush != null)
 				{
-					bool flag3 = this.prvFillProperties.FillProperties.IsTransformableBrush(brush);
-					if (flag3)
+					if (this.prvFillProperties.FillProperties.IsTransformableBrush(brush))
 					{
 						// The brush is fitted to the clip bounds inset by 11 pixels on each side,
 						// 22 in total per axis.
@@ -153,8 +143,7 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 				}
 				// The border is drawn after the fill so it stays visible on top.
 				Pen pen = this.prvLineProperties.LineProperties.CreatePen(graphics);
-				bool flag4 = pen == null;
-				if (!flag4)
+				if (pen != null)
 				{
 					using (pen)
 					{
