@@ -27,8 +27,8 @@ namespace Cad.PlugIns.FRWPlan.Base
     public FEPLocationPropertyPage()
     {
       InitializeComponent();
-      prvFillProperties.PropertiesChanged += fillProperties_NonVisualParameter_PropertyValueModifying;
-      prvLineProperties.PropertiesChanged += lineProperties_NonVisualParameter_PropertyValueModifying;
+      prvFillProperties.PropertiesChanged += OnFillPropertiesChanged;
+      prvLineProperties.PropertiesChanged += OnLinePropertiesChanged;
     }
 
     /// <summary>
@@ -117,7 +117,7 @@ namespace Cad.PlugIns.FRWPlan.Base
 
     #region Event Handling
 
-    private void fillProperties_NonVisualParameter_PropertyValueModifying(object sender, PropertiesPreviewEventArgs e)
+    private void OnFillPropertiesChanged(object sender, PropertiesPreviewEventArgs e)
     {
       // mark as modified
       OnNonVisualParamChanged(sender, e);
@@ -126,7 +126,7 @@ namespace Cad.PlugIns.FRWPlan.Base
       previewPanel.Invalidate();
     }
 
-    private void lineProperties_NonVisualParameter_PropertyValueModifying(object sender, PropertiesPreviewEventArgs e)
+    private void OnLinePropertiesChanged(object sender, PropertiesPreviewEventArgs e)
     {
       // mark as modified
       OnNonVisualParamChanged(sender, e);
