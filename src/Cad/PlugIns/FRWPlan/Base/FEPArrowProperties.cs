@@ -170,19 +170,19 @@ namespace Cad.PlugIns.FRWPlan.Base
                 return false;
             }
 
-            FEPArrowPropertyPage arrowProperties = new FEPArrowPropertyPage ();
-            arrowProperties.SetDataReference (this);
-            arrowProperties.ListImage = Images.imgArrowAngled;
-            arrowProperties.TreeImage = Images.imgArrowAngled;
+            FEPArrowPropertyPage page = new FEPArrowPropertyPage ();
+            page.SetDataReference (this);
+            page.ListImage = Images.imgArrowAngled;
+            page.TreeImage = Images.imgArrowAngled;
             // The page is nested under a parent node when one is given; otherwise it goes at the
             // top level of the container.
             if (args.ParentPageNode != null)
             {
-                args.ParentPageNode.PageNodes.Add (arrowProperties);
+                args.ParentPageNode.PageNodes.Add (page);
             }
             else
             {
-                args.PageContainer.PageNodes.Add (arrowProperties);
+                args.PageContainer.PageNodes.Add (page);
             }
 
             return true;

@@ -141,19 +141,19 @@ namespace Cad.PlugIns.FRWPlan.Base
                 return false;
             }
 
-            FEPLocationPropertyPage locationProperties = new FEPLocationPropertyPage ();
-            locationProperties.SetDataReference (this);
-            locationProperties.ListImage = Images.imgLocation;
-            locationProperties.TreeImage = Images.imgLocation;
+            FEPLocationPropertyPage page = new FEPLocationPropertyPage ();
+            page.SetDataReference (this);
+            page.ListImage = Images.imgLocation;
+            page.TreeImage = Images.imgLocation;
             // The page goes under the parent node when one is given; otherwise it is placed at the
             // container's top level.
             if (args.ParentPageNode != null)
             {
-                args.ParentPageNode.PageNodes.Add (locationProperties);
+                args.ParentPageNode.PageNodes.Add (page);
             }
             else
             {
-                args.PageContainer.PageNodes.Add (locationProperties);
+                args.PageContainer.PageNodes.Add (page);
             }
 
             return true;
