@@ -22,14 +22,14 @@ namespace Brivelin.PlugIns.FRWPlan.Base
         private readonly HatchFillProperties fillProps;
         public BaseFEPFilled2DProperties(Type baseObjectType, int subType) : base(baseObjectType, subType)
         {
-            DataVersion = 1;
+            DataVersion = CLASS_VERSION;
             filled2DType = default(Filled2DType);
             lineProps = new LineProperties();
             fillProps = new HatchFillProperties();
         }
         public BaseFEPFilled2DProperties(Type baseObjectType, int subType, Filled2DType filled2DType) : base(baseObjectType, subType)
         {
-            DataVersion = 1;
+            DataVersion = CLASS_VERSION;
             this.filled2DType = filled2DType;
             lineProps = new LineProperties();
             fillProps = new HatchFillProperties();
@@ -111,8 +111,8 @@ namespace Brivelin.PlugIns.FRWPlan.Base
         }
         public virtual bool WriteDefaults(CyDialogDefaultsEventArgs eventArgs)
         {
-            CyConfigCategory configuration = eventArgs.ConfigCategory;
-            if (configuration == null)
+            CyConfigCategory category = eventArgs.ConfigCategory;
+            if (category == null)
                 return false;
             lineProps.WriteDefaults(eventArgs);
             fillProps.WriteDefaults(eventArgs);
@@ -120,7 +120,7 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 
             // The result is whether the configuration change was persisted, not only whether the
             // values were written.
-            return configuration.Configuration.PersistChanges();
+            return category.Configuration.PersistChanges();
         }
         public override object Clone()
         {
@@ -152,7 +152,7 @@ namespace Brivelin.PlugIns.FRWPlan.Base
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             // Sets the written data version before the base class serializes it.
-            DataVersion = 1; // update fixed class version if properties are mutable
+            DataVersion = CLASS_VERSION; // update fixed class version if properties are mutable
             base.GetObjectData(info, context);
             info.AddValue("Filled2DType", filled2DType);
             info.AddValue("LineProps", lineProps);

@@ -31,7 +31,7 @@ namespace Cad.PlugIns.FRWPlan.Base
         public BaseFEPFilled2DProperties(Type baseObjectType, int subType) : base(baseObjectType, subType)
         {
             // Only data version 1 is ever written here.
-            DataVersion = 1;
+            DataVersion = CurrentDataVersion;
             filled2DType = Filled2DType.PolyLine;
             lineProps = new LineProperties();
             fillProps = new HatchFillProperties();
@@ -39,7 +39,7 @@ namespace Cad.PlugIns.FRWPlan.Base
 
         public BaseFEPFilled2DProperties(Type baseObjectType, int subType, Filled2DType filled2DType) : base(baseObjectType, subType)
         {
-            DataVersion = 1;
+            DataVersion = CurrentDataVersion;
             this.filled2DType = filled2DType;
             lineProps = new LineProperties();
             fillProps = new HatchFillProperties();
@@ -206,7 +206,7 @@ namespace Cad.PlugIns.FRWPlan.Base
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             // The version is set before the base class writes, so the stream records it.
-            DataVersion = 1;
+            DataVersion = CurrentDataVersion;
 
             base.GetObjectData(info, context);
 
