@@ -70,14 +70,14 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 			// Copying onto itself does nothing.
 			if (destination != this)
 			{
-				FEPArrowFilled2DProperties feparrowFilled2DProperties = destination as FEPArrowFilled2DProperties;
-				if (feparrowFilled2DProperties == null)
+				FEPArrowFilled2DProperties fepArrowFilled2DProperties = destination as FEPArrowFilled2DProperties;
+				if (fepArrowFilled2DProperties == null)
 				{
 					// Any other property type is rejected, because its width would otherwise be
 					// left unset.
 					throw new BaseArgumentException("Parameter 'destination' is not of type 'FEPArrowFilled2DProperties'.");
 				}
-				this.CopyOwnValuesTo(feparrowFilled2DProperties);
+				this.CopyOwnValuesTo(fepArrowFilled2DProperties);
 			}
 		}
 
