@@ -1,5 +1,4 @@
 using Brivelin.CyCore.V2D;
-using System;
 
 namespace Brivelin.PlugIns.FRWPlan.Assistant
 {
@@ -15,27 +14,5 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 		public string SymbolDescription { get; set; }
 
 		public V2DObjectList SymbolObjectList { get; set; }
-	}
-}
-namespace NineRays.Decompiler
-{
-	internal class NotDecompile : Attribute
-	{
-	}
-}
-namespace Brivelin.PlugIns.FRWPlan.Export
-{
-	/// <summary>
-	/// The default value of this enum is All, because All is its first member.
-	/// </summary>
-	public enum ItemListSearchOptions
-	{
-		All,
-		Buildings,
-		CurrentBuilding,
-		CurrentStory,
-		SelectedObjects,
-		Terrain,
-		User
 	}
 }
