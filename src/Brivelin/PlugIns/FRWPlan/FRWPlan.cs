@@ -35,15 +35,15 @@ namespace Brivelin.PlugIns.FRWPlan {
 
         static int iImageCategory;
         static int iImageOpenAssistant;
-        static int iImageLegend;
         static int iImageOpenLegend;
-        static int iImageDrawingElementPropertiesDialog3;
+        static int iImageLabeling;
+        static int iImageDrawingElements;
         static int iImageStraightArrow;
         static int iImageCurvyArrow;
         static int iImageLocation;
         static int iImageNewView;
-        static int iImageWallRepresentationFillPropertiesDialog3;
-        static int iImageRoomRepresentationFillPropertiesDialog3;
+        static int iImageWallRepresentation;
+        static int iImageRoomRepresentation;
         static int iImageOpenRoomData;
         static int iImageColorRoomData;
         static int iImageUncolorRoomData;
@@ -63,20 +63,20 @@ namespace Brivelin.PlugIns.FRWPlan {
             imageCategoryAndToolsImageList.ColorDepth = ColorDepth.Depth32Bit;
             imageCategoryAndToolsImageList.ImageSize = new Size(16, 16);
             imageCategoryAndToolsImageList.TransparentColor = Color.Transparent;
-            iImageCategory = imageCategoryAndToolsImageList.Images.Add((Image)Images.imgSymbolMenu, imageCategoryAndToolsImageList.TransparentColor);
-            iImageOpenAssistant = imageCategoryAndToolsImageList.Images.Add((Image)Images.imgAssistant, imageCategoryAndToolsImageList.TransparentColor);
-            iImageLegend = imageCategoryAndToolsImageList.Images.Add((Image)Images.imgSymbolMenu, imageCategoryAndToolsImageList.TransparentColor);
-            iImageOpenLegend = imageCategoryAndToolsImageList.Images.Add((Image)Images.imgLegend, imageCategoryAndToolsImageList.TransparentColor);
-            iImageDrawingElementPropertiesDialog3 = imageCategoryAndToolsImageList.Images.Add((Image)Images.imgDrawingElements, imageCategoryAndToolsImageList.TransparentColor);
-            iImageStraightArrow = imageCategoryAndToolsImageList.Images.Add((Image)Images.imgArrow, imageCategoryAndToolsImageList.TransparentColor);
-            iImageCurvyArrow = imageCategoryAndToolsImageList.Images.Add((Image)Images.imgArrowAngled, imageCategoryAndToolsImageList.TransparentColor);
-            iImageLocation = imageCategoryAndToolsImageList.Images.Add((Image)Images.imgLocation, imageCategoryAndToolsImageList.TransparentColor);
-            iImageNewView = imageCategoryAndToolsImageList.Images.Add((Image)Images.imgNewView, imageCategoryAndToolsImageList.TransparentColor);
-            iImageWallRepresentationFillPropertiesDialog3 = imageCategoryAndToolsImageList.Images.Add((Image)Images.imgWallData, imageCategoryAndToolsImageList.TransparentColor);
-            iImageRoomRepresentationFillPropertiesDialog3 = imageCategoryAndToolsImageList.Images.Add((Image)Images.imgRoomRep, imageCategoryAndToolsImageList.TransparentColor);
-            iImageOpenRoomData = imageCategoryAndToolsImageList.Images.Add((Image)Images.imgRoomData, imageCategoryAndToolsImageList.TransparentColor);
-            iImageColorRoomData = imageCategoryAndToolsImageList.Images.Add((Image)Images.imgColorRoom, imageCategoryAndToolsImageList.TransparentColor);
-            iImageUncolorRoomData = imageCategoryAndToolsImageList.Images.Add((Image)Images.imgUncolorRoom, imageCategoryAndToolsImageList.TransparentColor);
+            iImageCategory = imageCategoryAndToolsImageList.Images.Add(Images.imgSymbolMenu, imageCategoryAndToolsImageList.TransparentColor);
+            iImageOpenAssistant = imageCategoryAndToolsImageList.Images.Add(Images.imgAssistant, imageCategoryAndToolsImageList.TransparentColor);
+            iImageOpenLegend = imageCategoryAndToolsImageList.Images.Add(Images.imgSymbolMenu, imageCategoryAndToolsImageList.TransparentColor);
+            iImageLabeling = imageCategoryAndToolsImageList.Images.Add(Images.imgLegend, imageCategoryAndToolsImageList.TransparentColor);
+            iImageDrawingElements = imageCategoryAndToolsImageList.Images.Add(Images.imgDrawingElements, imageCategoryAndToolsImageList.TransparentColor);
+            iImageStraightArrow = imageCategoryAndToolsImageList.Images.Add(Images.imgArrow, imageCategoryAndToolsImageList.TransparentColor);
+            iImageCurvyArrow = imageCategoryAndToolsImageList.Images.Add(Images.imgArrowAngled, imageCategoryAndToolsImageList.TransparentColor);
+            iImageLocation = imageCategoryAndToolsImageList.Images.Add(Images.imgLocation, imageCategoryAndToolsImageList.TransparentColor);
+            iImageNewView = imageCategoryAndToolsImageList.Images.Add(Images.imgNewView, imageCategoryAndToolsImageList.TransparentColor);
+            iImageWallRepresentation = imageCategoryAndToolsImageList.Images.Add(Images.imgWallData, imageCategoryAndToolsImageList.TransparentColor);
+            iImageRoomRepresentation = imageCategoryAndToolsImageList.Images.Add(Images.imgRoomRep, imageCategoryAndToolsImageList.TransparentColor);
+            iImageOpenRoomData = imageCategoryAndToolsImageList.Images.Add(Images.imgRoomData, imageCategoryAndToolsImageList.TransparentColor);
+            iImageColorRoomData = imageCategoryAndToolsImageList.Images.Add(Images.imgColorRoom, imageCategoryAndToolsImageList.TransparentColor);
+            iImageUncolorRoomData = imageCategoryAndToolsImageList.Images.Add(Images.imgUncolorRoom, imageCategoryAndToolsImageList.TransparentColor);
         }
 
         /// <summary>
@@ -98,15 +98,15 @@ namespace Brivelin.PlugIns.FRWPlan {
 
             // Builds the ribbon tree. Menu tools with SubOrHowTools lists hold the tools added to
             // those lists below them.
-            CategoryToolsData categoryToolsDataOpenFEPAssistant = new CategoryToolsData(new Guid(Guids.FRWPlan));
-            categoryToolsDataOpenFEPAssistant.CategoryPlugIn = this;
-            categoryToolsDataOpenFEPAssistant.CategoryAndToolsImageList = imageCategoryAndToolsImageList;
-            categoryToolsDataOpenFEPAssistant.CategoryImageIndex = iImageCategory;
-            categoryToolsDataOpenFEPAssistant.CategoryName = Strings.strFireEscapePlan;
-            categoryToolsDataOpenFEPAssistant.CategoryToolTipText = categoryToolsDataOpenFEPAssistant.CategoryName;
-            categoryToolsDataOpenFEPAssistant.DocumentRelated = true;
+            CategoryToolsData categoryToolsData = new CategoryToolsData(new Guid(Guids.FRWPlan));
+            categoryToolsData.CategoryPlugIn = this;
+            categoryToolsData.CategoryAndToolsImageList = imageCategoryAndToolsImageList;
+            categoryToolsData.CategoryImageIndex = iImageCategory;
+            categoryToolsData.CategoryName = Strings.strFireEscapePlan;
+            categoryToolsData.CategoryToolTipText = categoryToolsData.CategoryName;
+            categoryToolsData.DocumentRelated = true;
 
-            categoryToolsDataOpenFEPAssistant.CategoryTools = new ToolsDataList();
+            categoryToolsData.CategoryTools = new ToolsDataList();
 
             ToolsData toolsDataOpenFEPAssistant = new ToolsData(new Guid(Guids.OpenAssistant));
             toolsDataOpenFEPAssistant.ToolName = Strings.strAssistant;
@@ -116,33 +116,33 @@ namespace Brivelin.PlugIns.FRWPlan {
             toolsDataOpenFEPAssistant.ToolClickHandler += ToolsDataOpenFEPAssistant_ToolClickHandler;
 
             toolsDataOpenFEPAssistant.SubOrHowTools = new ToolsDataList();
-            categoryToolsDataOpenFEPAssistant.CategoryTools.Add(toolsDataOpenFEPAssistant);
+            categoryToolsData.CategoryTools.Add(toolsDataOpenFEPAssistant);
 
-            ToolsData toolsDataOpenLegend = new ToolsData(new Guid(Guids.Labeling));
-            toolsDataOpenLegend.ToolName = Strings.strLegends;
+            ToolsData toolsDataLabeling = new ToolsData(new Guid(Guids.Labeling));
+            toolsDataLabeling.ToolName = Strings.strLegends;
+            toolsDataLabeling.ToolType = ToolsData.TypeOfTool.Menu;
+            toolsDataLabeling.RibbonToolType = ToolsData.TypeOfTool.Button;
+            toolsDataLabeling.ToolImageIndex = iImageLabeling;
+            toolsDataLabeling.ToolTipText = toolsDataLabeling.ToolName;
+            toolsDataLabeling.SubOrHowTools = new ToolsDataList();
+            categoryToolsData.CategoryTools.Add(toolsDataLabeling);
+
+            ToolsData toolsDataOpenLegend = new ToolsData(new Guid(Guids.OpenLegend));
+            toolsDataOpenLegend.ToolName = Strings.strSymbolLegend;
             toolsDataOpenLegend.ToolType = ToolsData.TypeOfTool.Menu;
-            toolsDataOpenLegend.RibbonToolType = ToolsData.TypeOfTool.Button;
             toolsDataOpenLegend.ToolImageIndex = iImageOpenLegend;
             toolsDataOpenLegend.ToolTipText = toolsDataOpenLegend.ToolName;
-            toolsDataOpenLegend.SubOrHowTools = new ToolsDataList();
-            categoryToolsDataOpenFEPAssistant.CategoryTools.Add(toolsDataOpenLegend);
-
-            ToolsData toolsDataOpenLegend2 = new ToolsData(new Guid(Guids.OpenLegend));
-            toolsDataOpenLegend2.ToolName = Strings.strSymbolLegend;
-            toolsDataOpenLegend2.ToolType = ToolsData.TypeOfTool.Menu;
-            toolsDataOpenLegend2.ToolImageIndex = iImageLegend;
-            toolsDataOpenLegend2.ToolTipText = toolsDataOpenLegend2.ToolName;
-            toolsDataOpenLegend2.ToolClickHandler += ToolsDataOpenLegend2_ToolClickHandler;
-            toolsDataOpenLegend.SubOrHowTools.Add(toolsDataOpenLegend2);
+            toolsDataOpenLegend.ToolClickHandler += ToolsDataOpenLegend_ToolClickHandler;
+            toolsDataLabeling.SubOrHowTools.Add(toolsDataOpenLegend);
 
             ToolsData toolsDataDrawingElements = new ToolsData(new Guid(Guids.DrawingElements));
             toolsDataDrawingElements.ToolName = Strings.strDrawingElements;
             toolsDataDrawingElements.ToolType = ToolsData.TypeOfTool.Menu;
-            toolsDataDrawingElements.ToolImageIndex = iImageDrawingElementPropertiesDialog3;
+            toolsDataDrawingElements.ToolImageIndex = iImageDrawingElements;
             toolsDataDrawingElements.ToolTipText = toolsDataDrawingElements.ToolName;
             toolsDataDrawingElements.ToolRightClickHandler += ToolsDataDrawingElements_ToolRightClickHandler;
             toolsDataDrawingElements.SubOrHowTools = new ToolsDataList();
-            categoryToolsDataOpenFEPAssistant.CategoryTools.Add(toolsDataDrawingElements);
+            categoryToolsData.CategoryTools.Add(toolsDataDrawingElements);
 
             ToolsData toolsDataStraightArrow = new ToolsData(new Guid(Guids.StraightArrow));
             toolsDataStraightArrow.ToolName = Strings.strArrowStraight;
@@ -165,34 +165,34 @@ namespace Brivelin.PlugIns.FRWPlan {
             toolsDataLocation.ToolType = ToolsData.TypeOfTool.Flyout;
             toolsDataLocation.ToolImageIndex = iImageLocation;
             toolsDataLocation.ToolTipText = toolsDataLocation.ToolName;
-            toolsDataLocation.ToolClickHandler += ToolsDataLocationSquareDiamond_ToolClickHandler;
+            toolsDataLocation.ToolClickHandler += ToolsDataLocation_ToolClickHandler;
             toolsDataDrawingElements.SubOrHowTools.Add(toolsDataLocation);
 
-            ToolsData toolsDataWallRepresentationFillPropertiesDialog3 = new ToolsData(new Guid(Guids.WallRepresentation));
-            toolsDataWallRepresentationFillPropertiesDialog3.ToolName = Strings.strWallRepresentation;
-            toolsDataWallRepresentationFillPropertiesDialog3.ToolType = ToolsData.TypeOfTool.Menu;
-            toolsDataWallRepresentationFillPropertiesDialog3.ToolImageIndex = iImageWallRepresentationFillPropertiesDialog3;
-            toolsDataWallRepresentationFillPropertiesDialog3.RibbonToolType = ToolsData.TypeOfTool.Menu;
-            toolsDataWallRepresentationFillPropertiesDialog3.ToolTipText = toolsDataWallRepresentationFillPropertiesDialog3.ToolName;
-            toolsDataWallRepresentationFillPropertiesDialog3.ToolClickHandler += WallRepresentationFillPropertiesDialog3_ToolClickHandler;
-            toolsDataWallRepresentationFillPropertiesDialog3.SubOrHowTools = new ToolsDataList();
-            categoryToolsDataOpenFEPAssistant.CategoryTools.Add(toolsDataWallRepresentationFillPropertiesDialog3);
+            ToolsData toolsDataWallRepresentation = new ToolsData(new Guid(Guids.WallRepresentation));
+            toolsDataWallRepresentation.ToolName = Strings.strWallRepresentation;
+            toolsDataWallRepresentation.ToolType = ToolsData.TypeOfTool.Menu;
+            toolsDataWallRepresentation.ToolImageIndex = iImageWallRepresentation;
+            toolsDataWallRepresentation.RibbonToolType = ToolsData.TypeOfTool.Menu;
+            toolsDataWallRepresentation.ToolTipText = toolsDataWallRepresentation.ToolName;
+            toolsDataWallRepresentation.ToolClickHandler += ToolsDataWallRepresentation_ToolClickHandler;
+            toolsDataWallRepresentation.SubOrHowTools = new ToolsDataList();
+            categoryToolsData.CategoryTools.Add(toolsDataWallRepresentation);
 
-            ToolsData toolsDataRoomRepresentationFillPropertiesDialog3 = new ToolsData(new Guid(Guids.RoomRepresentation));
-            toolsDataRoomRepresentationFillPropertiesDialog3.ToolName = Strings.strRoomRepresentation;
-            toolsDataRoomRepresentationFillPropertiesDialog3.ToolType = ToolsData.TypeOfTool.Menu;
-            toolsDataRoomRepresentationFillPropertiesDialog3.ToolImageIndex = iImageRoomRepresentationFillPropertiesDialog3;
-            toolsDataRoomRepresentationFillPropertiesDialog3.ToolTipText = toolsDataRoomRepresentationFillPropertiesDialog3.ToolName;
-            toolsDataRoomRepresentationFillPropertiesDialog3.SubOrHowTools = new ToolsDataList();
-            categoryToolsDataOpenFEPAssistant.CategoryTools.Add(toolsDataRoomRepresentationFillPropertiesDialog3);
+            ToolsData toolsDataRoomRepresentation = new ToolsData(new Guid(Guids.RoomRepresentation));
+            toolsDataRoomRepresentation.ToolName = Strings.strRoomRepresentation;
+            toolsDataRoomRepresentation.ToolType = ToolsData.TypeOfTool.Menu;
+            toolsDataRoomRepresentation.ToolImageIndex = iImageRoomRepresentation;
+            toolsDataRoomRepresentation.ToolTipText = toolsDataRoomRepresentation.ToolName;
+            toolsDataRoomRepresentation.SubOrHowTools = new ToolsDataList();
+            categoryToolsData.CategoryTools.Add(toolsDataRoomRepresentation);
 
             ToolsData toolsDataOpenRoomData = new ToolsData(new Guid(Guids.OpenRoomData));
             toolsDataOpenRoomData.ToolName = Strings.strColorSelection;
             toolsDataOpenRoomData.ToolType = ToolsData.TypeOfTool.Menu;
             toolsDataOpenRoomData.ToolImageIndex = iImageOpenRoomData;
             toolsDataOpenRoomData.ToolTipText = toolsDataOpenRoomData.ToolName;
-            toolsDataOpenRoomData.ToolClickHandler += RoomRepresentationFillPropertiesDialog3_ToolClickHandler;
-            toolsDataRoomRepresentationFillPropertiesDialog3.SubOrHowTools.Add(toolsDataOpenRoomData);
+            toolsDataOpenRoomData.ToolClickHandler += ToolsDataOpenRoomData_ToolClickHandler;
+            toolsDataRoomRepresentation.SubOrHowTools.Add(toolsDataOpenRoomData);
 
             ToolsData toolsDataColorRoomData = new ToolsData(new Guid(Guids.ColorRoomData));
             toolsDataColorRoomData.ToolName = Strings.strColorRooms;
@@ -200,7 +200,7 @@ namespace Brivelin.PlugIns.FRWPlan {
             toolsDataColorRoomData.ToolImageIndex = iImageColorRoomData;
             toolsDataColorRoomData.ToolTipText = toolsDataColorRoomData.ToolName;
             toolsDataColorRoomData.ToolClickHandler += ToolsDataColorRoomData_ToolClickHandler;
-            toolsDataRoomRepresentationFillPropertiesDialog3.SubOrHowTools.Add(toolsDataColorRoomData);
+            toolsDataRoomRepresentation.SubOrHowTools.Add(toolsDataColorRoomData);
 
             ToolsData toolsDataUncolorRoomData = new ToolsData(new Guid(Guids.UncolorRoomData));
             toolsDataUncolorRoomData.ToolName = Strings.strUncolorRoom;
@@ -208,9 +208,9 @@ namespace Brivelin.PlugIns.FRWPlan {
             toolsDataUncolorRoomData.ToolImageIndex = iImageUncolorRoomData;
             toolsDataUncolorRoomData.ToolTipText = toolsDataUncolorRoomData.ToolName;
             toolsDataUncolorRoomData.ToolClickHandler += ToolsDataUncolorRoomData_ToolClickHandler;
-            toolsDataRoomRepresentationFillPropertiesDialog3.SubOrHowTools.Add(toolsDataUncolorRoomData);
+            toolsDataRoomRepresentation.SubOrHowTools.Add(toolsDataUncolorRoomData);
 
-            plugInHost.CategoryAddTools(categoryToolsDataOpenFEPAssistant, ApplicationRibbonTabs.FireEvacPlan, Strings.strFireEscapePlan);
+            plugInHost.CategoryAddTools(categoryToolsData, ApplicationRibbonTabs.FireEvacPlan, Strings.strFireEscapePlan);
 
             //Init BaseObjectTypes
             BaseObjectCategory cateFireEscapePlan = new BaseObjectCategory(null, Strings.strFireEscapePlan, true, true, true);
@@ -232,7 +232,7 @@ namespace Brivelin.PlugIns.FRWPlan {
             Brivelin.CyCore.Application.RegisterBasePropertiesObject(new FEPLocationProperties(typeof(FEPLocation), 0));
         }
 
-        private static void ToolsDataOpenLegend2_ToolClickHandler(IView view, Guid guidTool) {
+        private static void ToolsDataOpenLegend_ToolClickHandler(IView view, Guid guidTool) {
             // The symbol legend tool only starts in an FEP top view.
             if (view?.Document == null || !view.IsGraphicView || !(view.ViewMap.ViewMan is FEPViewManTopView)) {
                 return;
@@ -263,7 +263,7 @@ namespace Brivelin.PlugIns.FRWPlan {
             view.Document.ToolStack.Push(tool, true);
         }
 
-        private static void ToolsDataLocationSquareDiamond_ToolClickHandler(IView view, Guid guidtool) {
+        private static void ToolsDataLocation_ToolClickHandler(IView view, Guid guidtool) {
             if (view?.Document == null || !view.IsGraphicView) {
                 return;
             }
@@ -300,7 +300,7 @@ namespace Brivelin.PlugIns.FRWPlan {
                 return;
             }
 
-            if (GetNumStepsReady() == 0) {
+            if (GetNumberOfObjectAvailable() == 0) {
                 MessageBox.Show(Brivelin.CyCore.Application.MDIWindow, Strings.strNoObjectsAvailableForAssistant, Strings.strAssistant, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
@@ -316,9 +316,9 @@ namespace Brivelin.PlugIns.FRWPlan {
                 Brivelin.CyCore.Application.ActiveDocument.DataObjects.Add((FRWPlanSettingsData)FRWPlanSettingsData.Clone());
 
                 //----- Create the ViewManager
-                ViewMan viewMan = CreateSampleViewMan();
+                ViewMan viewMan = CreateFEPViewManTopView();
                 // Either keeps the source view's foil exclusions or shows only the active foil.
-                // The same rule is used in GetNumStepsReady.
+                // The same rule is used in GetNumberOfObjectAvailable.
                 if (FRWPlanSettingsData.AdoptOriginalViewProperties) {
                     viewMan.ViewVisibilities.ExcludedFoils.AddRange(view.ViewMap.ViewMan.ViewVisibilities.ExcludedFoils);
                 } else {
@@ -340,13 +340,13 @@ namespace Brivelin.PlugIns.FRWPlan {
         /// <summary>
         /// Views are refreshed only when the dialog is confirmed with OK.
         /// </summary>
-        private static void WallRepresentationFillPropertiesDialog3_ToolClickHandler(IView view, Guid _) {
+        private static void ToolsDataWallRepresentation_ToolClickHandler(IView view, Guid _) {
             if (new WallRepresentationFillPropertiesDialog(view).ShowDialog() == DialogResult.OK) {
                 Brivelin.CyCore.Application.ActiveDocument.UpdateAllViews(ViewUpdateReason.ViewMapValueChanged, view.ViewMap);
             }
         }
 
-        private static void RoomRepresentationFillPropertiesDialog3_ToolClickHandler(IView view, Guid _) {
+        private static void ToolsDataOpenRoomData_ToolClickHandler(IView view, Guid _) {
             using (RoomRepresentationFillPropertiesDialog form = new RoomRepresentationFillPropertiesDialog(view)) {
                 form.ShowDialog();
             }
@@ -406,7 +406,7 @@ namespace Brivelin.PlugIns.FRWPlan {
             }
         }
 
-        private static ViewMan CreateSampleViewMan() {
+        private static ViewMan CreateFEPViewManTopView() {
             FEPViewManTopView viewMan = new FEPViewManTopView(Brivelin.CyCore.Application.ActiveDocument, Matrix4.identityMatrix);
             SetupOpenFRWPlanViewManVisibilities(viewMan);
             return viewMan;
@@ -463,16 +463,16 @@ namespace Brivelin.PlugIns.FRWPlan {
                 }
             }
 
-            string strText = ApplicationRibbonTabs.FireEvacPlan.ToString();
+            string strTabName = ApplicationRibbonTabs.FireEvacPlan.ToString();
             Brivelin.CyCore.Application.MDIParent.CategoryEnableTool(new Guid(Guids.OpenAssistant), shouldAssistBeEnabled);
 
             // Labeling, DrawingElements and RoomRepresentation are addressed by the tab name
             // joined with the unbraced Guid string. OpenAssistant and WallRepresentation are
             // addressed by the Guid alone. Each tool must keep the key form it uses here.
-            Brivelin.CyCore.Application.MDIParent.CategoryEnableTool(StrJoin(strText, Guids.Labeling), isFEPViewMapMode);
-            Brivelin.CyCore.Application.MDIParent.CategoryEnableTool(StrJoin(strText, Guids.DrawingElements), isFEPViewMapMode);
+            Brivelin.CyCore.Application.MDIParent.CategoryEnableTool(StrJoin(strTabName, Guids.Labeling), isFEPViewMapMode);
+            Brivelin.CyCore.Application.MDIParent.CategoryEnableTool(StrJoin(strTabName, Guids.DrawingElements), isFEPViewMapMode);
             Brivelin.CyCore.Application.MDIParent.CategoryEnableTool(new Guid(Guids.WallRepresentation), isFEPViewMapMode);
-            Brivelin.CyCore.Application.MDIParent.CategoryEnableTool(StrJoin(strText, Guids.RoomRepresentation), isFEPViewMapMode);
+            Brivelin.CyCore.Application.MDIParent.CategoryEnableTool(StrJoin(strTabName, Guids.RoomRepresentation), isFEPViewMapMode);
         }
 
         private static string StrJoin(string first, string second) {
@@ -487,7 +487,7 @@ namespace Brivelin.PlugIns.FRWPlan {
         /// view manager. It returns 0 when the active view manager is not a top view, and the
         /// assistant then refuses to open.
         /// </summary>
-        private static int GetNumStepsReady() {
+        private static int GetNumberOfObjectAvailable() {
             if (Brivelin.CyCore.Application.ActiveViewMan is ViewManTopView) {
                 ViewMan2D viewManTmp = (ViewMan2D)Brivelin.CyCore.Application.ActiveViewMan.Clone();
                 foreach (IViewMap map in Brivelin.CyCore.Application.ActiveViewMan) {
@@ -528,7 +528,7 @@ namespace Brivelin.PlugIns.FRWPlan {
                 viewManTmp.ViewVisibilities.ExcludedBaseObjectTypes.Add(typeof(BMeasureLine));
 
                 //Calc the number of selected objects
-                return Get2DObjectListFromViewMan(viewManTmp);
+                return GetNumberOfObjectAvailable(viewManTmp);
             }
 
             return 0;
@@ -539,7 +539,7 @@ namespace Brivelin.PlugIns.FRWPlan {
         /// container is replaced by its children, transformed by the container's transformation.
         /// Only one level is expanded; a container inside a container counts as one object.
         /// </summary>
-        private static int Get2DObjectListFromViewMan(ViewMan2D viewMan) {
+        private static int GetNumberOfObjectAvailable(ViewMan2D viewMan) {
             V2DObjectList v2DObjectListTotal = new V2DObjectList();
             foreach (BaseObjectV2DObjectListPair pair in viewMan.ObjectV2DDictionary) {
                 if (!viewMan.ViewVisibilities.ExcludedBaseObjectTypes.Contains(pair.Key.GetType())) {
@@ -562,9 +562,9 @@ namespace Brivelin.PlugIns.FRWPlan {
                                 v2DObjectCollList.Remove(v2DObject);
                                 // The children are copied before Transform, so the container's own
                                 // geometry is left untouched.
-                                V2DObjectCollList v = ((V2DObjectCollList)container.V2DObjects).Copy();
-                                v.Transform(container.Transformation);
-                                v2DObjectCollList.AddRange(v);
+                                V2DObjectCollList children = container.V2DObjects.Copy();
+                                children.Transform(container.Transformation);
+                                v2DObjectCollList.AddRange(children);
                             }
                         }
                     }
