@@ -95,7 +95,7 @@ namespace Cad.PlugIns.FRWPlan
             // The tools are added to this category below and registered with the ribbon in one
             // call at the end.
             CategoryToolsData categoryToolsData = new CategoryToolsData(new Guid(Resources.Guids.FRWPlan));
-            categoryToolsData.CategoryPlugIn = this as IPlugIn;
+            categoryToolsData.CategoryPlugIn = this;
             categoryToolsData.CategoryAndToolsImageList = CategoryImageList;
             categoryToolsData.CategoryImageIndex = intCategoryImageIndex;
             categoryToolsData.CategoryName = Resources.Strings.strFireEscapePlan;
@@ -349,7 +349,7 @@ namespace Cad.PlugIns.FRWPlan
             {
                 Application.ActiveDocument.DataObjects.Add((FRWPlanSettingsData)FRWPlanSettingsData.Clone());
 
-                ViewMan myVMan = MyFEPViewManTopView();
+                ViewMan myVMan = CreateFEPViewManTopView();
                 // Either the source view's excluded foils are copied, or only the active foil is
                 // left visible.
                 if (FRWPlanSettingsData.AdoptOriginalViewProperties)
@@ -439,14 +439,14 @@ namespace Cad.PlugIns.FRWPlan
         {
             // A null event argument fails the pattern, so nothing happens. Only FEP plan views get
             // the icon and the filter.
-            if (pViewEventArg?.View.ViewMap is FEPViewMap2D newFepView)
+            if (pViewEventArg?.View.ViewMap is FEPViewMap2D)
             {
                 if (pViewEventArg.View.ViewMap.ViewForm is Form aViewForm)
                     aViewForm.Icon = Resources.Images.frwPlan;
 
                 // The filter is applied again on creation, so every FEP view that is created gets
                 // the same set of visible types.
-                MyFEPViewManTopView(pViewEventArg.View.ViewMap.ViewMan);
+                SetupOpenFRWPlanViewManVisibilities(pViewEventArg.View.ViewMap.ViewMan);
                 Application.ActiveDocument.UpdateAllViews(ViewUpdateReason.PropertyChanged, pViewEventArg.View.ViewMap);
                 (pViewEventArg.View.ViewMap as ViewMapGeo).ShowAll();
             }
@@ -456,11 +456,11 @@ namespace Cad.PlugIns.FRWPlan
         /// Creates an FEP top view manager with an identity matrix, already filtered to the FEP
         /// types.
         /// </summary>
-        private static ViewMan MyFEPViewManTopView()
+        private static ViewMan CreateFEPViewManTopView()
         {
             FEPViewManTopView fepvman = new FEPViewManTopView(Application.ActiveDocument, Matrix4.identityMatrix);
 
-            MyFEPViewManTopView(fepvman);
+            SetupOpenFRWPlanViewManVisibilities(fepvman);
 
             return fepvman;
         }
@@ -470,7 +470,7 @@ namespace Cad.PlugIns.FRWPlan
         /// building parts, the FEP objects, child text labels and every type in the BasePoly
         /// category.
         /// </summary>
-        private static void MyFEPViewManTopView(ViewMan pViewMan)
+        private static void SetupOpenFRWPlanViewManVisibilities(ViewMan pViewMan)
         {
             pViewMan.ViewVisibilities.SetNoTypesVisible();
             pViewMan.ViewVisibilities.ExcludedBaseObjectTypes.Remove(typeof(BaseStair));
@@ -513,7 +513,7 @@ namespace Cad.PlugIns.FRWPlan
                 }
                 // This test runs after the ViewMap2D test, so when it matches it wins. An FEP plan
                 // view disables the assistant and enables the plan tools.
-                if (pView.ViewMap is FEPViewMap2D newFepView)
+                if (pView.ViewMap is FEPViewMap2D)
                 {
                     bAssistant = false;
                     bFEPMenu = true;
@@ -551,7 +551,7 @@ namespace Cad.PlugIns.FRWPlan
                 // and never shown.
                 ViewMan2D aViewMan = (ViewMan2D)aTop2D.Clone();
                 
-                foreach (IViewMap aView in (ViewMapCollList)aTop2D)
+                foreach (IViewMap aView in aTop2D)
                    aViewMan.Add(aView);
 
                 // All exclusions are cleared before InsertAllObjects so every type gets its 2D
@@ -566,7 +566,7 @@ namespace Cad.PlugIns.FRWPlan
                 }
 
                 aViewMan.InsertAllObjects();
-                // This list mirrors the filter in MyFEPViewManTopView(ViewMan). Keep both in step,
+                // This list mirrors the filter in SetupOpenFRWPlanViewManVisibilities. Keep both in step,
                 // or the count will disagree with what the new view shows.
                 aViewMan.ViewVisibilities.SetNoTypesVisible();
                 aViewMan.ViewVisibilities.ExcludedBaseObjectTypes.Remove(typeof(BaseStair));
@@ -611,14 +611,14 @@ namespace Cad.PlugIns.FRWPlan
                     V2DObjectCollList aV2DContainerCollList = null;
                     // Containers are gathered first because the list is changed afterwards.
                     // Removing from it while enumerating it would throw.
-                    foreach (V2DObject aBaseObjectV2DList in aV2DCollList)
+                    foreach (V2DObject aV2DObject in aV2DCollList)
                     {
-                        if (aBaseObjectV2DList is IV2DObjectContainer)
+                        if (aV2DObject is IV2DObjectContainer)
                         {
                             if (aV2DContainerCollList == null)
                                 aV2DContainerCollList = new V2DObjectList();
 
-                            aV2DContainerCollList.Add(aBaseObjectV2DList);
+                            aV2DContainerCollList.Add(aV2DObject);
                         }
                     }
 
@@ -626,7 +626,7 @@ namespace Cad.PlugIns.FRWPlan
                     {
                         // Removals and additions go to a new list built from the stored value, not
                         // to the dictionary entry itself.
-                        aV2DCollList = new V2DObjectCollList((V2DObjectCollList)aBaseV2DList.Value);
+                        aV2DCollList = new V2DObjectCollList(aBaseV2DList.Value);
                         foreach (V2DObject aV2D in aV2DContainerCollList)
                         {
                             if (aV2D is IV2DObjectContainer aObjectContainer)
@@ -634,7 +634,7 @@ namespace Cad.PlugIns.FRWPlan
                                 aV2DCollList.Remove(aV2D);
                                 // Transforms the list returned by Copy rather than the container's
                                 // own list. The transform does not change the count.
-                                V2DObjectCollList aV2DObjectCollList = ((V2DObjectCollList)aObjectContainer.V2DObjects).Copy();
+                                V2DObjectCollList aV2DObjectCollList = aObjectContainer.V2DObjects.Copy();
                                 aV2DObjectCollList.Transform(aObjectContainer.Transformation);
                                 aV2DCollList.AddRange(aV2DObjectCollList);
                             }
