@@ -215,8 +215,8 @@ namespace Cad.PlugIns.FRWPlan.View
       {
         Vector2 mousePoint = DCtoViewManC( new Point( e.X, e.Y ) );
         HookInformation hookInformation;
-        int num;
-        if( HookHitTest( mousePoint, out hookInformation, out num ) && hookInformation != null )
+        int hookIndex;
+        if( HookHitTest( mousePoint, out hookInformation, out hookIndex ) && hookInformation != null )
         {
           BaseObject baseObject = hookInformation.BaseObject;
           IReshapeable reshapeable = baseObject as IReshapeable;
@@ -227,13 +227,13 @@ namespace Cad.PlugIns.FRWPlan.View
               Tool tool;
               if( baseObject is FEPArrow )
               {
-                tool = new ToolReshapeFEPArrow( baseObject.Document, baseObject.Foil, hookInformation, num,
+                tool = new ToolReshapeFEPArrow( baseObject.Document, baseObject.Foil, hookInformation, hookIndex,
                   Cad.PlugIns.FRWPlan.Resources.Strings.strChangeArrow );
               }
               else
               {
                 tool = new ToolReshapeObject( baseObject.Document, baseObject.Foil,
-                 hookInformation, num, ResourceHelper.GetString( "strUndoPointManipulation" ) );
+                 hookInformation, hookIndex, ResourceHelper.GetString( "strUndoPointManipulation" ) );
               }
               baseObject.Document.ToolStack.Push( tool );
             }
