@@ -26,9 +26,8 @@ namespace Brivelin.PlugIns.FRWPlan.Dialogs
             InitializeComponent();
 
             theStartView = startView;
-            // First() throws if the view foil has no FEPView2DProperties. The cast requires the
-            // room fill to be a FillProperties.
-            colorSelector.Color = ((FillProperties)theStartView.ViewMap.ViewFoil.Properties.OfType<FEPView2DProperties>().First().RoomRepresentationFillProperties).FillColor;
+            // First() throws if the view foil has no FEPView2DProperties.
+            colorSelector.Color = theStartView.ViewMap.ViewFoil.Properties.OfType<FEPView2DProperties>().First().RoomRepresentationFillProperties.FillColor;
         }
         #endregion
 
@@ -39,7 +38,7 @@ namespace Brivelin.PlugIns.FRWPlan.Dialogs
             // the start view.
             if (e.Result == DialogResult.OK)
             {
-                ((FillProperties)theStartView.ViewMap.ViewFoil.Properties.OfType<FEPView2DProperties>().First().RoomRepresentationFillProperties).FillColor = colorSelector.Color;
+                theStartView.ViewMap.ViewFoil.Properties.OfType<FEPView2DProperties>().First().RoomRepresentationFillProperties.FillColor = colorSelector.Color;
 
                 CyCore.Application.ActiveDocument.UpdateAllViews(ViewUpdateReason.Activity, CyCore.Application.ActiveViewMap);
             }
