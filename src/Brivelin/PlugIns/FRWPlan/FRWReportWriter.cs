@@ -12,18 +12,18 @@ namespace Brivelin.PlugIns.FRWPlan
 
     public override ExportError Write(ExportMode exportMode)
     {
-      var FRWReportData = Props as FRWReportData;
-      if (FRWReportData == null)
+      var reportData = Props as FRWReportData;
+      if (reportData == null)
         return ExportError.InvalidReportData;
 
       // A print of a report flagged PrintDoc first needs an export file name; if none is obtained
       // the write stops with an error.
-      if ((FRWReportData.PrintDoc) && (exportMode == ExportMode.Print) && (!GetExportFile()))
+      if ((reportData.PrintDoc) && (exportMode == ExportMode.Print) && (!GetExportFile()))
         return ExportError.ErrorExportFileNameString;
 
       // The flag is cleared before the base write, so it holds for one write only and later writes
       // skip the file name step.
-      FRWReportData.PrintDoc = false;
+      reportData.PrintDoc = false;
       return base.Write(exportMode);
     }
   }

@@ -56,8 +56,8 @@ namespace Brivelin.PlugIns.FRWPlan.Export
         return UpdateDialogDataResult.Updating;
       updatingDialogData = true;
 
-      var FRWReportData = Data as FRWReportData;
-      if (FRWReportData == null)
+      var reportData = Data as FRWReportData;
+      if (reportData == null)
       {
         // The guard is reset on every exit path, or the page would stay stuck returning Updating.
         updatingDialogData = false;
@@ -68,13 +68,13 @@ namespace Brivelin.PlugIns.FRWPlan.Export
       if (updateDialogData)
       {
         // Update ItemListReportData values from dialog controls.
-        FRWReportData.SearchOptions = (ItemListSearchOptions)uoSearchOptions.CheckedIndex;
+        reportData.SearchOptions = (ItemListSearchOptions)uoSearchOptions.CheckedIndex;
         updateResult = UpdateDialogDataResult.ObjectChanged;
       }
       else
       {
         // Update dialog controls from ItemListReportData values.
-        uoSearchOptions.CheckedIndex = (Int32)FRWReportData.SearchOptions;
+        uoSearchOptions.CheckedIndex = (Int32)reportData.SearchOptions;
         updateResult = UpdateDialogDataResult.DataChanged;
       }
 
