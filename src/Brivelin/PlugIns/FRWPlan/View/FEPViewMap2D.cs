@@ -61,35 +61,35 @@ namespace Brivelin.PlugIns.FRWPlan.View
 
                     try
                     {
-                        V2DObjectList V2DOList = null;
+                        V2DObjectList drawing = null;
 
                         // The loader is looked up by the file's extension; an unregistered
                         // extension leaves the list null rather than throwing.
                         if (IOManager.IORegistry[CyFileType.Graphics2D].FindLoaderByExtension(fileName) is IGraphics2DLoader loader)
                         {
-                            V2DOList = loader.Load(fileName);
+                            drawing = loader.Load(fileName);
                         }
 
-                        if (V2DOList != null)
+                        if (drawing != null)
                         {
                             // Create Symbol and insert at mouse position
                             if (fileName.Contains("1_FR\\Zeichnungsrahmen"))
                             {
                                 // Frames are checked before legends and plain symbols, so a path
                                 // containing both folder names becomes a frame.
-                                sym = new BaseFEPFrame(ViewMan.ViewManDoc, V2DOList, fileName);
+                                sym = new BaseFEPFrame(ViewMan.ViewManDoc, drawing, fileName);
                                 Tool tool = new ToolPlaceSymbol(sym, view.Document, view.ActiveFoil, ResourceHelper.GetString("strSymbolSingular"), Tool.ExclusiveMode.Exclusive);
                                 ToolStack.Push(tool, true);
                             }
                             else if (fileName.Contains("1_FR\\Legenden"))
                             {
-                                sym = new BaseFEPLegend(ViewMan.ViewManDoc, V2DOList, fileName);
+                                sym = new BaseFEPLegend(ViewMan.ViewManDoc, drawing, fileName);
                                 Tool tool = new ToolPlaceSymbol(sym, view.Document, view.ActiveFoil, ResourceHelper.GetString("strSymbolSingular"), Tool.ExclusiveMode.Exclusive);
                                 ToolStack.Push(tool, true);
                             }
                             else
                             {
-                                sym = new BaseFEPSymbol(ViewMan.ViewManDoc, V2DOList, fileName);
+                                sym = new BaseFEPSymbol(ViewMan.ViewManDoc, drawing, fileName);
                                 Tool tool = new ToolPlaceSymbol(sym, view.Document, view.ActiveFoil, ResourceHelper.GetString("strSymbolSingular"), Tool.ExclusiveMode.Exclusive);
                                 ToolStack.Push(tool, true);
                             }
