@@ -215,13 +215,13 @@ namespace Brivelin.PlugIns.FRWPlan.Dialogs
                     var top = (int)rect.Top;
                     var height = (int)rect.Height;
                     var width = (int)rect.Width;
-                    var p = new[] { new Point(left + 11, top + 11), new Point(left + 11, top + height - 11), new Point(left + (width / 2) - 1, top + height - 11), new Point(left + (width / 2) - 1, top + (height / 2) - 1), new Point(left + width - 11, top + (height / 2) - 1), new Point(left + width - 11, top + 11) };
-                    g.FillPolygon(parallelogramFillBrush, p);
+                    var fillPoints = new[] { new Point(left + 11, top + 11), new Point(left + 11, top + height - 11), new Point(left + (width / 2) - 1, top + height - 11), new Point(left + (width / 2) - 1, top + (height / 2) - 1), new Point(left + width - 11, top + (height / 2) - 1), new Point(left + width - 11, top + 11) };
+                    g.FillPolygon(parallelogramFillBrush, fillPoints);
                 }
             }
-            using (var p = prvArrowLineProperties.LineProperties.CreatePen(g))
+            using (var pen = prvArrowLineProperties.LineProperties.CreatePen(g))
             {
-                if (p != null)
+                if (pen != null)
                 {
                     var left = (int) rect.Left;
                     var top = (int) rect.Top;
@@ -236,7 +236,7 @@ namespace Brivelin.PlugIns.FRWPlan.Dialogs
                                                       new Point(left + width - 10, top + height/2),
                                                       new Point(left + width - 10, top + 10)
                                                   };
-                    g.DrawPolygon(p, parallelogramPoints);
+                    g.DrawPolygon(pen, parallelogramPoints);
                 }
             }
         }
