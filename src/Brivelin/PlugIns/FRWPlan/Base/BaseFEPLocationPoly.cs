@@ -75,8 +75,8 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 			// Properties are attached as FEPLocationFilled2DProperties, but Props2D looks them up
 			// by FEPLocationProperties; the lookup only succeeds if one type derives from the
 			// other.
-			global::Brivelin.PlugIns.FRWPlan.Base.FEPLocationFilled2DProperties properties2 = cloneProps ? ((global::Brivelin.PlugIns.FRWPlan.Base.FEPLocationFilled2DProperties)((CyDialogData)properties).Clone()) : properties;
-			this.objectProps.Add(properties2);
+			FEPLocationFilled2DProperties props = cloneProps ? ((FEPLocationFilled2DProperties)properties.Clone()) : properties;
+			this.objectProps.Add(props);
 			this.objectViewSpecific = viewSpecific;
 		}
 
@@ -126,12 +126,12 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 		public override void Reshape(BaseObjectEventDataReshaped reshapeData, bool createUndoEntry)
 		{
 			base.Reshape(reshapeData, createUndoEntry);
-			Poly3 poly = (reshapeData != null) ? (reshapeData.newGeo as Poly3) : null;
-			if (poly != null)
+			Poly3 modifiedPoly = (reshapeData != null) ? (reshapeData.newGeo as Poly3) : null;
+			if (modifiedPoly != null)
 			{
 				// Copies the values into the existing polygon instead of replacing it, so every
 				// holder of the Polygon reference sees the new shape.
-				this.poly.CopyValuesFrom(poly);
+				this.poly.CopyValuesFrom(modifiedPoly);
 			}
 		}
 
@@ -144,16 +144,13 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 		public override void Insert2DRep(ViewMan2D viewMan)
 		{
 			// View-specific markers are drawn in every view; shared ones only in the top view.
-			bool flag = !this.IsViewSpecific && !(viewMan is ViewManTopView);
-			if (!flag)
+			if (this.IsViewSpecific || viewMan is ViewManTopView)
 			{
 				FEPLocationProperties props2D = this.Props2D;
-				bool flag2 = props2D == null;
-				if (!flag2)
+				if (props2D != null)
 				{
 					ViewManSection viewManSection = viewMan as ViewManSection;
-					bool flag3 = viewManSection != null;
-					if (flag3)
+					if (viewManSection != null)
 					{
 						// Section views insert the polygon without clipping, so the marker stays
 						// whole at the cut plane.
@@ -175,16 +172,14 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 		{
 			// A null view manager is treated like the top view, giving the world polygon flattened
 			// along Z.
-			bool flag = viewMan == null || viewMan is ViewManTopView;
 			Poly2 result;
-			if (flag)
+			if (viewMan == null || viewMan is ViewManTopView)
 			{
 				result = new Poly2(this.poly, AxisType.Z);
 			}
 			else
 			{
-				bool flag2 = viewMan is ViewManSection;
-				if (flag2)
+				if (viewMan is ViewManSection)
 				{
 					result = new Poly2(viewMan.WCtoViewManC(this.poly), AxisType.Z);
 				}
@@ -203,12 +198,10 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 			matrix.InitMirrored(center, axis);
 			this.poly.Transform(matrix);
 			FEPLocationProperties props2D = this.Props2D;
-			bool flag = props2D == null;
-			if (!flag)
+			if (props2D != null)
 			{
 				Image image = props2D.FillProps.Image;
-				bool flag2 = image == null;
-				if (!flag2)
+				if (image != null)
 				{
 					// RotateFlip changes the shared image in place, so every object holding the
 					// same image shows it mirrored.
@@ -259,8 +252,7 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 			// Only an arrow property set gets its width synced to the polygon's flat width; for
 			// other property types the list is returned unchanged.
 			FEPArrowFilled2DProperties feparrowFilled2DProperties = (dataFromObject as BasePropertiesCollList)?.GetTypedObject(typeof(FEPArrowFilled2DProperties)) as FEPArrowFilled2DProperties;
-			bool flag = feparrowFilled2DProperties != null;
-			if (flag)
+			if (feparrowFilled2DProperties != null)
 			{
 				feparrowFilled2DProperties.Width = this.Width;
 			}
@@ -297,9 +289,8 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 			get
 			{
 				// Fewer than three points do not define a plane, so null is returned instead.
-				bool flag = this.poly.PointCount < 3;
 				Plane result;
-				if (flag)
+				if (this.poly.PointCount < 3)
 				{
 					result = null;
 				}
