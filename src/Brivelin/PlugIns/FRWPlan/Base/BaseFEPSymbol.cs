@@ -40,8 +40,7 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 
 		public override void OnDeserialization(object sender)
 		{
-			bool flag = this.v2dObjects != null;
-			if (flag)
+			if (this.v2dObjects != null)
 			{
 				// Ownership is reattached after loading, because the deserialized objects do not
 				// yet point back to this symbol.
@@ -53,36 +52,31 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 		public override void OnDeserializationFinished()
 		{
 			SymbolProperties props = this.Props;
-			bool flag = props != null && this.v2dObjects != null;
-			if (flag)
+			if (props != null && this.v2dObjects != null)
 			{
 				V2DBoundingBox boundingBox = this.v2dObjects.GetBoundingBox();
-				Vector3 vector = new Vector3();
+				Vector3 scale = new Vector3();
 				// The scale is the stored size divided by the current extent; for example, width 2
 				// over an extent of 4 gives 0.5. A zero extent would divide by zero.
-				vector.x = props.Width / boundingBox.Width;
-				vector.y = props.Height / boundingBox.Height;
-				vector.z = 1.0;
+				scale.x = props.Width / boundingBox.Width;
+				scale.y = props.Height / boundingBox.Height;
+				scale.z = 1.0;
 				for (int i = 0; i < this.v2dObjects.Count; i++)
 				{
 					V2DObject v2DObject = this.v2dObjects[i];
 					V2DText v2DText = v2DObject as V2DText;
-					bool flag2 = v2DText != null && !v2DText.Scaled;
-					if (flag2)
+					if (v2DText != null && !v2DText.Scaled)
 					{
 						// Unscaled text is scaled by the height factor only, so its aspect ratio
 						// is kept.
-						v2DText.Scale(vector.y);
+						v2DText.Scale(scale.y);
 					}
-					bool flag3 = v2DObject.FillProps != null;
-					if (flag3)
+					if (v2DObject.FillProps != null)
 					{
-						bool flag4 = props.FillProps != null;
-						if (flag4)
+						if (props.FillProps != null)
 						{
 							// Objects listed as empty fill slots take the symbol's fill.
-							bool flag5 = props.EmptyFillPropsIndizies.Contains(i);
-							if (flag5)
+							if (props.EmptyFillPropsIndizies.Contains(i))
 							{
 								v2DObject.FillProps.CopyValuesFrom(props.FillProps);
 							}
@@ -91,15 +85,13 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 								// Drawings older than object version 10 record their empty-filled
 								// objects here, so those objects pick up the symbol fill on later
 								// loads.
-								bool flag6 = base.ObjectVersion < 10 && v2DObject.FillProps != null && v2DObject.FillProps.FillStyle == FillStyle.Empty;
-								if (flag6)
+								if (base.ObjectVersion < 10 && v2DObject.FillProps != null && v2DObject.FillProps.FillStyle == FillStyle.Empty)
 								{
 									props.EmptyFillPropsIndizies.Add(i);
 								}
 							}
 						}
-						bool flag7 = props.LineProps != null;
-						if (flag7)
+						if (props.LineProps != null)
 						{
 							// Line settings are applied only to objects that also have fill
 							// settings.
