@@ -146,7 +146,7 @@ namespace Brivelin.PlugIns.FRWPlan.Base
             FEPArrowProperties props = Props2D;
             if (props != null)
             {
-                double width = Width, height = Height;
+                double width = Width;
                 // Only a nonzero width that differs from the current one rescales, and only along
                 // x: width 2 to 3 gives scaleX 1.5, scaleY 1.
                 if (!Util.NearZero(props.Width) && !Util.NearEqual(width, props.Width))

@@ -207,11 +207,11 @@ namespace Cad.PlugIns.FRWPlan.Base
         return;
 
       // insert without clipping if in section
-      ViewManSection viewManC = viewMan as ViewManSection;
+      ViewManSection viewManSection = viewMan as ViewManSection;
       // Section views take the polygon without clipping, so a symbol that crosses the section
       // plane is still drawn in full.
-      if (viewManC != null)
-        viewManC.InsertPoly3NoClip(this, polygon, props.LineProps, props.FillProps, V2DObjectBehaviorFlags.CanDrag | V2DObjectBehaviorFlags.CanMove |
+      if (viewManSection != null)
+        viewManSection.InsertPoly3NoClip(this, polygon, props.LineProps, props.FillProps, V2DObjectBehaviorFlags.CanDrag | V2DObjectBehaviorFlags.CanMove |
           V2DObjectBehaviorFlags.CanToggle);
       else
         viewMan.InsertPoly3(this, polygon, props.LineProps, props.FillProps, V2DObjectBehaviorFlags.CanDrag | V2DObjectBehaviorFlags.CanMove |
@@ -336,11 +336,10 @@ namespace Cad.PlugIns.FRWPlan.Base
       if (props != null)
       {
         double width = Width;
-        double height = Height;
 
         if (!props.Width.NearZero() && !width.NearEqual(props.Width))
         {
-          Vector3 pOld = polygon.GetCenter();
+          Vector3 oldCenter = polygon.GetCenter();
           // Only X is scaled, which keeps the height; for example, a current width of 0.5 with a
           // requested width of 1.0 gives scaleX 2.
           double scaleX = props.Width / width;
@@ -356,11 +355,11 @@ namespace Cad.PlugIns.FRWPlan.Base
                 // In a section view the scale is split between world X and Y according to the
                 // view-plane normal, so the width seen along the section matches the requested
                 // width; an axis the normal has no share of keeps its size.
-                double scaleYp = viewMan.ViewPlane.Normal.y.NearZero() ? 1 : props.Width * (viewMan.ViewPlane.Normal.y.Abs()) / bbox.Width;
+                double sectionScaleX = viewMan.ViewPlane.Normal.y.NearZero() ? 1 : props.Width * (viewMan.ViewPlane.Normal.y.Abs()) / bbox.Width;
                 // The bounding-box depth is divided here, so a polygon with zero depth in a view
                 // whose normal has an x share gives an infinite scale.
-                double scaleXp = viewMan.ViewPlane.Normal.x.NearZero() ? 1 : props.Width * (viewMan.ViewPlane.Normal.x.Abs()) / bbox.Depth;
-                polygon.Scale(scaleYp, scaleXp, scaleY);
+                double sectionScaleY = viewMan.ViewPlane.Normal.x.NearZero() ? 1 : props.Width * (viewMan.ViewPlane.Normal.x.Abs()) / bbox.Depth;
+                polygon.Scale(sectionScaleX, sectionScaleY, scaleY);
               }
             }
             else
@@ -371,8 +370,8 @@ namespace Cad.PlugIns.FRWPlan.Base
 
           // Scaling works about the origin, so the polygon is shifted back so that its center
           // stays where it was before the resize.
-          Vector3 pNew = polygon.GetCenter();
-          polygon.Translate(pOld - pNew);
+          Vector3 newCenter = polygon.GetCenter();
+          polygon.Translate(oldCenter - newCenter);
           // The transformation is moved to the new center so that it stays in step with the
           // polygon.
           transformation.MoveTo(polygon.GetCenter());
@@ -442,9 +441,9 @@ namespace Cad.PlugIns.FRWPlan.Base
     {
       // Each offset runs from a vertex to the center, which lets the toggle cycle through the
       // corners as handles.
-      Vector3 c = polygon.GetCenter();
+      Vector3 center = polygon.GetCenter();
       foreach (Vector3 p in polygon.Points)
-        toggleOffsets.Add(c - p);
+        toggleOffsets.Add(center - p);
       // Always returns true, even when the polygon has no points and nothing was added.
       return true;
     }

@@ -196,10 +196,10 @@ namespace Cad.PlugIns.FRWPlan.Base
         return;
 
       // insert without clipping if in section
-      ViewManSection viewManC = viewMan as ViewManSection;
+      ViewManSection viewManSection = viewMan as ViewManSection;
       // Section views take the polygon without clipping, so the whole marker stays visible.
-      if (viewManC != null)
-        viewManC.InsertPoly3NoClip(this, polygon, props.LineProps, props.FillProps, V2DObjectBehaviorFlags.CanDrag | V2DObjectBehaviorFlags.CanMove |
+      if (viewManSection != null)
+        viewManSection.InsertPoly3NoClip(this, polygon, props.LineProps, props.FillProps, V2DObjectBehaviorFlags.CanDrag | V2DObjectBehaviorFlags.CanMove |
           V2DObjectBehaviorFlags.CanToggle);
       else
         viewMan.InsertPoly3(this, polygon, props.LineProps, props.FillProps, V2DObjectBehaviorFlags.CanDrag | V2DObjectBehaviorFlags.CanMove |
@@ -392,11 +392,11 @@ namespace Cad.PlugIns.FRWPlan.Base
     /// <returns>True if added.</returns>
     public bool AddToggleOffsets(Vector3List toggleOffsets, Modifications modification)
     {
-      Vector3 c = polygon.GetCenter();
+      Vector3 center = polygon.GetCenter();
       // Each offset runs from a vertex to the center, which lets the toggle cycle through the
       // vertices.
       foreach (Vector3 p in polygon.Points)
-        toggleOffsets.Add(c - p);
+        toggleOffsets.Add(center - p);
       return true;
     }
 
