@@ -72,9 +72,9 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 
 					// Unit direction from tail to head; tail and head at the same spot would leave
 					// no usable direction.
-					Vector2 cross = end2.SubtractNormalized(start2);
-					Vector2 crossLeft = cross.Perpendiculared();
-					Vector2 crossRight = cross.PerpendicularedRight();
+					Vector2 direction = end2.SubtractNormalized(start2);
+					Vector2 crossLeft = direction.Perpendiculared();
+					Vector2 crossRight = direction.PerpendicularedRight();
 
 					Vector2 p0 = start2.AddedToPoint(halfWidth, crossLeft);
 					Vector2 p1 = start2.AddedToPoint(halfWidth, crossRight);
@@ -84,7 +84,7 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 
 					Vector2 p4 = end2.AddedToPoint(halfWidth * 2.0, crossRight);
 					// The tip lies a full width beyond the head base along the arrow direction.
-					Vector2 p5 = end2.AddedToPoint(halfWidth * 2.0, cross);
+					Vector2 p5 = end2.AddedToPoint(halfWidth * 2.0, direction);
 					Vector2 p6 = end2.AddedToPoint(halfWidth * 2.0, crossLeft);
 
 					// Point order goes round the outline so that points 0/6 and 1/5 stay paired
@@ -103,29 +103,29 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 				{
 					// Pairs 0/8, 1/7 and 2/6 give the tail, bend and head base of the centre line.
 					Vector3 start = new Vector3(poly.Points[0].MidPoint(poly.Points[8]));
-					Vector3 angle = new Vector3(poly.Points[1].MidPoint(poly.Points[7]));
+					Vector3 anglePoint = new Vector3(poly.Points[1].MidPoint(poly.Points[7]));
 					Vector3 end = new Vector3(poly.Points[2].MidPoint(poly.Points[6]));
 
 					Vector2 start2 = new Vector2(start);
-					Vector2 angle2 = new Vector2(angle);
+					Vector2 anglePoint2 = new Vector2(anglePoint);
 					Vector2 end2 = new Vector2(end);
 
-					Vector2 cross1 = angle2.SubtractNormalized(start2);
-					Vector2 crossLeft1 = cross1.Perpendiculared();
-					Vector2 crossRight1 = cross1.PerpendicularedRight();
+					Vector2 direction1 = anglePoint2.SubtractNormalized(start2);
+					Vector2 crossLeft1 = direction1.Perpendiculared();
+					Vector2 crossRight1 = direction1.PerpendicularedRight();
 
 					Vector2 p1 = start2.AddedToPoint(halfWidth, crossLeft1);
 					Vector2 p2 = start2.AddedToPoint(halfWidth, crossRight1);
 
-					Vector2 cross2 = end2.SubtractNormalized(angle2);
-					Vector2 crossLeft2 = cross2.Perpendiculared();
-					Vector2 crossRight2 = cross2.PerpendicularedRight();
+					Vector2 direction2 = end2.SubtractNormalized(anglePoint2);
+					Vector2 crossLeft2 = direction2.Perpendiculared();
+					Vector2 crossRight2 = direction2.PerpendicularedRight();
 
 					Vector2 p3 = end2.AddedToPoint(halfWidth, crossLeft2);
 					Vector2 p4 = end2.AddedToPoint(halfWidth, crossRight2);
 
-					Line2 line1 = new Line2(start2, angle2);
-					Line2 line2 = new Line2(angle2, end2);
+					Line2 line1 = new Line2(start2, anglePoint2);
+					Line2 line2 = new Line2(anglePoint2, end2);
 
 					// Offset edges of both legs are extended by 10 units so the corresponding
 					// edges still intersect at the bend after the offset.
@@ -154,7 +154,7 @@ namespace Brivelin.PlugIns.FRWPlan.Base
 					poly.Points.Add(new Vector3(p4.x, p4.y, Z));
 
 					Vector2 p5 = end2.AddedToPoint(halfWidth * 2.0, crossRight2);
-					Vector2 p6 = end2.AddedToPoint(halfWidth * 2.0, cross2);
+					Vector2 p6 = end2.AddedToPoint(halfWidth * 2.0, direction2);
 					Vector2 p7 = end2.AddedToPoint(halfWidth * 2.0, crossLeft2);
 					poly.Points.Add(new Vector3(p5.x, p5.y, Z));
 					poly.Points.Add(new Vector3(p6.x, p6.y, Z));
