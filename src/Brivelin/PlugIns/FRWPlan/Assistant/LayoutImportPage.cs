@@ -127,9 +127,9 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
         /// <summary>
         /// layoutImportPage_FinishedWizardPage
         /// </summary>
-        private void layoutImportPage_FinishedWizardPage(object e, CyFinishDialogEventArgs r)
+        private void layoutImportPage_FinishedWizardPage(object sender, CyFinishDialogEventArgs e)
         {
-            if (r.Result != System.Windows.Forms.DialogResult.OK)
+            if (e.Result != System.Windows.Forms.DialogResult.OK)
             {
                 this.DeleteFrames();
             }
@@ -428,15 +428,15 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                 this.view2DControl.Refresh();
 
                 // Fits the scale to the selected paper. Each call deletes and rebuilds the frame.
-                this.btnPriceConform_Click(null, null);
-                this.btnPriceConform_Click(null, null);
+                this.FitScaleToPaper_Click(null, null);
+                this.FitScaleToPaper_Click(null, null);
             }
         }
 
         /// <summary>
         /// Selects the smallest paper size on which the selected objects fit at the current scale.
         /// </summary>
-        private void btnMax_Click(object e, EventArgs r)
+        private void FitPaperToScale_Click(object sender, EventArgs e)
         {
             DeleteFrames();
             UpdateRefViewMan();
@@ -499,7 +499,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             }
         }
 
-        private void btnPriceConform_Click(object e, EventArgs r)
+        private void FitScaleToPaper_Click(object sender, EventArgs e)
         {
             DeleteFrames();
             UpdateRefViewMan();
@@ -559,7 +559,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
         /// <summary>
         /// view2DControl Loaded Event
         /// </summary>
-        private void view2DControl_Loaded(object e, EventArgs r)
+        private void view2DControl_Loaded(object sender, EventArgs e)
         {
             FRWPlanSettingsData planData = Data as FRWPlanSettingsData;
             if (planData != null)
@@ -580,7 +580,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             }
         }
 
-        private void cboPaperSize_SelectedIndexChanged(object e, EventArgs r)
+        private void cboPaperSize_SelectedIndexChanged(object sender, EventArgs e)
         {
             // A selection set from code while the fields are filled keeps the stored scale.
             if (this.updatingDialogData)
@@ -635,7 +635,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             }
             return;
         }
-        private void edtName_TextChanged(object e, EventArgs r)
+        private void edtName_TextChanged(object sender, EventArgs e)
         {
             FRWPlanSettingsData planData = Data as FRWPlanSettingsData;
 
@@ -645,7 +645,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             }
             return;
         }
-        private void uoViewSelection_ValueChanged(object e, EventArgs r)
+        private void uoViewSelection_ValueChanged(object sender, EventArgs e)
         {
             FRWPlanSettingsData planData = Data as FRWPlanSettingsData;
 
@@ -700,7 +700,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                 }
             }
         }
-        private void btn_Click(object sender, EventArgs r)
+        private void MoveFrame_Click(object sender, EventArgs e)
         {
             Button direction = sender as Button;
             if (direction == null)
@@ -727,19 +727,19 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             }
             this.UpdateDialogData(true);
         }
-        private void btnCancelMove_Click(object sender, EventArgs r)
+        private void btnCancelMove_Click(object sender, EventArgs e)
         {
             this.mOffset2D = new Vector2();
             this.UpdateDialogData(true);
         }
-        private void numScale_ValueChanged(object e, EventArgs r)
+        private void numScale_ValueChanged(object sender, EventArgs e)
         {
             if (this.updatingDialogData)
                 return;
             this.chkScaleEdit.Checked = true;
             this.UpdateDialogData(true);
         }
-        private void cboScale_SelectedIndexChanged(object e, EventArgs r)
+        private void cboScale_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (this.updatingDialogData)
                 return;
@@ -1120,7 +1120,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             this.btnMax_.Name = "button2";
             this.btnMax_.TabStop = false;
             this.btnMax_.UseVisualStyleBackColor = true;
-            this.btnMax_.Click += new System.EventHandler(this.btnMax_Click);
+            this.btnMax_.Click += new System.EventHandler(this.FitPaperToScale_Click);
             // 
             // btnPriceConform_
             // 
@@ -1128,7 +1128,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             this.btnPriceConform_.Name = "button3";
             this.btnPriceConform_.TabStop = false;
             this.btnPriceConform_.UseVisualStyleBackColor = true;
-            this.btnPriceConform_.Click += new System.EventHandler(this.btnPriceConform_Click);
+            this.btnPriceConform_.Click += new System.EventHandler(this.FitScaleToPaper_Click);
             // 
             // gbLanguage
             // 
@@ -1188,28 +1188,28 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             resources.ApplyResources(this.btnDown, "btnDown");
             this.btnDown.Name = "btnDown";
             this.btnDown.UseVisualStyleBackColor = true;
-            this.btnDown.Click += new System.EventHandler(this.btn_Click);
+            this.btnDown.Click += new System.EventHandler(this.MoveFrame_Click);
             // 
             // btnLeft
             // 
             resources.ApplyResources(this.btnLeft, "btnLeft");
             this.btnLeft.Name = "btnLeft";
             this.btnLeft.UseVisualStyleBackColor = true;
-            this.btnLeft.Click += new System.EventHandler(this.btn_Click);
+            this.btnLeft.Click += new System.EventHandler(this.MoveFrame_Click);
             // 
             // btnUp
             // 
             resources.ApplyResources(this.btnUp, "btnUp");
             this.btnUp.Name = "btnUp";
             this.btnUp.UseVisualStyleBackColor = true;
-            this.btnUp.Click += new System.EventHandler(this.btn_Click);
+            this.btnUp.Click += new System.EventHandler(this.MoveFrame_Click);
             // 
             // btnRight
             // 
             resources.ApplyResources(this.btnRight, "btnRight");
             this.btnRight.Name = "btnRight";
             this.btnRight.UseVisualStyleBackColor = true;
-            this.btnRight.Click += new System.EventHandler(this.btn_Click);
+            this.btnRight.Click += new System.EventHandler(this.MoveFrame_Click);
             // 
             // LayoutImportPage
             // 

@@ -345,8 +345,8 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
                 // Each call removes the frame, fits the scale to the current paper and rebuilds
                 // the frame through UpdateDialogData.
-                scaleResetView_Click(null, null);
-                scaleResetView_Click(null, null);
+                FitScaleToPaper_Click(null, null);
+                FitScaleToPaper_Click(null, null);
             }
             
         }
@@ -369,7 +369,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
         /// This also handles paper-format changes. It keeps the paper size and computes the
         /// smallest whole scale at which the objects fit on it.
         /// </summary>
-        private void btnScaleToFit_Click(object sender, EventArgs e)
+        private void cboPaperSize_SelectedIndexChanged(object sender, EventArgs e)
         {
             // A selection set from code while the controls are filled keeps the stored scale.
             if (updatingDialogData)
@@ -434,7 +434,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
         /// This keeps the scale and looks for the smallest A-size paper that holds the objects, in
         /// either orientation.
         /// </summary>
-        private void scaleView_Click(object sender, EventArgs e)
+        private void FitPaperToScale_Click(object sender, EventArgs e)
         {
             LayoutImportPage.DeleteLayout();
             UpdateFEPViewMan();
@@ -484,9 +484,9 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                     if (pPsizeIndex >= 0)
                     {
                         // The paper box's own handler would refit the scale that is kept here.
-                        comboPageFormat.SelectedIndexChanged -= btnScaleToFit_Click;
+                        comboPageFormat.SelectedIndexChanged -= cboPaperSize_SelectedIndexChanged;
                         comboPageFormat.SelectedIndex = pPsizeIndex;
-                        comboPageFormat.SelectedIndexChanged += btnScaleToFit_Click;
+                        comboPageFormat.SelectedIndexChanged += cboPaperSize_SelectedIndexChanged;
                         PaperSize newPaperSize = settings.PrintDocument.PrinterSettings.PaperSizes.OfType<PaperSize>().FirstOrDefault(f => f.PaperName == newPaperName);
                         settings.PrintDocument.DefaultPageSettings.PaperSize = newPaperSize;
 
@@ -512,10 +512,10 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             }
         }
         /// <summary>
-        /// This gives the same fit-to-paper scale as btnScaleToFit_Click but keeps the current
-        /// offset.
+        /// This gives the same fit-to-paper scale as cboPaperSize_SelectedIndexChanged but keeps the
+        /// current offset.
         /// </summary>
-        private void scaleResetView_Click(object sender, EventArgs e)
+        private void FitScaleToPaper_Click(object sender, EventArgs e)
         {
             LayoutImportPage.DeleteLayout();
             UpdateFEPViewMan();
@@ -567,7 +567,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                 settings.FEPView2DProperties.ObjectName = _edtName.Text;
             }
         }
-        private void btnAdoptOriginalViewProperties_Change(object sender, EventArgs e)
+        private void _uoViewSelection_ValueChanged(object sender, EventArgs e)
         {
             if (Data is FRWPlanSettingsData settings)
             {
@@ -967,7 +967,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             this.comboPageFormat.FormattingEnabled = true;
             resources.ApplyResources(this.comboPageFormat, "cboPaperSize");
             this.comboPageFormat.Name = "cboPaperSize";
-            this.comboPageFormat.SelectedIndexChanged += new EventHandler(this.btnScaleToFit_Click);
+            this.comboPageFormat.SelectedIndexChanged += new EventHandler(this.cboPaperSize_SelectedIndexChanged);
             // 
             // _lblPaperFormat
             // 
@@ -1001,7 +1001,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             this._uoViewSelection.ItemSpacingVertical = 10;
             resources.ApplyResources(this._uoViewSelection, "uoViewSelection");
             this._uoViewSelection.Name = "uoViewSelection";
-            this._uoViewSelection.ValueChanged += new EventHandler(this.btnAdoptOriginalViewProperties_Change);
+            this._uoViewSelection.ValueChanged += new EventHandler(this._uoViewSelection_ValueChanged);
             // 
             // _gbPreview
             // 
@@ -1036,7 +1036,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             this.btnScaleToFit.Name = "button2";
             this.btnScaleToFit.TabStop = false;
             this.btnScaleToFit.UseVisualStyleBackColor = true;
-            this.btnScaleToFit.Click += new EventHandler(this.scaleView_Click);
+            this.btnScaleToFit.Click += new EventHandler(this.FitPaperToScale_Click);
             // 
             // scaleView
             // 
@@ -1044,7 +1044,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             this.scaleView.Name = "button3";
             this.scaleView.TabStop = false;
             this.scaleView.UseVisualStyleBackColor = true;
-            this.scaleView.Click += new EventHandler(this.scaleResetView_Click);
+            this.scaleView.Click += new EventHandler(this.FitScaleToPaper_Click);
             // 
             // _gbLanguage
             // 
