@@ -259,7 +259,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     // DeleteFrames when the dialog is not confirmed or the frame is rebuilt.
                     Application.ActiveDocument.Insert(frame, Application.ActiveFoil, Brivelin.CyCore.Document.UndoMode.No);
 
-                    bool val = frame.InitializeUpdate();
+                    bool initialized = frame.InitializeUpdate();
 
                     // The template is drawn at 1:100, so it is scaled by Scale/100. For example,
                     // Scale 50 gives 0.5 and Scale 200 gives 2.
@@ -274,7 +274,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     foreach (V2DText text in frame.V2DObjects.OfType<V2DText>())
                         text.Scale(0.98 * planData.FEPView2DProperties.Scale / 100);
 
-                    frame.FinalizeUpdate(val);
+                    frame.FinalizeUpdate(initialized);
 
                     // BaseFEPFrame is one of the visible types, so the reference view is rebuilt
                     // again to include the frame just inserted in the selected objects.
@@ -314,11 +314,11 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             // initialised.
             if (Application.ActiveViewMan is ViewManTopView == false)
                 return;
-            IBaseObject mobj = Brivelin.CyCore.Application.ActiveFoil;
-            if (!(mobj is BFoilAEC))
+            IBaseObject activeFoil = Brivelin.CyCore.Application.ActiveFoil;
+            if (!(activeFoil is BFoilAEC))
                 return;
 
-            BFoilAEC mFoil = mobj as BFoilAEC;
+            BFoilAEC foil = activeFoil as BFoilAEC;
             FRWPlanSettingsData planData = Data as FRWPlanSettingsData;
 
             if (planData != null)
@@ -376,7 +376,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     // cboScale_SelectedIndexChanged returns early and does not uncheck the free
                     // scale entry.
                     this.cboScale.SelectedIndex = 0;
-                    this.edtName.Text = string.Format("{0} - {1}", mFoil.Story.Building.Props.ObjectName, mFoil.Story.Props.ObjectName);
+                    this.edtName.Text = string.Format("{0} - {1}", foil.Story.Building.Props.ObjectName, foil.Story.Props.ObjectName);
 
                     this.cboLanguageSelection.Items.Add(Resources.Strings.strGerman);
                     this.cboLanguageSelection.Items.Add(Resources.Strings.strEnglish);
@@ -404,7 +404,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                         Base.BaseFEPFrame frame = new Base.BaseFEPFrame(Application.ActiveDocument, null, fileName);
                         Application.ActiveDocument.Insert(frame, Application.ActiveFoil, Brivelin.CyCore.Document.UndoMode.No);
 
-                        bool val = frame.InitializeUpdate();
+                        bool initialized = frame.InitializeUpdate();
 
                         frame.Transformation.Scale(planData.FEPView2DProperties.Scale / 100, planData.FEPView2DProperties.Scale / 100);
                         // At first insertion no user offset exists, so the frame sits on the
@@ -413,7 +413,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                         frame.Props.Height = frame.Props.Height / 100 * planData.FEPView2DProperties.Scale;
                         frame.Props.Width = frame.Props.Width / 100 * planData.FEPView2DProperties.Scale;
 
-                        frame.FinalizeUpdate(val);
+                        frame.FinalizeUpdate(initialized);
 
                         UpdateRefViewMan();
                     }
@@ -755,10 +755,9 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 
             this.UpdateDialogData(true);
         }
-        private int getScaleArrayID(double pScale)
+        private int getScaleArrayID(double currentValue)
         {
-            double currentValue = pScale;
-            // Picks the combo value nearest to pScale and returns its index. The int cast means a
+            // Picks the combo value nearest to currentValue and returns its index. The int cast means a
             // non-integer combo value is not found, and the method returns -1.
             return this.mCboScaleValues.ToList().IndexOf((int)this.mCboScaleValues.OrderBy(e => Math.Abs(e - currentValue)).First());
         }

@@ -201,7 +201,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                         // Insertion happens without undo because the frame is only a preview until
                         // the dialog is confirmed.
                         Cad.CyCore.Application.ActiveDocument.Insert(fep, Cad.CyCore.Application.ActiveFoil, Document.UndoMode.WithoutUndo);
-                        bool initalized = fep.InitializeUpdate();
+                        bool initialized = fep.InitializeUpdate();
                         // The template is drawn at 1:100, so a factor of Scale/100 brings it to
                         // the chosen scale. For example, 1:50 gives 0.5 and 1:200 gives 2.
                         fep.Transformation.Scale(settings.FEPView2DProperties.Scale / 100, settings.FEPView2DProperties.Scale / 100);
@@ -216,7 +216,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                             // At 1:100 this gives 0.98.
                             text.Scale(0.98 * settings.FEPView2DProperties.Scale / 100);
                         }
-                        fep.FinalizeUpdate(initalized);
+                        fep.FinalizeUpdate(initialized);
                         // The reference view is rebuilt a second time so that the selected objects
                         // include the new frame for the preview.
                         UpdateFEPViewMan();
@@ -326,13 +326,13 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                             "DIN_" + settings.PrintDocument.DefaultPageSettings.PaperSize.PaperName + "-1_100.cys");
                         BaseFEPFrame fep = new BaseFEPFrame(Cad.CyCore.Application.ActiveDocument, null, path);
                         Cad.CyCore.Application.ActiveDocument.Insert(fep, Cad.CyCore.Application.ActiveFoil, Document.UndoMode.WithoutUndo);
-                        var initalized = fep.InitializeUpdate();
+                        var initialized = fep.InitializeUpdate();
                         fep.Transformation.Scale(settings.FEPView2DProperties.Scale / 100, settings.FEPView2DProperties.Scale / 100);
                         fep.Transformation.MoveTo(center);
 
                         fep.Props.Height = fep.Props.Height / 100 * settings.FEPView2DProperties.Scale;
                         fep.Props.Width = fep.Props.Width / 100 * settings.FEPView2DProperties.Scale;
-                        fep.FinalizeUpdate(initalized);
+                        fep.FinalizeUpdate(initialized);
                         UpdateFEPViewMan();
                     }
                 }
@@ -395,8 +395,8 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
                 if (index >= 0)
                 {
-                    double deltX;
-                    double deltY;
+                    double hDiv;
+                    double wDiv;
 
                     if (settings.PrintDocument.DefaultPageSettings.Landscape)
                     {
@@ -404,18 +404,18 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                         // scale needed on each axis. Example: an A3 landscape sheet with an object
                         // 12 m wide and 8 m high gives 8/0.297 ≈ 26.9 → 27 and 12/0.420 ≈ 28.6 →
                         // 29, so the scale is 1:29.
-                        deltX = objectH / paperSizeValues[index, 0];
-                        deltY = objectW / paperSizeValues[index, 1];
+                        hDiv = objectH / paperSizeValues[index, 0];
+                        wDiv = objectW / paperSizeValues[index, 1];
                     }
                     else
                     {
-                        deltX = objectH / paperSizeValues[index, 1];
-                        deltY = objectW / paperSizeValues[index, 0];
+                        hDiv = objectH / paperSizeValues[index, 1];
+                        wDiv = objectW / paperSizeValues[index, 0];
                     }
 
                     // Each axis is rounded up and the larger value is taken, so that both axes
                     // fit.
-                    var scl = Math.Max(Math.Ceiling(deltX), Math.Ceiling(deltY));
+                    var scl = Math.Max(Math.Ceiling(hDiv), Math.Ceiling(wDiv));
                     _chkScale.Checked = true;
                     if ((decimal)scl > _numScale.Maximum)
                     {
@@ -480,12 +480,12 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
                     // The printer has to offer a size with exactly this name. Otherwise the paper
                     // and orientation stay unchanged, though the frame is still rebuilt below.
-                    int pPsizeIndex = settings.PrintDocument.PrinterSettings.PaperSizes.OfType<PaperSize>().ToList().FindIndex(f => f.PaperName == newPaperName);
-                    if (pPsizeIndex >= 0)
+                    int paperSizeIndex = settings.PrintDocument.PrinterSettings.PaperSizes.OfType<PaperSize>().ToList().FindIndex(f => f.PaperName == newPaperName);
+                    if (paperSizeIndex >= 0)
                     {
                         // The paper box's own handler would refit the scale that is kept here.
                         comboPageFormat.SelectedIndexChanged -= cboPaperSize_SelectedIndexChanged;
-                        comboPageFormat.SelectedIndex = pPsizeIndex;
+                        comboPageFormat.SelectedIndex = paperSizeIndex;
                         comboPageFormat.SelectedIndexChanged += cboPaperSize_SelectedIndexChanged;
                         PaperSize newPaperSize = settings.PrintDocument.PrinterSettings.PaperSizes.OfType<PaperSize>().FirstOrDefault(f => f.PaperName == newPaperName);
                         settings.PrintDocument.DefaultPageSettings.PaperSize = newPaperSize;
@@ -532,20 +532,20 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
                 if (index >= 0)
                 {
-                    double deltX;
-                    double deltY;
+                    double hDiv;
+                    double wDiv;
 
                     if (settings.PrintDocument.DefaultPageSettings.Landscape)
                     {
-                        deltX = objectH / paperSizeValues[index, 0];
-                        deltY = objectW / paperSizeValues[index, 1];
+                        hDiv = objectH / paperSizeValues[index, 0];
+                        wDiv = objectW / paperSizeValues[index, 1];
                     }
                     else
                     {
-                        deltX = objectH / paperSizeValues[index, 1];
-                        deltY = objectW / paperSizeValues[index, 0];
+                        hDiv = objectH / paperSizeValues[index, 1];
+                        wDiv = objectW / paperSizeValues[index, 0];
                     }
-                    var scl = Math.Max(Math.Ceiling(deltX), Math.Ceiling(deltY));
+                    var scl = Math.Max(Math.Ceiling(hDiv), Math.Ceiling(wDiv));
                     _chkScale.Checked = true;
                     if ((decimal)scl > _numScale.Maximum)
                     {
@@ -589,20 +589,20 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
                 if (index >= 0)
                 {
-                    double deltX;
-                    double deltY;
+                    double hDiv;
+                    double wDiv;
 
                     if (settings.PrintDocument.DefaultPageSettings.Landscape)
                     {
-                        deltX = objectH / paperSizeValues[index, 0];
-                        deltY = objectW / paperSizeValues[index, 1];
+                        hDiv = objectH / paperSizeValues[index, 0];
+                        wDiv = objectW / paperSizeValues[index, 1];
                     }
                     else
                     {
-                        deltX = objectH / paperSizeValues[index, 1];
-                        deltY = objectW / paperSizeValues[index, 0];
+                        hDiv = objectH / paperSizeValues[index, 1];
+                        wDiv = objectW / paperSizeValues[index, 0];
                     }
-                    var scl = Math.Max(Math.Ceiling(deltX), Math.Ceiling(deltY));
+                    var scl = Math.Max(Math.Ceiling(hDiv), Math.Ceiling(wDiv));
                     _chkScale.Checked = true;
                     if ((decimal)scl > _numScale.Maximum)
                     {
