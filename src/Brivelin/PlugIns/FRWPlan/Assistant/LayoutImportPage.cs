@@ -713,16 +713,16 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                 case "btnLeft":
                     // Each click shifts the offset by the step in numOffset; the default step is
                     // 0.25.
-                    this.mOffset2D.x += (double)this.numOffset.Value;
+                    this.mOffset2D.x += this.numOffset.Value;
                     break;
                 case "btnRight":
-                    this.mOffset2D.x -= (double)this.numOffset.Value;
+                    this.mOffset2D.x -= this.numOffset.Value;
                     break;
                 case "btnDown":
-                    this.mOffset2D.y += (double)this.numOffset.Value;
+                    this.mOffset2D.y += this.numOffset.Value;
                     break;
                 case "btnUp":
-                    this.mOffset2D.y -= (double)this.numOffset.Value;
+                    this.mOffset2D.y -= this.numOffset.Value;
                     break;
             }
             this.UpdateDialogData(true);
@@ -833,8 +833,8 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 
             // The active top view is cloned, and its view maps are added to the clone.
             planData.RefViewMan = (ViewMan2D)Application.ActiveViewMan.Clone();
-            foreach (IViewMap viewMap in (ViewMapCollList)Application.ActiveViewMan)
-                ((ViewMapCollList)planData.RefViewMan).Add(viewMap);
+            foreach (IViewMap viewMap in Application.ActiveViewMan)
+                planData.RefViewMan.Add(viewMap);
 
             // All exclusions are cleared, then every type is hidden, then only the listed types
             // and the poly category are shown again.

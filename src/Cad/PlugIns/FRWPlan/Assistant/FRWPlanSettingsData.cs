@@ -334,7 +334,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             // last file loaded sets the defaults.
             base.OnDeserialization(sender);
             // Übernehmen der Dialog-Identifikationsdaten in den Standard-DialogData des Moduls.
-            FRWPlan.FRWPlanSettingsData.CopyValuesFrom((CyDialogData)this);
+            FRWPlan.FRWPlanSettingsData.CopyValuesFrom(this);
         }
 
         #endregion

@@ -385,7 +385,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             if (Data is FRWPlanSettingsData settings)
             {
                 // Calculating a reasonable scale according to FEP documentation
-                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox() as BBox2;
+                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox();
                 double objectH = bbox.Height;
                 double objectW = bbox.Width;
 
@@ -442,7 +442,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             if (Data is FRWPlanSettingsData settings)
             {
                 // Calculating a suitable paper size according to BBox and Scale
-                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox() as BBox2;
+                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox();
                 double objectH = bbox.Height;
                 double objectW = bbox.Width;
 
@@ -522,7 +522,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
             if (Data is FRWPlanSettingsData settings)
             {
-                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox() as BBox2;
+                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox();
                 double objectH = bbox.Height;
                 double objectW = bbox.Width;
 
@@ -581,7 +581,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                 LayoutImportPage.DeleteLayout();
                 UpdateFEPViewMan();
 
-                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox() as BBox2;
+                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox();
                 double objectH = bbox.Height;
                 double objectW = bbox.Width;
                 List<string> allPaperSizes = paperSizeString.ToList();
@@ -630,16 +630,16 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             switch (b.Name)
             {
                 case "btnLeft":
-                    offsetVector.x += (double)_offset.Value;
+                    offsetVector.x += _offset.Value;
                     break;
                 case "btnRight":
-                    offsetVector.x -= (double)_offset.Value;
+                    offsetVector.x -= _offset.Value;
                     break;
                 case "btnDown":
-                    offsetVector.y += (double)_offset.Value;
+                    offsetVector.y += _offset.Value;
                     break;
                 case "btnUp":
-                    offsetVector.y -= (double)_offset.Value;
+                    offsetVector.y -= _offset.Value;
                     break;
             }
             UpdateDialogData(true);
