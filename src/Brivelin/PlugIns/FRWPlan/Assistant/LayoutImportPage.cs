@@ -127,9 +127,9 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
         /// <summary>
         /// layoutImportPage_FinishedWizardPage
         /// </summary>
-        private void layoutImportPage_FinishedWizardPage(object e, CyFinishDialogEventArgs r)
+        private void layoutImportPage_FinishedWizardPage(object sender, CyFinishDialogEventArgs e)
         {
-            if (r.Result != System.Windows.Forms.DialogResult.OK)
+            if (e.Result != System.Windows.Forms.DialogResult.OK)
             {
                 this.DeleteFrames();
             }
@@ -259,7 +259,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     // DeleteFrames when the dialog is not confirmed or the frame is rebuilt.
                     Application.ActiveDocument.Insert(frame, Application.ActiveFoil, Brivelin.CyCore.Document.UndoMode.No);
 
-                    bool val = frame.InitializeUpdate();
+                    bool initialized = frame.InitializeUpdate();
 
                     // The template is drawn at 1:100, so it is scaled by Scale/100. For example,
                     // Scale 50 gives 0.5 and Scale 200 gives 2.
@@ -274,7 +274,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     foreach (V2DText text in frame.V2DObjects.OfType<V2DText>())
                         text.Scale(0.98 * planData.FEPView2DProperties.Scale / 100);
 
-                    frame.FinalizeUpdate(val);
+                    frame.FinalizeUpdate(initialized);
 
                     // BaseFEPFrame is one of the visible types, so the reference view is rebuilt
                     // again to include the frame just inserted in the selected objects.
@@ -314,11 +314,11 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             // initialised.
             if (Application.ActiveViewMan is ViewManTopView == false)
                 return;
-            IBaseObject mobj = Brivelin.CyCore.Application.ActiveFoil;
-            if (!(mobj is BFoilAEC))
+            IBaseObject activeFoil = Brivelin.CyCore.Application.ActiveFoil;
+            if (!(activeFoil is BFoilAEC))
                 return;
 
-            BFoilAEC mFoil = mobj as BFoilAEC;
+            BFoilAEC foil = activeFoil as BFoilAEC;
             FRWPlanSettingsData planData = Data as FRWPlanSettingsData;
 
             if (planData != null)
@@ -376,7 +376,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     // cboScale_SelectedIndexChanged returns early and does not uncheck the free
                     // scale entry.
                     this.cboScale.SelectedIndex = 0;
-                    this.edtName.Text = string.Format("{0} - {1}", mFoil.Story.Building.Props.ObjectName, mFoil.Story.Props.ObjectName);
+                    this.edtName.Text = string.Format("{0} - {1}", foil.Story.Building.Props.ObjectName, foil.Story.Props.ObjectName);
 
                     this.cboLanguageSelection.Items.Add(Resources.Strings.strGerman);
                     this.cboLanguageSelection.Items.Add(Resources.Strings.strEnglish);
@@ -404,7 +404,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                         Base.BaseFEPFrame frame = new Base.BaseFEPFrame(Application.ActiveDocument, null, fileName);
                         Application.ActiveDocument.Insert(frame, Application.ActiveFoil, Brivelin.CyCore.Document.UndoMode.No);
 
-                        bool val = frame.InitializeUpdate();
+                        bool initialized = frame.InitializeUpdate();
 
                         frame.Transformation.Scale(planData.FEPView2DProperties.Scale / 100, planData.FEPView2DProperties.Scale / 100);
                         // At first insertion no user offset exists, so the frame sits on the
@@ -413,7 +413,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                         frame.Props.Height = frame.Props.Height / 100 * planData.FEPView2DProperties.Scale;
                         frame.Props.Width = frame.Props.Width / 100 * planData.FEPView2DProperties.Scale;
 
-                        frame.FinalizeUpdate(val);
+                        frame.FinalizeUpdate(initialized);
 
                         UpdateRefViewMan();
                     }
@@ -428,15 +428,15 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                 this.view2DControl.Refresh();
 
                 // Fits the scale to the selected paper. Each call deletes and rebuilds the frame.
-                this.btnPriceConform_Click(null, null);
-                this.btnPriceConform_Click(null, null);
+                this.FitScaleToPaper_Click(null, null);
+                this.FitScaleToPaper_Click(null, null);
             }
         }
 
         /// <summary>
         /// Selects the smallest paper size on which the selected objects fit at the current scale.
         /// </summary>
-        private void btnMax_Click(object e, EventArgs r)
+        private void FitPaperToScale_Click(object sender, EventArgs e)
         {
             DeleteFrames();
             UpdateRefViewMan();
@@ -499,7 +499,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             }
         }
 
-        private void btnPriceConform_Click(object e, EventArgs r)
+        private void FitScaleToPaper_Click(object sender, EventArgs e)
         {
             DeleteFrames();
             UpdateRefViewMan();
@@ -559,7 +559,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
         /// <summary>
         /// view2DControl Loaded Event
         /// </summary>
-        private void view2DControl_Loaded(object e, EventArgs r)
+        private void view2DControl_Loaded(object sender, EventArgs e)
         {
             FRWPlanSettingsData planData = Data as FRWPlanSettingsData;
             if (planData != null)
@@ -580,7 +580,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             }
         }
 
-        private void cboPaperSize_SelectedIndexChanged(object e, EventArgs r)
+        private void cboPaperSize_SelectedIndexChanged(object sender, EventArgs e)
         {
             // A selection set from code while the fields are filled keeps the stored scale.
             if (this.updatingDialogData)
@@ -635,7 +635,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             }
             return;
         }
-        private void edtName_TextChanged(object e, EventArgs r)
+        private void edtName_TextChanged(object sender, EventArgs e)
         {
             FRWPlanSettingsData planData = Data as FRWPlanSettingsData;
 
@@ -645,7 +645,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             }
             return;
         }
-        private void uoViewSelection_ValueChanged(object e, EventArgs r)
+        private void uoViewSelection_ValueChanged(object sender, EventArgs e)
         {
             FRWPlanSettingsData planData = Data as FRWPlanSettingsData;
 
@@ -700,7 +700,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                 }
             }
         }
-        private void btn_Click(object sender, EventArgs r)
+        private void MoveFrame_Click(object sender, EventArgs e)
         {
             Button direction = sender as Button;
             if (direction == null)
@@ -713,33 +713,33 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                 case "btnLeft":
                     // Each click shifts the offset by the step in numOffset; the default step is
                     // 0.25.
-                    this.mOffset2D.x += (double)this.numOffset.Value;
+                    this.mOffset2D.x += this.numOffset.Value;
                     break;
                 case "btnRight":
-                    this.mOffset2D.x -= (double)this.numOffset.Value;
+                    this.mOffset2D.x -= this.numOffset.Value;
                     break;
                 case "btnDown":
-                    this.mOffset2D.y += (double)this.numOffset.Value;
+                    this.mOffset2D.y += this.numOffset.Value;
                     break;
                 case "btnUp":
-                    this.mOffset2D.y -= (double)this.numOffset.Value;
+                    this.mOffset2D.y -= this.numOffset.Value;
                     break;
             }
             this.UpdateDialogData(true);
         }
-        private void btnCancelMove_Click(object sender, EventArgs r)
+        private void btnCancelMove_Click(object sender, EventArgs e)
         {
             this.mOffset2D = new Vector2();
             this.UpdateDialogData(true);
         }
-        private void numScale_ValueChanged(object e, EventArgs r)
+        private void numScale_ValueChanged(object sender, EventArgs e)
         {
             if (this.updatingDialogData)
                 return;
             this.chkScaleEdit.Checked = true;
             this.UpdateDialogData(true);
         }
-        private void cboScale_SelectedIndexChanged(object e, EventArgs r)
+        private void cboScale_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (this.updatingDialogData)
                 return;
@@ -755,10 +755,9 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 
             this.UpdateDialogData(true);
         }
-        private int getScaleArrayID(double pScale)
+        private int getScaleArrayID(double currentValue)
         {
-            double currentValue = pScale;
-            // Picks the combo value nearest to pScale and returns its index. The int cast means a
+            // Picks the combo value nearest to currentValue and returns its index. The int cast means a
             // non-integer combo value is not found, and the method returns -1.
             return this.mCboScaleValues.ToList().IndexOf((int)this.mCboScaleValues.OrderBy(e => Math.Abs(e - currentValue)).First());
         }
@@ -834,8 +833,8 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 
             // The active top view is cloned, and its view maps are added to the clone.
             planData.RefViewMan = (ViewMan2D)Application.ActiveViewMan.Clone();
-            foreach (IViewMap viewMap in (ViewMapCollList)Application.ActiveViewMan)
-                ((ViewMapCollList)planData.RefViewMan).Add(viewMap);
+            foreach (IViewMap viewMap in Application.ActiveViewMan)
+                planData.RefViewMan.Add(viewMap);
 
             // All exclusions are cleared, then every type is hidden, then only the listed types
             // and the poly category are shown again.
@@ -1120,7 +1119,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             this.btnMax_.Name = "button2";
             this.btnMax_.TabStop = false;
             this.btnMax_.UseVisualStyleBackColor = true;
-            this.btnMax_.Click += new System.EventHandler(this.btnMax_Click);
+            this.btnMax_.Click += new System.EventHandler(this.FitPaperToScale_Click);
             // 
             // btnPriceConform_
             // 
@@ -1128,7 +1127,7 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             this.btnPriceConform_.Name = "button3";
             this.btnPriceConform_.TabStop = false;
             this.btnPriceConform_.UseVisualStyleBackColor = true;
-            this.btnPriceConform_.Click += new System.EventHandler(this.btnPriceConform_Click);
+            this.btnPriceConform_.Click += new System.EventHandler(this.FitScaleToPaper_Click);
             // 
             // gbLanguage
             // 
@@ -1188,28 +1187,28 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
             resources.ApplyResources(this.btnDown, "btnDown");
             this.btnDown.Name = "btnDown";
             this.btnDown.UseVisualStyleBackColor = true;
-            this.btnDown.Click += new System.EventHandler(this.btn_Click);
+            this.btnDown.Click += new System.EventHandler(this.MoveFrame_Click);
             // 
             // btnLeft
             // 
             resources.ApplyResources(this.btnLeft, "btnLeft");
             this.btnLeft.Name = "btnLeft";
             this.btnLeft.UseVisualStyleBackColor = true;
-            this.btnLeft.Click += new System.EventHandler(this.btn_Click);
+            this.btnLeft.Click += new System.EventHandler(this.MoveFrame_Click);
             // 
             // btnUp
             // 
             resources.ApplyResources(this.btnUp, "btnUp");
             this.btnUp.Name = "btnUp";
             this.btnUp.UseVisualStyleBackColor = true;
-            this.btnUp.Click += new System.EventHandler(this.btn_Click);
+            this.btnUp.Click += new System.EventHandler(this.MoveFrame_Click);
             // 
             // btnRight
             // 
             resources.ApplyResources(this.btnRight, "btnRight");
             this.btnRight.Name = "btnRight";
             this.btnRight.UseVisualStyleBackColor = true;
-            this.btnRight.Click += new System.EventHandler(this.btn_Click);
+            this.btnRight.Click += new System.EventHandler(this.MoveFrame_Click);
             // 
             // LayoutImportPage
             // 

@@ -201,7 +201,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                         // Insertion happens without undo because the frame is only a preview until
                         // the dialog is confirmed.
                         Cad.CyCore.Application.ActiveDocument.Insert(fep, Cad.CyCore.Application.ActiveFoil, Document.UndoMode.WithoutUndo);
-                        bool initalized = fep.InitializeUpdate();
+                        bool initialized = fep.InitializeUpdate();
                         // The template is drawn at 1:100, so a factor of Scale/100 brings it to
                         // the chosen scale. For example, 1:50 gives 0.5 and 1:200 gives 2.
                         fep.Transformation.Scale(settings.FEPView2DProperties.Scale / 100, settings.FEPView2DProperties.Scale / 100);
@@ -216,7 +216,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                             // At 1:100 this gives 0.98.
                             text.Scale(0.98 * settings.FEPView2DProperties.Scale / 100);
                         }
-                        fep.FinalizeUpdate(initalized);
+                        fep.FinalizeUpdate(initialized);
                         // The reference view is rebuilt a second time so that the selected objects
                         // include the new frame for the preview.
                         UpdateFEPViewMan();
@@ -326,13 +326,13 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                             "DIN_" + settings.PrintDocument.DefaultPageSettings.PaperSize.PaperName + "-1_100.cys");
                         BaseFEPFrame fep = new BaseFEPFrame(Cad.CyCore.Application.ActiveDocument, null, path);
                         Cad.CyCore.Application.ActiveDocument.Insert(fep, Cad.CyCore.Application.ActiveFoil, Document.UndoMode.WithoutUndo);
-                        var initalized = fep.InitializeUpdate();
+                        var initialized = fep.InitializeUpdate();
                         fep.Transformation.Scale(settings.FEPView2DProperties.Scale / 100, settings.FEPView2DProperties.Scale / 100);
                         fep.Transformation.MoveTo(center);
 
                         fep.Props.Height = fep.Props.Height / 100 * settings.FEPView2DProperties.Scale;
                         fep.Props.Width = fep.Props.Width / 100 * settings.FEPView2DProperties.Scale;
-                        fep.FinalizeUpdate(initalized);
+                        fep.FinalizeUpdate(initialized);
                         UpdateFEPViewMan();
                     }
                 }
@@ -345,8 +345,8 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
                 // Each call removes the frame, fits the scale to the current paper and rebuilds
                 // the frame through UpdateDialogData.
-                scaleResetView_Click(null, null);
-                scaleResetView_Click(null, null);
+                FitScaleToPaper_Click(null, null);
+                FitScaleToPaper_Click(null, null);
             }
             
         }
@@ -369,7 +369,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
         /// This also handles paper-format changes. It keeps the paper size and computes the
         /// smallest whole scale at which the objects fit on it.
         /// </summary>
-        private void btnScaleToFit_Click(object sender, EventArgs e)
+        private void cboPaperSize_SelectedIndexChanged(object sender, EventArgs e)
         {
             // A selection set from code while the controls are filled keeps the stored scale.
             if (updatingDialogData)
@@ -385,7 +385,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             if (Data is FRWPlanSettingsData settings)
             {
                 // Calculating a reasonable scale according to FEP documentation
-                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox() as BBox2;
+                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox();
                 double objectH = bbox.Height;
                 double objectW = bbox.Width;
 
@@ -395,8 +395,8 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
                 if (index >= 0)
                 {
-                    double deltX;
-                    double deltY;
+                    double hDiv;
+                    double wDiv;
 
                     if (settings.PrintDocument.DefaultPageSettings.Landscape)
                     {
@@ -404,18 +404,18 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                         // scale needed on each axis. Example: an A3 landscape sheet with an object
                         // 12 m wide and 8 m high gives 8/0.297 ≈ 26.9 → 27 and 12/0.420 ≈ 28.6 →
                         // 29, so the scale is 1:29.
-                        deltX = objectH / paperSizeValues[index, 0];
-                        deltY = objectW / paperSizeValues[index, 1];
+                        hDiv = objectH / paperSizeValues[index, 0];
+                        wDiv = objectW / paperSizeValues[index, 1];
                     }
                     else
                     {
-                        deltX = objectH / paperSizeValues[index, 1];
-                        deltY = objectW / paperSizeValues[index, 0];
+                        hDiv = objectH / paperSizeValues[index, 1];
+                        wDiv = objectW / paperSizeValues[index, 0];
                     }
 
                     // Each axis is rounded up and the larger value is taken, so that both axes
                     // fit.
-                    var scl = Math.Max(Math.Ceiling(deltX), Math.Ceiling(deltY));
+                    var scl = Math.Max(Math.Ceiling(hDiv), Math.Ceiling(wDiv));
                     _chkScale.Checked = true;
                     if ((decimal)scl > _numScale.Maximum)
                     {
@@ -434,7 +434,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
         /// This keeps the scale and looks for the smallest A-size paper that holds the objects, in
         /// either orientation.
         /// </summary>
-        private void scaleView_Click(object sender, EventArgs e)
+        private void FitPaperToScale_Click(object sender, EventArgs e)
         {
             LayoutImportPage.DeleteLayout();
             UpdateFEPViewMan();
@@ -442,7 +442,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             if (Data is FRWPlanSettingsData settings)
             {
                 // Calculating a suitable paper size according to BBox and Scale
-                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox() as BBox2;
+                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox();
                 double objectH = bbox.Height;
                 double objectW = bbox.Width;
 
@@ -480,13 +480,13 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
                     // The printer has to offer a size with exactly this name. Otherwise the paper
                     // and orientation stay unchanged, though the frame is still rebuilt below.
-                    int pPsizeIndex = settings.PrintDocument.PrinterSettings.PaperSizes.OfType<PaperSize>().ToList().FindIndex(f => f.PaperName == newPaperName);
-                    if (pPsizeIndex >= 0)
+                    int paperSizeIndex = settings.PrintDocument.PrinterSettings.PaperSizes.OfType<PaperSize>().ToList().FindIndex(f => f.PaperName == newPaperName);
+                    if (paperSizeIndex >= 0)
                     {
                         // The paper box's own handler would refit the scale that is kept here.
-                        comboPageFormat.SelectedIndexChanged -= btnScaleToFit_Click;
-                        comboPageFormat.SelectedIndex = pPsizeIndex;
-                        comboPageFormat.SelectedIndexChanged += btnScaleToFit_Click;
+                        comboPageFormat.SelectedIndexChanged -= cboPaperSize_SelectedIndexChanged;
+                        comboPageFormat.SelectedIndex = paperSizeIndex;
+                        comboPageFormat.SelectedIndexChanged += cboPaperSize_SelectedIndexChanged;
                         PaperSize newPaperSize = settings.PrintDocument.PrinterSettings.PaperSizes.OfType<PaperSize>().FirstOrDefault(f => f.PaperName == newPaperName);
                         settings.PrintDocument.DefaultPageSettings.PaperSize = newPaperSize;
 
@@ -512,17 +512,17 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             }
         }
         /// <summary>
-        /// This gives the same fit-to-paper scale as btnScaleToFit_Click but keeps the current
-        /// offset.
+        /// This gives the same fit-to-paper scale as cboPaperSize_SelectedIndexChanged but keeps the
+        /// current offset.
         /// </summary>
-        private void scaleResetView_Click(object sender, EventArgs e)
+        private void FitScaleToPaper_Click(object sender, EventArgs e)
         {
             LayoutImportPage.DeleteLayout();
             UpdateFEPViewMan();
 
             if (Data is FRWPlanSettingsData settings)
             {
-                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox() as BBox2;
+                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox();
                 double objectH = bbox.Height;
                 double objectW = bbox.Width;
 
@@ -532,20 +532,20 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
                 if (index >= 0)
                 {
-                    double deltX;
-                    double deltY;
+                    double hDiv;
+                    double wDiv;
 
                     if (settings.PrintDocument.DefaultPageSettings.Landscape)
                     {
-                        deltX = objectH / paperSizeValues[index, 0];
-                        deltY = objectW / paperSizeValues[index, 1];
+                        hDiv = objectH / paperSizeValues[index, 0];
+                        wDiv = objectW / paperSizeValues[index, 1];
                     }
                     else
                     {
-                        deltX = objectH / paperSizeValues[index, 1];
-                        deltY = objectW / paperSizeValues[index, 0];
+                        hDiv = objectH / paperSizeValues[index, 1];
+                        wDiv = objectW / paperSizeValues[index, 0];
                     }
-                    var scl = Math.Max(Math.Ceiling(deltX), Math.Ceiling(deltY));
+                    var scl = Math.Max(Math.Ceiling(hDiv), Math.Ceiling(wDiv));
                     _chkScale.Checked = true;
                     if ((decimal)scl > _numScale.Maximum)
                     {
@@ -567,7 +567,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                 settings.FEPView2DProperties.ObjectName = _edtName.Text;
             }
         }
-        private void btnAdoptOriginalViewProperties_Change(object sender, EventArgs e)
+        private void _uoViewSelection_ValueChanged(object sender, EventArgs e)
         {
             if (Data is FRWPlanSettingsData settings)
             {
@@ -581,7 +581,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                 LayoutImportPage.DeleteLayout();
                 UpdateFEPViewMan();
 
-                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox() as BBox2;
+                BBox2 bbox = settings.SelectedV2DObjects.GetBoundingBox();
                 double objectH = bbox.Height;
                 double objectW = bbox.Width;
                 List<string> allPaperSizes = paperSizeString.ToList();
@@ -589,20 +589,20 @@ namespace Cad.PlugIns.FRWPlan.Assistant
 
                 if (index >= 0)
                 {
-                    double deltX;
-                    double deltY;
+                    double hDiv;
+                    double wDiv;
 
                     if (settings.PrintDocument.DefaultPageSettings.Landscape)
                     {
-                        deltX = objectH / paperSizeValues[index, 0];
-                        deltY = objectW / paperSizeValues[index, 1];
+                        hDiv = objectH / paperSizeValues[index, 0];
+                        wDiv = objectW / paperSizeValues[index, 1];
                     }
                     else
                     {
-                        deltX = objectH / paperSizeValues[index, 1];
-                        deltY = objectW / paperSizeValues[index, 0];
+                        hDiv = objectH / paperSizeValues[index, 1];
+                        wDiv = objectW / paperSizeValues[index, 0];
                     }
-                    var scl = Math.Max(Math.Ceiling(deltX), Math.Ceiling(deltY));
+                    var scl = Math.Max(Math.Ceiling(hDiv), Math.Ceiling(wDiv));
                     _chkScale.Checked = true;
                     if ((decimal)scl > _numScale.Maximum)
                     {
@@ -630,16 +630,16 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             switch (b.Name)
             {
                 case "btnLeft":
-                    offsetVector.x += (double)_offset.Value;
+                    offsetVector.x += _offset.Value;
                     break;
                 case "btnRight":
-                    offsetVector.x -= (double)_offset.Value;
+                    offsetVector.x -= _offset.Value;
                     break;
                 case "btnDown":
-                    offsetVector.y += (double)_offset.Value;
+                    offsetVector.y += _offset.Value;
                     break;
                 case "btnUp":
-                    offsetVector.y -= (double)_offset.Value;
+                    offsetVector.y -= _offset.Value;
                     break;
             }
             UpdateDialogData(true);
@@ -967,7 +967,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             this.comboPageFormat.FormattingEnabled = true;
             resources.ApplyResources(this.comboPageFormat, "cboPaperSize");
             this.comboPageFormat.Name = "cboPaperSize";
-            this.comboPageFormat.SelectedIndexChanged += new EventHandler(this.btnScaleToFit_Click);
+            this.comboPageFormat.SelectedIndexChanged += new EventHandler(this.cboPaperSize_SelectedIndexChanged);
             // 
             // _lblPaperFormat
             // 
@@ -1001,7 +1001,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             this._uoViewSelection.ItemSpacingVertical = 10;
             resources.ApplyResources(this._uoViewSelection, "uoViewSelection");
             this._uoViewSelection.Name = "uoViewSelection";
-            this._uoViewSelection.ValueChanged += new EventHandler(this.btnAdoptOriginalViewProperties_Change);
+            this._uoViewSelection.ValueChanged += new EventHandler(this._uoViewSelection_ValueChanged);
             // 
             // _gbPreview
             // 
@@ -1036,7 +1036,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             this.btnScaleToFit.Name = "button2";
             this.btnScaleToFit.TabStop = false;
             this.btnScaleToFit.UseVisualStyleBackColor = true;
-            this.btnScaleToFit.Click += new EventHandler(this.scaleView_Click);
+            this.btnScaleToFit.Click += new EventHandler(this.FitPaperToScale_Click);
             // 
             // scaleView
             // 
@@ -1044,7 +1044,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             this.scaleView.Name = "button3";
             this.scaleView.TabStop = false;
             this.scaleView.UseVisualStyleBackColor = true;
-            this.scaleView.Click += new EventHandler(this.scaleResetView_Click);
+            this.scaleView.Click += new EventHandler(this.FitScaleToPaper_Click);
             // 
             // _gbLanguage
             // 
