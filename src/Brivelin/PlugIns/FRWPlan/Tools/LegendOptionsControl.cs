@@ -131,7 +131,7 @@ public class LegendOptionsControl : ToolOptionsControl
         cboLanguageSelection.SelectedIndex = FRWPlan.FRWPlanSettingsData.CurrentLanguage == "de-DE" ? 0 : 1;
 
         // Lege temporäre Referenz auf Legendenobjektliste fest
-        legendObjects = ((BGroup)parentTool.Foil).BaseObjectList;
+        legendObjects = parentTool.Foil.BaseObjectList;
 
         // The shared legend list is emptied so that it matches the grid, which CreateLegend fills
         // from scratch.
@@ -476,7 +476,7 @@ public class LegendOptionsControl : ToolOptionsControl
         XmlDocument doc = new XmlDocument();
         // With no resolver, external entities and DTDs referenced by the file are not fetched.
         doc.XmlResolver = null;
-        doc.Load((Stream)fs);
+        doc.Load(fs);
 
         if (doc.HasChildNodes)
         {
@@ -540,7 +540,7 @@ public class LegendOptionsControl : ToolOptionsControl
 
         FRWPlan.FRWPlanSettingsData.LegendSymbols.Clear();
             
-        ILoader loaderX = null;
+        ILoader loader = null;
 
         int countArrow = 0;
         int countLocation = 0;
@@ -559,12 +559,12 @@ public class LegendOptionsControl : ToolOptionsControl
             {
                 // The loader is looked up for the first file only and reused for all others, which
                 // assumes every entry in the list shares the same extension.
-                loaderX ??= IOManager.FindLoaderByExtension(enumerateFile);
+                loader ??= IOManager.FindLoaderByExtension(enumerateFile);
 
-                PreviewInfo infoX = (loaderX as ILoaderPreviewProvider)?.CreatePreviewInfo(enumerateFile);
+                PreviewInfo info = (loader as ILoaderPreviewProvider)?.CreatePreviewInfo(enumerateFile);
 
                 // Erstelle Baseobject aus File
-                if (infoX?.Image != null)
+                if (info?.Image != null)
                 {
                     BaseFEPSymbol symbol = new BaseFEPSymbol(Application.ActiveDocument, null, enumerateFile);
                     
@@ -611,14 +611,14 @@ public class LegendOptionsControl : ToolOptionsControl
                     // from the preview info is used.
                     SymbolDescription symbolDescription = symbolDescriptions.FirstOrDefault(x=> enumerateFile.Contains(x.Name) && x.Country == FRWPlan.FRWPlanSettingsData.CurrentLanguage);
 
-                    string strName = symbolDescription == null ?  infoX.Name : symbolDescription.Description;
+                    string strName = symbolDescription == null ?  info.Name : symbolDescription.Description;
 
                     // Entsprechende Liste muss definiert sein
                     FRWPlan.FRWPlanSettingsData.LegendSymbols.Add(SetLegendSymbol(clear, enumerateFile,strName ,symbol.V2DObjects));
 
                     // Row cells follow the columns: check state, preview image, description text,
                     // file path. The handlers below read column 0 and column 2 by index.
-                    dgvSymbols.Rows.Add(clear, infoX.Image, strName, enumerateFile);
+                    dgvSymbols.Rows.Add(clear, info.Image, strName, enumerateFile);
 
                     symbol.Dispose();
                 }
@@ -663,7 +663,7 @@ public class LegendOptionsControl : ToolOptionsControl
                     // holds at least one V2DPolygon; First throws otherwise.
                     polyObject.FillProps.FillColor = fepSymbols[countArrow].Props2D.FillProps.FillColor;
 
-                    Application.ActiveDocument.Insert(symbol, (BFoil)ParentTool.StartViewMap.ViewFoil, CyCore.Document.UndoMode.DoNotRegisterForUndo);
+                    Application.ActiveDocument.Insert(symbol, ParentTool.StartViewMap.ViewFoil, CyCore.Document.UndoMode.DoNotRegisterForUndo);
 
                     countArrow++;
 
@@ -704,7 +704,7 @@ public class LegendOptionsControl : ToolOptionsControl
 
                     polyObject.FillProps.FillColor = fepSymbols[countLocation].Props2D.FillProps.FillColor;
 
-                    Application.ActiveDocument.Insert(symbol, (BFoil)ParentTool.StartViewMap.ViewFoil, CyCore.Document.UndoMode.DoNotRegisterForUndo);
+                    Application.ActiveDocument.Insert(symbol, ParentTool.StartViewMap.ViewFoil, CyCore.Document.UndoMode.DoNotRegisterForUndo);
 
                     countLocation++;
                     dgvSymbols.Rows.Add(clear, DrawObjectsToImage(symbol.V2DObjects, 48, 48), Strings.strLocationSingular, fileToLoad);
@@ -791,11 +791,9 @@ public class LegendOptionsControl : ToolOptionsControl
                 V2DBoundingBox theBoundingRectangle =
                     objectsToDraw.GetDrawingRect(this.ParentTool.StartViewMap.ViewMan as ViewMan2D, theViewMap);
 
-                BBox2 theDrawingY = theBoundingRectangle;
-
                 // Das Rechteck in Pixel umrechnen
-                Point pixelMin = theViewMap.ViewManCtoDC(theDrawingY.min);
-                Point pixelMax = theViewMap.ViewManCtoDC(theDrawingY.max);
+                Point pixelMin = theViewMap.ViewManCtoDC(theBoundingRectangle.min);
+                Point pixelMax = theViewMap.ViewManCtoDC(theBoundingRectangle.max);
 
                 // Die kleinsten Pixel bestimmen und als obere linke Ecke merken
                 // das Ganze als Rechteck-Struktur speichern
