@@ -26,11 +26,11 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
 		protected override Result TransferPoint(Vector3 point)
 		{
 			// A clone is inserted, so the dragged preview stays with the tool.
-			BaseObject temp = (BaseObject)this.dragObject.Clone();
+			BaseObject legend = (BaseObject)this.dragObject.Clone();
 
 			// View updates are suspended during the move, rotate and insert, and the finally block
 			// turns them back on even if insertion throws.
-			bool disabledViewMans = this.document.DisableAllViewMans(temp.ViewManUpdateFlags);
+			bool disabledViewMans = this.document.DisableAllViewMans(legend.ViewManUpdateFlags);
 
 			try
 			{
@@ -39,10 +39,10 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
 				// Moves shorter than 1e-5 in length, squared below 1e-10, are skipped as no
 				// movement.
 				if (move.LengthSquared > 1e-10)
-					temp.Move(move, false);
+					legend.Move(move, false);
 
 				if (!angle.NearZero())
-					temp.Rotate(temp.Transformation.Matrix.Origin, Vector3.unitZ, angle, false);
+					legend.Rotate(legend.Transformation.Matrix.Origin, Vector3.unitZ, angle, false);
 
 				// The insert is wrapped in one undo entry with the tool's undo text.
 				document.DocUndoManager.OpenEntry(UndoManager.UndoType.Redo, undoText);
@@ -51,11 +51,11 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
 				// into the current view.
 				if (currentViewMap.ViewMan is ViewManTopView)
 				{
-					document.Insert(temp, foil, Document.UndoMode.AddAndShow);
+					document.Insert(legend, foil, Document.UndoMode.AddAndShow);
 				}
 				else
 				{
-					document.InsertExclusively(temp, currentViewMap, Document.UndoMode.AddAndShow);
+					document.InsertExclusively(legend, currentViewMap, Document.UndoMode.AddAndShow);
 				}
 
 				document.DocUndoManager.CloseEntry();
@@ -73,9 +73,9 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
 		{
 			// Entering a fire brigade view gives it focus so keyboard input reaches the placement
 			// tool without an extra click.
-			if (viewMap is FEPViewMap2D && !((IViewMap)viewMap).ViewForm.Focused)
+			if (viewMap is FEPViewMap2D && !viewMap.ViewForm.Focused)
 			{
-				((IViewMap)viewMap).ViewForm.Focus();
+				viewMap.ViewForm.Focus();
 			}
 
 			return base.OnMouseEnter(sender, e, viewMap);

@@ -27,12 +27,12 @@ namespace Cad.PlugIns.FRWPlan.Tools
       BaseObject obj = this.dragObject.Clone() as BaseObject;
       // View updates are suspended during the move, rotate and insert and always re-enabled in
       // finally.
-      bool disableViewMans = this.document.DisableAllViewMans( obj.ViewManUpdateFlags );
+      bool disabledViewMans = this.document.DisableAllViewMans( obj.ViewManUpdateFlags );
       try
       {
         Vector3 toggleOffset = point + this.ToggleOffset;
         // Skips the move for offsets under 1e-5 in length (squared 1e-10).
-        if( toggleOffset.LengthSquared > 1.0000000000000002e-10 )
+        if( toggleOffset.LengthSquared > 1e-5 * 1e-5 )
         {
           obj.Move( toggleOffset, false );
         }
@@ -56,7 +56,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
       finally
       {
 
-        if( disableViewMans )
+        if( disabledViewMans )
         {
           this.document.EnableAllViewMans( true );
         }
@@ -69,7 +69,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
       // Focusing the view on entry lets it receive keys while placing.
       if( ( viewMap is FEPViewMap2D ) && !( viewMap.ViewForm.Focused ) )
       {
-        ( viewMap as ViewMap ).ViewForm.Focus();
+        viewMap.ViewForm.Focus();
       }
 
       return base.OnMouseEnter( sender, e, viewMap );
