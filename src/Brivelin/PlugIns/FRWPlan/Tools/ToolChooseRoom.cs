@@ -143,12 +143,12 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
 			{
 				Brivelin.CyCore.Application.StatusbarText = string.Empty;
 
-				((viewMap as IViewMap)?.ViewForm).Cursor = System.Windows.Forms.Cursors.No;
+				viewMap.ViewForm.Cursor = System.Windows.Forms.Cursors.No;
 				this.UpdateAllViews(ViewUpdateReason.NoOp);
 			}
 			else
 			{
-				(viewMap as IViewMap).ViewForm.Cursor = _colorRoom ? _colorCursor : _uncolorCursor;
+				viewMap.ViewForm.Cursor = _colorRoom ? _colorCursor : _uncolorCursor;
 				this.UpdateAllViews(ViewUpdateReason.ImmediateRedraw);
 			}
 			return Result.NoOp;

@@ -333,9 +333,9 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
     {
       // Gives the 2D view keyboard focus when the mouse enters, so key input reaches this tool
       // without a click.
-      if (viewMap is View.FEPViewMap2D && ((View.FEPViewMap2D)viewMap).ViewForm.Focused != true)
+      if (viewMap is View.FEPViewMap2D && viewMap.ViewForm.Focused != true)
       {
-        ((View.FEPViewMap2D)viewMap).ViewForm.Focus();
+        viewMap.ViewForm.Focus();
       }
       return base.OnMouseEnter(sender, e, viewMap);
     }

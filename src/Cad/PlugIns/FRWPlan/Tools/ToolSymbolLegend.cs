@@ -46,7 +46,7 @@ namespace Cad.PlugIns.FRWPlan.Tools {
                 legendList.Add(legendText);
 
                 var textProperties = FRWPlan.FRWPlanSettingsData.LegendLineTextProperties;
-                textProperties.Text = GetLongestSymbolName();
+                textProperties.Text = GetLongestSymbolDescription();
                 textProperties.CreateFontObject();
                 var textWidth = 0.0;
                 var textHeight = 0.0;
@@ -123,7 +123,7 @@ namespace Cad.PlugIns.FRWPlan.Tools {
 
             // Every click inserts a whole new legend. Nothing is kept between clicks.
             ZeichneLegend(point);
-            return 0;
+            return Result.DEFAULT;
         }
 
         void ZeichneLegend(Vector3 point) {
@@ -146,7 +146,7 @@ namespace Cad.PlugIns.FRWPlan.Tools {
                 legendList.Add(legendText);
 
                 var textProperties = FRWPlan.FRWPlanSettingsData.LegendLineTextProperties;
-                textProperties.Text = GetLongestSymbolName();
+                textProperties.Text = GetLongestSymbolDescription();
                 textProperties.CreateFontObject();
                 var textWidth = 0.0;
                 var textHeight = 0.0;
@@ -220,7 +220,7 @@ namespace Cad.PlugIns.FRWPlan.Tools {
         /// Takes the first of equally long descriptions, and returns an empty string when nothing
         /// is checked.
         /// </summary>
-        private static string GetLongestSymbolName() {
+        private static string GetLongestSymbolDescription() {
             var str = string.Empty;
 
             foreach (var listObj in FRWPlan.FRWPlanSettingsData.LegendSymbols.Where(x => x.SymbolChecked)) {
