@@ -61,17 +61,17 @@ namespace Cad.PlugIns.FRWPlan.Tools {
                 for (int i = 0; i < FRWPlan.FRWPlanSettingsData.LegendSymbols.Count; i++) {
                     if (FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolChecked) {
                         textProperties.Text = FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolDescription;
-                        var tmpWidth = 0.0;
-                        var tmpHeight = 0.0;
-                        textProperties.UpdateWorldDimensions(startViewMap.ViewMan.View, ref tmpWidth, ref tmpHeight);
+                        var descriptionWidth = 0.0;
+                        var descriptionHeight = 0.0;
+                        textProperties.UpdateWorldDimensions(startViewMap.ViewMan.View, ref descriptionWidth, ref descriptionHeight);
                         var textMaxSpace = textHeight + maxSymbolWidth + 0.5;
                         var heightOfBBoxSymbol = FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.GetBoundingBox().Height;
                         heightOfBBoxSymbol = FRWPlan.FRWPlanSettingsData.NewSymbolWidth;
                         // Each row drops by one symbol height plus a further 0.04 times the row
                         // number. With NewSymbolWidth 1 and a title width of 2, row one sits at Y
                         // -3.54 and row two at Y -4.58.
-                        var infoText = new V2DText(new Vector2(-textMaxSpace / 2.0 + maxSymbolWidth + 0.5, -0.5 + offsetY - heightOfBBoxSymbol / 2 - count * 0.04 + tmpWidth / 2.0), textProperties.Text,
-                            textProperties.Font, tmpWidth, tmpHeight, textProperties.TextData.Scaled,
+                        var infoText = new V2DText(new Vector2(-textMaxSpace / 2.0 + maxSymbolWidth + 0.5, -0.5 + offsetY - heightOfBBoxSymbol / 2 - count * 0.04 + descriptionWidth / 2.0), textProperties.Text,
+                            textProperties.Font, descriptionWidth, descriptionHeight, textProperties.TextData.Scaled,
                             0.0, textProperties.Color, 1, textProperties.TextData.HAlign, textProperties.TextData.VAlign,
                             V2DObjectBehaviorFlags.Highlighting | V2DObjectBehaviorFlags.StrongObject, 10);
                         legendList.Add(infoText);
@@ -158,14 +158,14 @@ namespace Cad.PlugIns.FRWPlan.Tools {
                 for (int i = 0; i < FRWPlan.FRWPlanSettingsData.LegendSymbols.Count; i++) {
                     if (FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolChecked) {
                         textProperties.Text = FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolDescription;
-                        var tmpWidth = 0.0;
-                        var tmpHeight = 0.0;
-                        textProperties.UpdateWorldDimensions(startViewMap.ViewMan.View, ref tmpWidth, ref tmpHeight);
+                        var descriptionWidth = 0.0;
+                        var descriptionHeight = 0.0;
+                        textProperties.UpdateWorldDimensions(startViewMap.ViewMan.View, ref descriptionWidth, ref descriptionHeight);
                         var textMaxSpace = textHeight + maxSymbolWidth + 0.5;
                         var heightOfBBoxSymbol = FRWPlan.FRWPlanSettingsData.LegendSymbols[i].SymbolObjectList.GetBoundingBox().Height;
                         heightOfBBoxSymbol = FRWPlan.FRWPlanSettingsData.NewSymbolWidth;
-                        var infoText = new V2DText(new Vector2(-textMaxSpace / 2.0 + maxSymbolWidth + 0.5, -0.5 + offsetY - heightOfBBoxSymbol / 2 - count * 0.04 + tmpWidth / 2.0), textProperties.Text,
-                            textProperties.Font, tmpWidth, tmpHeight, textProperties.TextData.Scaled,
+                        var infoText = new V2DText(new Vector2(-textMaxSpace / 2.0 + maxSymbolWidth + 0.5, -0.5 + offsetY - heightOfBBoxSymbol / 2 - count * 0.04 + descriptionWidth / 2.0), textProperties.Text,
+                            textProperties.Font, descriptionWidth, descriptionHeight, textProperties.TextData.Scaled,
                             0.0, textProperties.Color, 1, textProperties.TextData.HAlign, textProperties.TextData.VAlign,
                             V2DObjectBehaviorFlags.Highlighting | V2DObjectBehaviorFlags.StrongObject, 10);
                         legendList.Add(infoText);
@@ -209,9 +209,9 @@ namespace Cad.PlugIns.FRWPlan.Tools {
         private static double GetMaxLength(List<LegendSymbol> list) {
             var retval = double.MinValue;
             foreach (var listObj in list.Where(x => x.SymbolChecked)) {
-                var tmp = listObj.SymbolObjectList.GetBoundingBox().Width;
-                if (tmp > retval)
-                    retval = tmp;
+                var width = listObj.SymbolObjectList.GetBoundingBox().Width;
+                if (width > retval)
+                    retval = width;
             }
             return retval;
         }
