@@ -109,8 +109,8 @@ namespace Cad.PlugIns.FRWPlan.Tools
         return null;
       }
 
-      FEPArrowProperties arrow1 = this.hookInformation?.BaseObject.Properties[0] as FEPArrowProperties;
-      if( arrow1 == null )
+      FEPArrowProperties arrowProperties = this.hookInformation?.BaseObject.Properties[0] as FEPArrowProperties;
+      if( arrowProperties == null )
       {
         return null;
       }
@@ -124,121 +124,121 @@ namespace Cad.PlugIns.FRWPlan.Tools
       // A copy is reshaped, so the event keeps the hook geometry as the old shape.
       Poly3 geometry = new Poly3( this.hookInformation.Geometry as Poly3 );
       // Half the arrow width is the offset from the centre line to each side.
-      double compare = arrow1.Width / 2.0;
-      double point3Z = point.z;
+      double halfWidth = arrowProperties.Width / 2.0;
+      double z = point.z;
       if( this.hookIndex >= 0 && this.hookIndex < geometry.PointCount )
       {
         // Seven points are a straight arrow: two tail corners, two shaft corners at the head, and
         // three head points. Index 0 moves the tail; any other index moves the head base.
         if( geometry.PointCount == 7 )
         {
-          Vector3 field_pv3OnCidLine;
-          Vector3 field_pv3pointOnCidLine;
+          Vector3 startPoint;
+          Vector3 dockPoint;
           if( hookIndex == 0 )
           {
-            field_pv3OnCidLine = point;
+            startPoint = point;
             // Centre-line points are recovered as midpoints of opposite outline corners; e.g.
             // corners (0,1) and (0,-1) give (0,0).
-            field_pv3pointOnCidLine = new Vector3( geometry.Points[1].MidPoint( geometry.Points[5] ) );
+            dockPoint = new Vector3( geometry.Points[1].MidPoint( geometry.Points[5] ) );
           }
           else
           {
-            field_pv3OnCidLine = new Vector3( geometry.Points[0].MidPoint( geometry.Points[6] ) );
-            field_pv3pointOnCidLine = point;
+            startPoint = new Vector3( geometry.Points[0].MidPoint( geometry.Points[6] ) );
+            dockPoint = point;
           }
 
-          Vector2 firstPoint = new Vector2( field_pv3OnCidLine );
-          Vector2 pointOnCidLine = new Vector2( field_pv3pointOnCidLine );
-          Vector2 dirLine = pointOnCidLine.SubtractNormalized( firstPoint );
-          Vector2 pvClicken = dirLine.Perpendiculared();
-          Vector2 pvClicksPoints = dirLine.PerpendicularedRight();
-          Vector2 addPps1 = firstPoint.AddedToPoint( compare, pvClicken );
-          Vector2 addPps2 = firstPoint.AddedToPoint( compare, pvClicksPoints );
-          Vector2 addPps3 = pointOnCidLine.AddedToPoint( compare, pvClicken );
-          Vector2 addPps4 = pointOnCidLine.AddedToPoint( compare, pvClicksPoints );
+          Vector2 start2D = new Vector2( startPoint );
+          Vector2 dock2D = new Vector2( dockPoint );
+          Vector2 dirLine = dock2D.SubtractNormalized( start2D );
+          Vector2 leftNormal = dirLine.Perpendiculared();
+          Vector2 rightNormal = dirLine.PerpendicularedRight();
+          Vector2 startLeft = start2D.AddedToPoint( halfWidth, leftNormal );
+          Vector2 startRight = start2D.AddedToPoint( halfWidth, rightNormal );
+          Vector2 dockLeft = dock2D.AddedToPoint( halfWidth, leftNormal );
+          Vector2 dockRight = dock2D.AddedToPoint( halfWidth, rightNormal );
           // Head wings stick out a full width (2 x half) from the centre line, and the tip is a
           // full width beyond the head base.
-          Vector2 addPps5 = pointOnCidLine.AddedToPoint( compare * 2.0, pvClicksPoints );
-          Vector2 addPps6 = pointOnCidLine.AddedToPoint( compare * 2.0, dirLine );
-          Vector2 addPps7 = pointOnCidLine.AddedToPoint( compare * 2.0, pvClicken );
+          Vector2 headRight = dock2D.AddedToPoint( halfWidth * 2.0, rightNormal );
+          Vector2 headTip = dock2D.AddedToPoint( halfWidth * 2.0, dirLine );
+          Vector2 headLeft = dock2D.AddedToPoint( halfWidth * 2.0, leftNormal );
           geometry.Points.Clear();
-          geometry.Points.Add( new Vector3( addPps2.x, addPps2.y, point3Z ) );
-          geometry.Points.Add( new Vector3( addPps4.x, addPps4.y, point3Z ) );
-          geometry.Points.Add( new Vector3( addPps5.x, addPps5.y, point3Z ) );
-          geometry.Points.Add( new Vector3( addPps6.x, addPps6.y, point3Z ) );
-          geometry.Points.Add( new Vector3( addPps7.x, addPps7.y, point3Z ) );
-          geometry.Points.Add( new Vector3( addPps3.x, addPps3.y, point3Z ) );
-          geometry.Points.Add( new Vector3( addPps1.x, addPps1.y, point3Z ) );
+          geometry.Points.Add( new Vector3( startRight.x, startRight.y, z ) );
+          geometry.Points.Add( new Vector3( dockRight.x, dockRight.y, z ) );
+          geometry.Points.Add( new Vector3( headRight.x, headRight.y, z ) );
+          geometry.Points.Add( new Vector3( headTip.x, headTip.y, z ) );
+          geometry.Points.Add( new Vector3( headLeft.x, headLeft.y, z ) );
+          geometry.Points.Add( new Vector3( dockLeft.x, dockLeft.y, z ) );
+          geometry.Points.Add( new Vector3( startLeft.x, startLeft.y, z ) );
           geometry.Closed = true;
         }
         else
         {
           // Otherwise a nine-point bent arrow: start, angle and end recovered from corner pairs
           // 0/8, 1/7 and 2/6; hook 0, 1 or 2 moves one of them.
-          Vector3 field_pv3StartPoint = new Vector3( geometry.Points[0].MidPoint( geometry.Points[8] ) );
-          Vector3 field_pv3AnglePoint = new Vector3( geometry.Points[1].MidPoint( geometry.Points[7] ) );
-          Vector3 field_pv3EndPoint = new Vector3( geometry.Points[2].MidPoint( geometry.Points[6] ) );
+          Vector3 startPoint = new Vector3( geometry.Points[0].MidPoint( geometry.Points[8] ) );
+          Vector3 anglePoint = new Vector3( geometry.Points[1].MidPoint( geometry.Points[7] ) );
+          Vector3 endPoint = new Vector3( geometry.Points[2].MidPoint( geometry.Points[6] ) );
           switch( hookIndex )
           {
             case 0:
-              field_pv3StartPoint = new Vector3( point );
+              startPoint = new Vector3( point );
               break;
             case 1:
-              field_pv3AnglePoint = new Vector3( point );
+              anglePoint = new Vector3( point );
               break;
             case 2:
-              field_pv3EndPoint = new Vector3( point );
+              endPoint = new Vector3( point );
               break;
           }
-          Vector2 firstPoint = new Vector2( field_pv3StartPoint );
-          Vector2 pointOnCidLine = new Vector2( field_pv3AnglePoint );
-          Vector2 vector1 = new Vector2( field_pv3EndPoint );
-          Vector2 dirLine1 = pointOnCidLine.SubtractNormalized( firstPoint );
-          Vector2 pvClicken1 = dirLine1.Perpendiculared();
-          Vector2 pvClicksPoints1 = dirLine1.PerpendicularedRight();
-          Vector2 addPPs1 = firstPoint.AddedToPoint( compare, pvClicken1 );
-          Vector2 addPPs2 = firstPoint.AddedToPoint( compare, pvClicksPoints1 );
-          Vector2 dirLine2 = vector1.SubtractNormalized( pointOnCidLine );
-          Vector2 pvClicken2 = dirLine2.Perpendiculared();
-          Vector2 pvClicksPoints2 = dirLine2.PerpendicularedRight();
-          Vector2 addPPs3 = vector1.AddedToPoint( compare, pvClicken2 );
-          Vector2 addPPs4 = vector1.AddedToPoint( compare, pvClicksPoints2 );
-          Line2 line1 = new Line2( firstPoint, pointOnCidLine );
-          Line2 line2 = new Line2( pointOnCidLine, vector1 );
+          Vector2 start2D = new Vector2( startPoint );
+          Vector2 angle2D = new Vector2( anglePoint );
+          Vector2 end2D = new Vector2( endPoint );
+          Vector2 dirLine1 = angle2D.SubtractNormalized( start2D );
+          Vector2 leftNormal1 = dirLine1.Perpendiculared();
+          Vector2 rightNormal1 = dirLine1.PerpendicularedRight();
+          Vector2 startLeft = start2D.AddedToPoint( halfWidth, leftNormal1 );
+          Vector2 startRight = start2D.AddedToPoint( halfWidth, rightNormal1 );
+          Vector2 dirLine2 = end2D.SubtractNormalized( angle2D );
+          Vector2 leftNormal2 = dirLine2.Perpendiculared();
+          Vector2 rightNormal2 = dirLine2.PerpendicularedRight();
+          Vector2 endLeft = end2D.AddedToPoint( halfWidth, leftNormal2 );
+          Vector2 endRight = end2D.AddedToPoint( halfWidth, rightNormal2 );
+          Line2 line1 = new Line2( start2D, angle2D );
+          Line2 line2 = new Line2( angle2D, end2D );
           // Offset side lines are lengthened by 10 at each end so they still cross at the bend
           // when the segments are short.
-          Line2 line3 = line1.CreateParallel( compare );
-          line3.Extend( 10.0, 10.0 );
-          Line2 line4 = line1.CreateParallel( -compare );
-          line4.Extend( 10.0, 10.0 );
-          Line2 line5 = line2.CreateParallel( compare );
-          line5.Extend( 10.0, 10.0 );
-          Line2 line6 = line2.CreateParallel( -compare );
-          line6.Extend( 10.0, 10.0 );
-          Vector2 pnt1 = line3.Intersection( line5 ).Intersection2;
-          Vector2 pnt2 = line4.Intersection( line6 ).Intersection2;
+          Line2 rightLine1 = line1.CreateParallel( halfWidth );
+          rightLine1.Extend( 10.0, 10.0 );
+          Line2 leftLine1 = line1.CreateParallel( -halfWidth );
+          leftLine1.Extend( 10.0, 10.0 );
+          Line2 rightLine2 = line2.CreateParallel( halfWidth );
+          rightLine2.Extend( 10.0, 10.0 );
+          Line2 leftLine2 = line2.CreateParallel( -halfWidth );
+          leftLine2.Extend( 10.0, 10.0 );
+          Vector2 rightCorner = rightLine1.Intersection( rightLine2 ).Intersection2;
+          Vector2 leftCorner = leftLine1.Intersection( leftLine2 ).Intersection2;
           // Parallel segments give no intersection, and the reshape fails so the user can try
           // again.
-          if( pnt2 == null || pnt1 == null )
+          if( leftCorner == null || rightCorner == null )
           {
             return null;
           }
           geometry.Points.Clear();
           // The first point is repeated at the end, so the ring is closed explicitly with 10
           // entries.
-          geometry.Points.Add( new Vector3( addPPs2.x, addPPs2.y, point3Z ) );
-          geometry.Points.Add( new Vector3( pnt1.x, pnt1.y, point3Z ) );
-          geometry.Points.Add( new Vector3( addPPs4.x, addPPs4.y, point3Z ) );
-          Vector2 addPp7 = vector1.AddedToPoint( compare * 2.0, pvClicksPoints2 );
-          Vector2 addPp8 = vector1.AddedToPoint( compare * 2.0, dirLine2 );
-          Vector2 addPp9 = vector1.AddedToPoint( compare * 2.0, pvClicken2 );
-          geometry.Points.Add( new Vector3( addPp7.x, addPp7.y, point3Z ) );
-          geometry.Points.Add( new Vector3( addPp8.x, addPp8.y, point3Z ) );
-          geometry.Points.Add( new Vector3( addPp9.x, addPp9.y, point3Z ) );
-          geometry.Points.Add( new Vector3( addPPs3.x, addPPs3.y, point3Z ) );
-          geometry.Points.Add( new Vector3( pnt2.x, pnt2.y, point3Z ) );
-          geometry.Points.Add( new Vector3( addPPs1.x, addPPs1.y, point3Z ) );
-          geometry.Points.Add( new Vector3( addPPs2.x, addPPs2.y, point3Z ) );
+          geometry.Points.Add( new Vector3( startRight.x, startRight.y, z ) );
+          geometry.Points.Add( new Vector3( rightCorner.x, rightCorner.y, z ) );
+          geometry.Points.Add( new Vector3( endRight.x, endRight.y, z ) );
+          Vector2 headRight = end2D.AddedToPoint( halfWidth * 2.0, rightNormal2 );
+          Vector2 headTip = end2D.AddedToPoint( halfWidth * 2.0, dirLine2 );
+          Vector2 headLeft = end2D.AddedToPoint( halfWidth * 2.0, leftNormal2 );
+          geometry.Points.Add( new Vector3( headRight.x, headRight.y, z ) );
+          geometry.Points.Add( new Vector3( headTip.x, headTip.y, z ) );
+          geometry.Points.Add( new Vector3( headLeft.x, headLeft.y, z ) );
+          geometry.Points.Add( new Vector3( endLeft.x, endLeft.y, z ) );
+          geometry.Points.Add( new Vector3( leftCorner.x, leftCorner.y, z ) );
+          geometry.Points.Add( new Vector3( startLeft.x, startLeft.y, z ) );
+          geometry.Points.Add( new Vector3( startRight.x, startRight.y, z ) );
         }
       }
       return geometry;
