@@ -116,7 +116,7 @@ namespace Cad.PlugIns.FRWPlan.Tools
       }
 
       ViewMan2D viewMan2D = this.startViewMap.ViewMan as ViewMan2D;
-      if( !( viewMan2D != null ) && this.hookInformation.Is2DInformation )
+      if( viewMan2D == null && this.hookInformation.Is2DInformation )
       {
         return null;
       }
