@@ -243,18 +243,18 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
 
                     // The offset lines are lengthened by 10 at both ends so that their corner can
                     // still be found when it lies beyond the segment ends, as at a sharp bend.
-                    Line2 startLineParallelLeft = startLine.CreateParallel(half);
-                    startLineParallelLeft.Extend(10, 10);
-                    Line2 startLineParallelRight = startLine.CreateParallel(-half);
-                    startLineParallelRight.Extend(10.0, 10.0);
+                    Line2 startLineParallelRight = startLine.CreateParallel(half);
+                    startLineParallelRight.Extend(10, 10);
+                    Line2 startLineParallelLeft = startLine.CreateParallel(-half);
+                    startLineParallelLeft.Extend(10.0, 10.0);
 
-                    Line2 endLineParallelLeft = endLine.CreateParallel(half);
-                    endLineParallelLeft.Extend(10.0, 10.0);
-                    Line2 endLineParallelRight = endLine.CreateParallel(-half);
+                    Line2 endLineParallelRight = endLine.CreateParallel(half);
                     endLineParallelRight.Extend(10.0, 10.0);
+                    Line2 endLineParallelLeft = endLine.CreateParallel(-half);
+                    endLineParallelLeft.Extend(10.0, 10.0);
 
-                    Vector2 point3 = startLineParallelLeft.Intersection(endLineParallelLeft).Intersection2;
-                    Vector2 point7 = startLineParallelRight.Intersection(endLineParallelRight).Intersection2;
+                    Vector2 point3 = startLineParallelRight.Intersection(endLineParallelRight).Intersection2;
+                    Vector2 point7 = startLineParallelLeft.Intersection(endLineParallelLeft).Intersection2;
 
                     // When the offset lines give no intersection, for example when both segments
                     // are in line, no geometry is produced.
