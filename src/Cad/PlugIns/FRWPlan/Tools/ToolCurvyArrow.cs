@@ -148,18 +148,18 @@ namespace Cad.PlugIns.FRWPlan.Tools {
             // Unit direction of the first leg. If the start and bend points are the same, there is
             // no direction to take and the outline falls apart.
             var lengthVector = anglePoint.SubtractNormalized(startPoint);
-            var startArrowRightPerp = lengthVector.Perpendiculared();
-            var startArrowLeftPerp = lengthVector.PerpendicularedRight();
+            var startArrowLeftPerp = lengthVector.Perpendiculared();
+            var startArrowRightPerp = lengthVector.PerpendicularedRight();
 
-            var startArrowOne = startPoint.AddedToPoint(halfWidth, startArrowRightPerp);
-            var startArrowTwo = startPoint.AddedToPoint(halfWidth, startArrowLeftPerp);
+            var startArrowOne = startPoint.AddedToPoint(halfWidth, startArrowLeftPerp);
+            var startArrowTwo = startPoint.AddedToPoint(halfWidth, startArrowRightPerp);
 
             var lengthVector2 = endPoint.SubtractNormalized(anglePoint);
-            var endArrowRightPerp = lengthVector2.Perpendiculared();
-            var endArrowLeftPerp = lengthVector2.PerpendicularedRight();
+            var endArrowLeftPerp = lengthVector2.Perpendiculared();
+            var endArrowRightPerp = lengthVector2.PerpendicularedRight();
 
-            var endArrowOne = endPoint.AddedToPoint(halfWidth, endArrowRightPerp);
-            var endArrowTwo = endPoint.AddedToPoint(halfWidth, endArrowLeftPerp);
+            var endArrowOne = endPoint.AddedToPoint(halfWidth, endArrowLeftPerp);
+            var endArrowTwo = endPoint.AddedToPoint(halfWidth, endArrowRightPerp);
 
             Line2 line1 = new Line2(startPoint, anglePoint);
             Line2 line2 = new Line2(anglePoint, endPoint);
@@ -191,9 +191,9 @@ namespace Cad.PlugIns.FRWPlan.Tools {
             // The arrowhead is twice the band width on each side and reaches one full width past
             // the end point. For example, width 0.4 puts the barbs 0.4 to each side and the tip
             // 0.4 beyond Points[2].
-            var arrowOne = endPoint.AddedToPoint(halfWidth * 2.0, endArrowLeftPerp);
+            var arrowOne = endPoint.AddedToPoint(halfWidth * 2.0, endArrowRightPerp);
             var arrowTwo = endPoint.AddedToPoint(halfWidth * 2.0, lengthVector2);
-            var arrowThree = endPoint.AddedToPoint(halfWidth * 2.0, endArrowRightPerp);
+            var arrowThree = endPoint.AddedToPoint(halfWidth * 2.0, endArrowLeftPerp);
 
             // Vertices go down one edge, around the head and back up the other edge, so the
             // polygon does not cross itself.
