@@ -23,7 +23,7 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
     public class ToolStraightArrow : ToolTwoPoints
     {
         #region Private members
-        private FEPArrowProperties _p;
+        private FEPArrowProperties _arrowProperties;
         private readonly BasePropertiesCollList _baseListExt;
         #endregion
 
@@ -46,12 +46,12 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
 
             // Uses the application's default arrow properties (type FEPArrow, index 0). When none
             // exist, a fresh set is used, and this code does not add it to the application list.
-            _p = (FEPArrowProperties)CyCore.Application.BaseProps.FindBaseProperties(typeof(FEPArrow), 0) ??
+            _arrowProperties = (FEPArrowProperties)CyCore.Application.BaseProps.FindBaseProperties(typeof(FEPArrow), 0) ??
                  new FEPArrowProperties(typeof(FEPArrow), 0);
 
             // Properties returns this one-entry list, so the properties dialog and CreateArrow
             // work on the same defaults.
-            _baseListExt = new BasePropertiesCollList {_p};
+            _baseListExt = new BasePropertiesCollList {_arrowProperties};
 
             this.cursor = new CursorStraightArrow(this);
         }
@@ -223,15 +223,15 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
             var p1Right = p1.AddedToPoint(arrWdPerLine, perpLineRight);
             var p2Left = p2.AddedToPoint(arrWdPerLine, perpLineLeft);
             var p2Right = p2.AddedToPoint(arrWdPerLine, perpLineRight);
-            var p2RightMin = p2.AddedToPoint(arrWdPerLine*2, perpLineRight);
-            var p2LeftMin = p2.AddedToPoint(arrWdPerLine*2, dirLine);
-            var p2Min = p2.AddedToPoint(arrWdPerLine*2, perpLineLeft);
+            var p2HeadRight = p2.AddedToPoint(arrWdPerLine*2, perpLineRight);
+            var p2Tip = p2.AddedToPoint(arrWdPerLine*2, dirLine);
+            var p2HeadLeft = p2.AddedToPoint(arrWdPerLine*2, perpLineLeft);
             var retVal = new Poly3();
             retVal.Points.Add(new Vector3(p1Right.x, p1Right.y, height));
             retVal.Points.Add(new Vector3(p2Right.x, p2Right.y, height));
-            retVal.Points.Add(new Vector3(p2RightMin.x, p2RightMin.y, height));
-            retVal.Points.Add(new Vector3(p2LeftMin.x, p2LeftMin.y, height));
-            retVal.Points.Add(new Vector3(p2Min.x, p2Min.y, height));
+            retVal.Points.Add(new Vector3(p2HeadRight.x, p2HeadRight.y, height));
+            retVal.Points.Add(new Vector3(p2Tip.x, p2Tip.y, height));
+            retVal.Points.Add(new Vector3(p2HeadLeft.x, p2HeadLeft.y, height));
             retVal.Points.Add(new Vector3(p2Left.x, p2Left.y, height));
             retVal.Points.Add(new Vector3(p1Left.x, p1Left.y, height));
             retVal.Closed = true;
