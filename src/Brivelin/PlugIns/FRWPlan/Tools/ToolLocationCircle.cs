@@ -29,10 +29,10 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
     {
       // Default properties are created when none are registered, so the Properties list never
       // holds null.
-      FEPLocationProperties bcp = (FEPLocationProperties)Application.BaseProps.FindBaseProperties(typeof(FEPLocation), 0) ?? new FEPLocationProperties(typeof(FEPLocation),
+      FEPLocationProperties locationProperties = (FEPLocationProperties)Application.BaseProps.FindBaseProperties(typeof(FEPLocation), 0) ?? new FEPLocationProperties(typeof(FEPLocation),
                                                                                                                                                        0);
       this.propertiesList = new BasePropertiesCollList();
-      this.propertiesList.Add(bcp);
+      this.propertiesList.Add(locationProperties);
       this.cursor = new CursorLocationCircle(this);
     }
 
@@ -46,7 +46,7 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
     private void TransferPointIntern(Vector3 point)
     {
       // Views are re-enabled in finally only when this call disabled them.
-      Boolean flag = this.document.DisableAllViewMans(ViewManEnableToggleFlags.RedrawNone);
+      Boolean viewMansDisabled = this.document.DisableAllViewMans(ViewManEnableToggleFlags.RedrawNone);
       FEPLocation lc = null;
       try
       {
@@ -63,12 +63,12 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
           throw new BaseNullReferenceException("No current story available!");
         }
         // Properties are read from the tool's propertiesList, the ones its properties panel shows.
-        FEPLocationProperties bcp = (this.propertiesList.GetTypedObject(typeof(FEPLocationProperties)) as FEPLocationProperties) ?? new FEPLocationProperties(typeof(FEPLocation),
+        FEPLocationProperties locationProperties = (this.propertiesList.GetTypedObject(typeof(FEPLocationProperties)) as FEPLocationProperties) ?? new FEPLocationProperties(typeof(FEPLocation),
                                                                                                                                                                                                                    0);
-        bcp.StartPoint = new Vector2(point);
+        locationProperties.StartPoint = new Vector2(point);
         // Width is the diameter; the circle lies flat in the XY plane at the click height.
         Poly3 poly = new Circle3(point,
-                                 bcp.Width / 2.0,
+                                 locationProperties.Width / 2.0,
                                  Vector3.unitZ).Discretize();
         if (poly == null)
         {
@@ -77,7 +77,7 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
         lc = new FEPLocation(this.document,
                              false,
                              poly,
-                             bcp,
+                             locationProperties,
                              true,
                              true);
         this.document.Insert(lc, foil, this.undoText);
@@ -94,7 +94,7 @@ namespace Brivelin.PlugIns.FRWPlan.Tools
       }
       finally
       {
-        if (flag)
+        if (viewMansDisabled)
         {
           this.document.EnableAllViewMans(true);
         }
