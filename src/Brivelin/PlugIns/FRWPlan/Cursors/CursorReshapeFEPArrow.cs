@@ -214,12 +214,12 @@ namespace Brivelin.PlugIns.FRWPlan.Cursors
                 _HullPolygon.Points.Add(new Vector3(_PerpStartR.x, _PerpStartR.y, _Z));
                 _HullPolygon.Points.Add(new Vector3(_TopP1.x, _TopP1.y, _Z));
                 _HullPolygon.Points.Add(new Vector3(_PerpEndR.x, _PerpEndR.y, _Z));
-                Vector2 _C = _2DEnd.AddedToPoint(_Offset * 2, _PerpR2);
-                Vector2 _D = _2DEnd.AddedToPoint(_Offset * 2, _Direction2);
-                Vector2 _E = _2DEnd.AddedToPoint(_Offset * 2, _PerpL2);
-                _HullPolygon.Points.Add(new Vector3(_C.x, _C.y, _Z));
-                _HullPolygon.Points.Add(new Vector3(_D.x, _D.y, _Z));
-                _HullPolygon.Points.Add(new Vector3(_E.x, _E.y, _Z));
+                Vector2 _HeadR = _2DEnd.AddedToPoint(_Offset * 2, _PerpR2);
+                Vector2 _HeadTip = _2DEnd.AddedToPoint(_Offset * 2, _Direction2);
+                Vector2 _HeadL = _2DEnd.AddedToPoint(_Offset * 2, _PerpL2);
+                _HullPolygon.Points.Add(new Vector3(_HeadR.x, _HeadR.y, _Z));
+                _HullPolygon.Points.Add(new Vector3(_HeadTip.x, _HeadTip.y, _Z));
+                _HullPolygon.Points.Add(new Vector3(_HeadL.x, _HeadL.y, _Z));
                 _HullPolygon.Points.Add(new Vector3(_PerpEndL.x, _PerpEndL.y, _Z));
                 _HullPolygon.Points.Add(new Vector3(_TopP2.x, _TopP2.y, _Z));
                 _HullPolygon.Points.Add(new Vector3(_PerpStartL.x, _PerpStartL.y, _Z));

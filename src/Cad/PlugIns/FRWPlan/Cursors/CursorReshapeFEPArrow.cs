@@ -90,16 +90,16 @@ namespace Cad.PlugIns.FRWPlan.Cursors {
 
                         Vector2 p1 = new Vector2(point1);
                         Vector2 p2 = new Vector2(point2);
-                        Vector2 d = p2.SubtractNormalized(p1);
-                        Vector2 e = d.Perpendiculared();
-                        Vector2 f = d.PerpendicularedRight();
-                        Vector2 p3 = p1.AddedToPoint(distance, e);
-                        Vector2 p4 = p1.AddedToPoint(distance, f);
-                        Vector2 p5 = p2.AddedToPoint(distance, e);
-                        Vector2 p6 = p2.AddedToPoint(distance, f);
-                        Vector2 p7 = p2.AddedToPoint(distance * 2, f);
-                        Vector2 p8 = p2.AddedToPoint(distance * 2, d);
-                        Vector2 p9 = p2.AddedToPoint(distance * 2, e);
+                        Vector2 direction = p2.SubtractNormalized(p1);
+                        Vector2 left = direction.Perpendiculared();
+                        Vector2 right = direction.PerpendicularedRight();
+                        Vector2 p3 = p1.AddedToPoint(distance, left);
+                        Vector2 p4 = p1.AddedToPoint(distance, right);
+                        Vector2 p5 = p2.AddedToPoint(distance, left);
+                        Vector2 p6 = p2.AddedToPoint(distance, right);
+                        Vector2 p7 = p2.AddedToPoint(distance * 2, right);
+                        Vector2 p8 = p2.AddedToPoint(distance * 2, direction);
+                        Vector2 p9 = p2.AddedToPoint(distance * 2, left);
 
                         // The copy is rebuilt in the same order as the straight arrow
                         // cursor creates the outline.
