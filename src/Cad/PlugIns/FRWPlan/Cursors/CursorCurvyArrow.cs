@@ -122,8 +122,8 @@ namespace Cad.PlugIns.FRWPlan.Cursors
                     Vector2 secondDirection = end.SubtractNormalized(middle);
                     Vector2 secondPerpL = secondDirection.Perpendiculared();
                     Vector2 secondPerpR = secondDirection.PerpendicularedRight();
-                    Vector2 middleTrack = end.AddedToPoint(offset, secondPerpL);
-                    Vector2 middleBackbone = end.AddedToPoint(offset, secondPerpR);
+                    Vector2 endTrack = end.AddedToPoint(offset, secondPerpL);
+                    Vector2 endBackbone = end.AddedToPoint(offset, secondPerpR);
 
                     Line2 backboneL1 = new Line2(start, middle);
                     Line2 backboneL2 = new Line2(middle, end);
@@ -152,7 +152,7 @@ namespace Cad.PlugIns.FRWPlan.Cursors
                     Poly3 arrowHalf1 = new Poly3();
                     arrowHalf1.Points.Add(new Vector3(startBackbone.x, startBackbone.y, z));
                     arrowHalf1.Points.Add(new Vector3(backbonePoint1.x, backbonePoint1.y, z));
-                    arrowHalf1.Points.Add(new Vector3(middleBackbone.x, middleBackbone.y, z));
+                    arrowHalf1.Points.Add(new Vector3(endBackbone.x, endBackbone.y, z));
 
                     // The head sits at the mouse, with its points one full width out along the
                     // second leg.
@@ -163,7 +163,7 @@ namespace Cad.PlugIns.FRWPlan.Cursors
                     arrowHalf1.Points.Add(new Vector3(middlePoint1.x, middlePoint1.y, z));
                     arrowHalf1.Points.Add(new Vector3(middlePoint2.x, middlePoint2.y, z));
                     arrowHalf1.Points.Add(new Vector3(middlePoint3.x, middlePoint3.y, z));
-                    arrowHalf1.Points.Add(new Vector3(middleTrack.x, middleTrack.y, z));
+                    arrowHalf1.Points.Add(new Vector3(endTrack.x, endTrack.y, z));
                     arrowHalf1.Points.Add(new Vector3(backbonePoint2.x, backbonePoint2.y, z));
                     arrowHalf1.Points.Add(new Vector3(startTrack.x, startTrack.y, z));
                     arrowHalf1.Points.Add(new Vector3(startBackbone.x, startBackbone.y, z));
