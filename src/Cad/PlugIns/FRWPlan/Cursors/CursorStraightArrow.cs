@@ -71,13 +71,13 @@ namespace Cad.PlugIns.FRWPlan.Cursors {
                 // perpendiculars give its left and right edges at half the width.
                 Vector2 p1p2 = p2.SubtractNormalized(p1);
 
-                Vector2 p1P2 = p1p2.Perpendiculared();
-                Vector2 p1p2P = p1p2.PerpendicularedRight();
-                Vector2 p1p1 = p1.AddedToPoint(distance, p1P2);
-                Vector2 p1p2_1 = p1.AddedToPoint(distance, p1p2P);
+                Vector2 left = p1p2.Perpendiculared();
+                Vector2 right = p1p2.PerpendicularedRight();
+                Vector2 p1p1 = p1.AddedToPoint(distance, left);
+                Vector2 p1p2_1 = p1.AddedToPoint(distance, right);
 
-                Vector2 p2p1 = p2.AddedToPoint(distance, p1P2);
-                Vector2 p2p2 = p2.AddedToPoint(distance, p1p2P);
+                Vector2 p2p1 = p2.AddedToPoint(distance, left);
+                Vector2 p2p2 = p2.AddedToPoint(distance, right);
 
                 Lines3D.Clear();
                 Poly3 poly = new Poly3();
@@ -86,9 +86,9 @@ namespace Cad.PlugIns.FRWPlan.Cursors {
 
                 // The head flares to twice the half-width on each side, and its tip lies that same
                 // distance beyond the cursor point.
-                Vector2 p2p3 = p2.AddedToPoint(distance * 2, p1p2P);
+                Vector2 p2p3 = p2.AddedToPoint(distance * 2, right);
                 Vector2 p2p4 = p2.AddedToPoint(distance * 2, p1p2);
-                Vector2 p2p5 = p2.AddedToPoint(distance * 2, p1P2);
+                Vector2 p2p5 = p2.AddedToPoint(distance * 2, left);
                 poly.Points.Add(new Vector3(p2p3.x, p2p3.y, z));
                 poly.Points.Add(new Vector3(p2p4.x, p2p4.y, z));
                 poly.Points.Add(new Vector3(p2p5.x, p2p5.y, z));
