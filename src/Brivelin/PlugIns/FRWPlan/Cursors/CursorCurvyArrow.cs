@@ -156,13 +156,13 @@ namespace Brivelin.PlugIns.FRWPlan.Cursors
 
                     // The head sits at the mouse, with its points one full width out along the
                     // second leg.
-                    Vector2 middlePoint1 = end.AddedToPoint(offset * 2, secondPerpR);
-                    Vector2 middlePoint2 = end.AddedToPoint(offset * 2, secondDirection);
-                    Vector2 middlePoint3 = end.AddedToPoint(offset * 2, secondPerpL);
+                    Vector2 endPoint1 = end.AddedToPoint(offset * 2, secondPerpR);
+                    Vector2 endPoint2 = end.AddedToPoint(offset * 2, secondDirection);
+                    Vector2 endPoint3 = end.AddedToPoint(offset * 2, secondPerpL);
 
-                    arrowHalf1.Points.Add(new Vector3(middlePoint1.x, middlePoint1.y, z));
-                    arrowHalf1.Points.Add(new Vector3(middlePoint2.x, middlePoint2.y, z));
-                    arrowHalf1.Points.Add(new Vector3(middlePoint3.x, middlePoint3.y, z));
+                    arrowHalf1.Points.Add(new Vector3(endPoint1.x, endPoint1.y, z));
+                    arrowHalf1.Points.Add(new Vector3(endPoint2.x, endPoint2.y, z));
+                    arrowHalf1.Points.Add(new Vector3(endPoint3.x, endPoint3.y, z));
                     arrowHalf1.Points.Add(new Vector3(endTrack.x, endTrack.y, z));
                     arrowHalf1.Points.Add(new Vector3(backbonePoint2.x, backbonePoint2.y, z));
                     arrowHalf1.Points.Add(new Vector3(startTrack.x, startTrack.y, z));
