@@ -330,14 +330,9 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
 		}
 
 		/// <summary>
-		/// Gets/Sets the current language as a two-character string
-		/// that represents the locale:
-		/// DE = German
-		/// GB = English
-		/// ES = Spanish
-		/// FR = French
-		/// IT = Italian
-		/// NL = Dutch
+		/// Gets/Sets the current language as a culture name:
+		/// de-DE = German
+		/// en-GB = English
 		/// </summary>
 		public string CurrentLanguage
 		{

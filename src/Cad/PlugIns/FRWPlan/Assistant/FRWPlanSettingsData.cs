@@ -36,7 +36,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
         private FEPView2DProperties fepView2DProperties = new FEPView2DProperties(false);
 
         // Planrahmen-Einstellungen
-        /// <summary>Planrahmen-Eigenschaft. True, falls die Legende versetzt sein soll.</summary>
+        /// <summary>Planrahmen-Eigenschaft. True, falls ein eigener Maßstab eingestellt ist.</summary>
         private bool ownScale;
 
         /// <summary>Planrahmen-Eigenschaft. Name der Legende.</summary>
@@ -247,7 +247,7 @@ namespace Cad.PlugIns.FRWPlan.Assistant
             set { this.fepView2DProperties = value; }
         }
 
-        /// <summary>Planrahmen-Eigenschaft. True, falls die Legende versetzt sein soll.</summary>
+        /// <summary>Planrahmen-Eigenschaft. True, falls ein eigener Maßstab eingestellt ist.</summary>
         public bool OwnScale {
             get { return this.ownScale; }
             set { this.ownScale = value; }
