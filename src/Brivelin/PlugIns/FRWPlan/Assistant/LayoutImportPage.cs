@@ -481,10 +481,10 @@ namespace Brivelin.PlugIns.FRWPlan.Assistant
                     int indexPaperSize = paperSizes.FindIndex(size => size.PaperName == newPaperName);
                     if (indexPaperSize >= 0)
                     {
-                        // The paper box's own handler would refit the scale that is kept here.
-                        this.cboPaperSize.SelectedIndexChanged -= this.cboPaperSize_SelectedIndexChanged;
+                        // The flag keeps the paper box's own handler from refitting the scale that is kept here.
+                        this.updatingDialogData = true;
                         this.cboPaperSize.SelectedIndex = indexPaperSize;
-                        this.cboPaperSize.SelectedIndexChanged += this.cboPaperSize_SelectedIndexChanged;
+                        this.updatingDialogData = false;
                         planData.PrintDocument.DefaultPageSettings.PaperSize = paperSizes[indexPaperSize];
                         planData.PrintDocument.DefaultPageSettings.Landscape = landscape;
                         this.cboOrientation.SelectedIndex = (planData.PrintDocument.DefaultPageSettings.Landscape == true ? 1 : 0);

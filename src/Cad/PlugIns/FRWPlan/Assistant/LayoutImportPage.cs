@@ -483,10 +483,10 @@ namespace Cad.PlugIns.FRWPlan.Assistant
                     int paperSizeIndex = settings.PrintDocument.PrinterSettings.PaperSizes.OfType<PaperSize>().ToList().FindIndex(f => f.PaperName == newPaperName);
                     if (paperSizeIndex >= 0)
                     {
-                        // The paper box's own handler would refit the scale that is kept here.
-                        comboPageFormat.SelectedIndexChanged -= cboPaperSize_SelectedIndexChanged;
+                        // The flag keeps the paper box's own handler from refitting the scale that is kept here.
+                        updatingDialogData = true;
                         comboPageFormat.SelectedIndex = paperSizeIndex;
-                        comboPageFormat.SelectedIndexChanged += cboPaperSize_SelectedIndexChanged;
+                        updatingDialogData = false;
                         PaperSize newPaperSize = settings.PrintDocument.PrinterSettings.PaperSizes.OfType<PaperSize>().FirstOrDefault(f => f.PaperName == newPaperName);
                         settings.PrintDocument.DefaultPageSettings.PaperSize = newPaperSize;
 
