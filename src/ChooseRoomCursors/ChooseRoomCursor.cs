@@ -81,7 +81,7 @@ namespace ChooseRoomCursors
                     if (tool.IsToBeColored)
                     {
                         viewMap.ViewControl.Cursor = tool.ColorCursor;
-                        using (var pen = new Pen(((FillProperties)viewManTopView.ViewMap.ViewFoil.Properties.OfType<FEPView2DProperties>().First().RoomRepresentationFillProperties).FillColor, 3))
+                        using (var pen = new Pen(viewManTopView.ViewMap.ViewFoil.Properties.OfType<FEPView2DProperties>().First().RoomRepresentationFillProperties.FillColor, 3))
                             graphicsParam.DrawPolygon(pen, points);
                     }
                     else

@@ -81,7 +81,7 @@ namespace Cad.PlugIns.FRWPlan.Cursors
                     if (tool.IsToBeColored)
                     {
                         viewMap.ViewForm.Cursor = tool.ColorCursor;
-                        using (var pen = new Pen(((FillProperties)viewManTopView.ViewMap.ViewFoil.Properties.OfType<FEPView2DProperties>().First().RoomRepresentationFillProperties).FillColor, 3))
+                        using (var pen = new Pen(viewManTopView.ViewMap.ViewFoil.Properties.OfType<FEPView2DProperties>().First().RoomRepresentationFillProperties.FillColor, 3))
                             graphicsParam.DrawPolygon(pen, points);
                     }
                     else
